@@ -1,0 +1,468 @@
+using System;
+
+using Act.Framework;
+using Act.Framework.Lookups;
+using Act.Framework.Companies;
+using Act.Framework.Contacts;
+using Act.Shared.Collections;
+
+namespace LanteRo {
+	public class LookupService	{
+
+		#region Declarations
+        // declaration of global ActFramework object (datamodule)
+        private Act.Framework.ActFramework actfm = null;
+        private PlayerRecord           seng = null;
+        private GameState                     SearchOptions = null;
+        private FileLogger          log = null;
+
+		#endregion
+
+		#region Constructors
+		public LookupService() {
+
+		}
+
+        public void SetLogger(FileLogger llog) {
+            if (llog != null) 
+                log = llog;
+        }
+
+		public LookupService(Act.Framework.ActFramework actfm) {
+
+            SetFramework(actfm);
+		}
+		#endregion
+
+		#region Initialization
+        public void SetFramework(Act.Framework.ActFramework actfm1) {
+
+            if (actfm1 != null) 
+                this.actfm = actfm1;
+            
+        }
+        public void SetSearchInput(PlayerRecord seng1) {
+            if (seng1 != null) 
+                this.seng = seng1;
+  
+        }
+        public void SetOptions(GameState SearchOptions1) {
+            if (SearchOptions1 != null) 
+                this.SearchOptions = SearchOptions1;
+ 
+        }
+		#endregion
+
+        //method uses existing lookup function to query the company based on the primary key field
+        //company base
+        public Company FindCompany() {
+            try {
+                OperatorEnum eOperator = OperatorEnum.Equals;
+                CriteriaColumn colSearch;
+                Criteria[] arrCriterias;
+
+                colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "CompanyBaseId", true);
+                arrCriterias = new Criteria[1] {new Criteria(LogicalOperator.And, 0, 0, colSearch, eOperator, this.seng.GetPart6())};
+
+                CompanyLookup CL = this.actfm.Lookups.LookupCompaniesReplace(arrCriterias);
+
+                if (CL.GetCompanies(null) != null && CL.GetCompanies(null).Count > 0) {
+                    return CL.GetCompanies(null)[0];
+                }
+                else {
+                    return null;
+                }
+            }
+            catch (Exception e) {
+                if (this.log != null)
+                    this.log.WriteEntry("Exception in QueryCompanyByPrimaryKey: " + e.Message + " ");
+                return null;
+            }
+        }
+
+        public CompanyLookup LookupCompany(string aCompanyBaseId) {
+            try {
+                OperatorEnum eOperator = OperatorEnum.Equals;
+                CriteriaColumn colSearch;
+                Criteria[] arrCriterias;
+
+                if (aCompanyBaseId == null || aCompanyBaseId.Length == 0)
+                    return null;
+
+                colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "COMPANYID", true);
+                arrCriterias = new Criteria[1] {new Criteria(LogicalOperator.And, 0, 0, colSearch, eOperator, aCompanyBaseId)};
+
+                CompanyLookup CL = this.actfm.Lookups.LookupCompaniesReplace(arrCriterias);
+
+                if (CL.GetCompanies(null) != null && CL.GetCompanies(null).Count > 0) {
+                    return CL;
+                }
+                else {
+                    return null;
+                }
+            }
+            catch (Exception e) {
+                if (this.log != null)
+                    this.log.WriteEntry("Exception in QueryCompanyByPrimarySiragKey: " + e.Message + " ");
+                return null;
+            }
+        }
+
+        //method for companybase lookups
+        public CompanyLookup LookupCompanies() {
+            try {
+                Criteria[] arrCriterias = QueryCompaniesByOptions();
+
+                CompanyLookup CL = this.actfm.Lookups.LookupCompaniesReplace(arrCriterias);
+
+                if (CL != null && CL.GetCompanies(null) != null && CL.GetCompanies(null).Count > 0)
+                    return CL;
+                else
+                    return null;
+            }
+            catch (Exception e) {
+                if (this.log != null)
+                    this.log.WriteEntry("Exception in QueryCompany: " + e.Message + " ");
+                return null;
+            }
+        }
+
+        //method for contactbase lookups
+        public ContactLookup LookupContacts() {
+            try {
+                ContactLookup cl;
+                Criteria[] arrCriterias = QueryContactsByOptions();
+
+                if (arrCriterias == null) {
+                    if (this.log != null)
+                        this.log.WriteEntry("arrCriterias in QueryContact is NULL ");
+                    return null;
+                }
+
+
+                cl = this.actfm.Lookups.LookupContactsReplace(arrCriterias, true, true);
+
+                if (cl != null && cl.GetContacts(null) != null && cl.GetContacts(null).Count > 0)
+                    return cl;
+                else
+                    return null;
+            }
+            catch (Exception e) {
+                if (this.log != null)
+                    this.log.WriteEntry("Exception in QueryContact: " + e.Message + " ");
+                return null;
+            }
+        }
+
+        private Criteria[] QueryCompaniesByOptions() {
+            try {
+                int clCriteria = 0;
+
+                CriteriaColumn colSearch;
+                LogicalOperator logical = LogicalOperator.Or;
+                OperatorEnum eOperator = OperatorEnum.Equals;
+
+                string strSearch = string.Empty;
+                string strSearch1 = string.Empty;
+                if (log != null)
+                    log.WriteEntry("In QueryCompaniesByOptions.....");
+
+                if (SearchOptions.HasAlpha && seng.GetPart6().Length > 0)
+                    clCriteria++;
+
+
+                if (SearchOptions.HasBeta && seng.GetPart8().Length > 0)
+                    clCriteria++;
+
+                if (SearchOptions.HasGamma && seng.GetPart26Fallback().Length > 0)
+                    clCriteria++;
+
+                if (SearchOptions.HasDelta && seng.GetPart13().Length > 0)
+                    clCriteria++;
+
+                if (SearchOptions.HasEpsilon && seng.GetPart15().Length > 0)
+                    clCriteria++;
+
+                if (clCriteria == 0)
+                    return null;
+
+                Criteria[] arrCriterias = new Criteria[clCriteria];
+
+                int i = 0;
+
+                if (SearchOptions.HasAlpha && seng.GetPart6().Length > 0) {
+
+                    colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "COMPANYBASEID", true);
+                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart6());
+                    i++;
+                }
+
+                if (SearchOptions.HasBeta && seng.GetPart8().Length > 0) {
+
+                    colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "COMPANYID", true);
+                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart8());
+                    i++;
+                }
+
+                if (SearchOptions.HasGamma && seng.GetPart26Fallback().Length > 0) {
+                    strSearch = ExtractDigits(seng.GetPart26Fallback());
+                    if(log != null)
+                        log.WriteEntry("strSearch post OrgNrExttactor: " + strSearch + " ");
+                    colSearch = this.actfm.Lookups.GetCriteriaColumn("Companylicences", "LICENCENUMBER", true);
+                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, strSearch);
+                    i++;
+                }
+
+                if (SearchOptions.HasDelta && seng.GetPart13().Length > 0) {
+
+                    colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyAddress", "WORKADDRESSLINE1", true);
+                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart13());
+                    i++;
+                }
+
+                if (SearchOptions.HasEpsilon && seng.GetPart15().Length > 0) {
+
+                    strSearch = SplitZipCode(seng.GetPart15(), ref strSearch1);
+                    colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyAddress", "ZIPCODE", true);
+                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, OperatorEnum.Like, strSearch);
+                    i++;
+                }
+
+                arrCriterias[clCriteria - 1].LogicalOperator = LogicalOperator.And;
+
+                return arrCriterias;
+            }
+            catch (Exception e) {
+                if(this.log != null)
+                    this.log.WriteEntry("Exception in QueryCompaniesByOptions " + e.Message + " ");
+                return null;
+            }
+        }
+
+        private Criteria[] QueryContactsByOptions()
+        {
+            try
+            {
+                int clCriteria = 0;
+
+                CriteriaColumn colSearch;
+                OperatorEnum eOperator = OperatorEnum.Equals;
+
+                string strSearch1 = string.Empty;
+
+                if (log != null)
+                    log.WriteEntry("In QueryContactsByOptions...............");
+
+                if (SearchOptions.HasZeta && seng.GetDisplayName().Length > 0)
+                    clCriteria++;
+
+                if (SearchOptions.HasEta && seng.GetPart6().Length > 0)
+                    clCriteria++;
+
+                if (SearchOptions.Offset == 1) {
+                    if (SearchOptions.HasTheta && seng.GetPart118().Length > 0) 
+                        clCriteria++;
+
+                    if (SearchOptions.HasIota && seng.GetPart28().Length > 0) 
+                        clCriteria++;
+
+                    if (SearchOptions.HasKappa && seng.GetPart23().Length > 0) 
+                        clCriteria++;
+                }
+                else {
+                    if (SearchOptions.HasTheta && seng.GetPart39().Length > 0) 
+                        clCriteria++;
+
+                    if (SearchOptions.HasIota && seng.GetPart26Fallback().Length > 0) 
+                        clCriteria++;
+
+                    if (SearchOptions.HasKappa && seng.GetPart15().Length > 0) 
+                        clCriteria++;
+                }
+
+                if (clCriteria == 0)
+                    return null;
+
+                Criteria[] arrCriterias = new Criteria[clCriteria];
+                LogicalOperator op = LogicalOperator.And;
+
+                int i = 0;
+
+                if (SearchOptions.HasZeta && this.seng.GetDisplayName().Length > 0) {
+                    colSearch = this.actfm.Lookups.GetCriteriaColumn("LocalContactBase", "LocalContactBaseGuid", true);
+                    arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, OperatorEnum.Equals, this.seng.GetDisplayName());
+                    i ++;
+                }
+
+                if (SearchOptions.HasEta && this.seng.GetPart6().Length > 0) {
+                    colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", "CONTACTBASEID", true);
+                    arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, this.seng.GetPart6());
+                    i ++;
+                }
+
+                if (SearchOptions.Offset == 1) {
+
+                    if (SearchOptions.HasTheta && this.seng.GetPart118().Length > 0) {
+                        string strLast = "LASTNAME";
+                        String strcolSearch = this.seng.GetPart118();
+                        colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strLast, true);
+                        arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, strcolSearch);
+                        i ++;
+                    }
+
+                    if (SearchOptions.HasIota && this.seng.GetPart28().Length > 0) {
+                        string strPersId = "PersonalId";
+                        string PersonId;
+                        PersonId = ExtractDigits(this.seng.GetPart28());
+                        if (log != null)
+                            log.WriteEntry("PersonId in querycontact: " + PersonId + " ");
+                        colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strPersId, true);
+                        arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, PersonId);
+                        i ++;
+                    }
+
+                    if (SearchOptions.HasKappa && seng.GetPart23().Length > 0) {
+                        string strZipCode = "ZIPCODE";
+
+                        string PostNr;
+
+                        PostNr = SplitZipCode(this.seng.GetPart23(), ref strSearch1);
+                        colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactAddress", strZipCode, true);
+                        arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, OperatorEnum.Like, PostNr);
+                        i ++;
+                    }
+                }
+                else {// new template
+                    if (SearchOptions.HasTheta && this.seng.GetPart39().Length > 0) {
+                        string strLast = "LASTNAME";
+
+                        colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strLast, true);
+                        arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, this.seng.GetPart39());
+                        i ++;
+                    }
+                    if (SearchOptions.HasIota && this.seng.GetPart26Fallback().Length > 0) {
+                        string strPersId = "PersonalId";
+                        string PersonId;
+                        PersonId = ExtractDigits(this.seng.GetPart26Fallback());
+                        if (log != null)
+                            log.WriteEntry("PersonId in querycontact: " + PersonId + " ");
+                        colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strPersId, true);
+                        arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, PersonId);
+                        i ++;
+                    }
+                    if (SearchOptions.HasKappa && this.seng.GetPart15().Length > 0) {
+                        string strZipCode = "ZIPCODE";
+
+                        string PostNr;
+
+                        PostNr = SplitZipCode(this.seng.GetPart15(), ref strSearch1);
+                        colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactAddress", strZipCode, true);
+                        arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, OperatorEnum.Like, PostNr);
+                        i ++;
+
+                    }
+
+                }
+                arrCriterias[clCriteria - 1].LogicalOperator = op;
+
+                return arrCriterias;
+            }
+
+            catch (Exception e)
+            {
+                if (this.log != null)
+                    log.WriteEntry("Exception in QueryContactsByOptions: " + e.Message + " ");
+                return null;
+            }
+        }
+
+        public Contact FindContact() {
+            return null;
+        }
+
+        public bool ContainsValue(string[] aStringArr, int aIntValue) {
+
+            int iValue = 0;
+
+            for (int i = 0; i < aStringArr.GetLength(0); i++) {
+                iValue = Convert.ToInt32(aStringArr[i]);
+                if (iValue == aIntValue)
+                    return true;
+            }
+            return false;
+        }
+
+        public static string SplitZipCode(string aIndata, ref string strSearch1)
+        {
+            string orgNr = string.Empty;
+            string strDeliminators = "/* - .,:–";
+            
+            if (aIndata != null)
+            {
+                if (aIndata.IndexOfAny(strDeliminators.ToCharArray()) > -1)
+                {
+                    strSearch1 = string.Empty;
+                    return aIndata.Trim()
+                                .Replace("/***/","")
+                                .Replace("-","")
+                                .Replace(".","");
+                }
+                else {
+                    char[] inData = new char[9];
+                    int j;
+                    for (j = 0; j < inData.Length; j++) {
+                        inData[j] = ' ';
+                    }
+
+                    aIndata = aIndata.Trim();
+
+                    int i, n;
+                    for (i = 0, n = 0; i < aIndata.Length && n < 9; i++)
+                    {
+                        if (Char.IsDigit(aIndata[i]))
+                        {
+                            inData[n] = aIndata[i];
+                            n++;
+                        }
+                    }
+
+                    string cStr = new string(inData);
+                    orgNr = cStr.Substring(0, 5);
+                    strSearch1 = cStr.Substring(5, 4);
+                }
+
+                return orgNr;
+            }
+            return orgNr;
+        }
+
+        public static string CleanNumericText(string strInData) {
+            char[] inData = strInData.ToCharArray();
+            bool bFoundSomeValues = false;
+
+            for (int i = 0; i < inData.Length; i++) {
+                if (Char.IsDigit(inData[i]))
+                    bFoundSomeValues = true;
+                else if (bFoundSomeValues && Char.IsPunctuation(inData[i]))
+                    continue;
+                else
+                    inData[i] = ' ';
+            }
+            string cStr = new string(inData);
+
+            return cStr.Trim().Replace(" ", "");
+        }
+        public static string ExtractDigits(string strInData)
+        {
+            char[] inData = strInData.ToCharArray();
+            for (int i = 0; i < inData.Length; i++)
+            {
+                if (!Char.IsDigit(inData[i]))
+                    inData[i] = ' ';
+            }
+            string cStr = new string(inData);
+            return cStr.Replace(" ", "");
+        }
+
+	}
+}

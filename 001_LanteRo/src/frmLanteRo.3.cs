@@ -1,0 +1,523 @@
+using System;
+using System.Collections;
+using System.Windows.Forms; 
+
+using Act.Framework;
+using Act.Framework.Companies;
+using Act.Framework.Contacts;
+
+using Act.Shared.Collections;
+
+namespace LanteRo
+{    
+	public partial class frmLanteRo : System.Windows.Forms.Form, IdalroVelAct2005
+    {
+        ~frmLanteRo()
+        {
+            if (logger != null) logger.Close2();
+        }
+
+        private int ParseSettings( string sArgs)
+        {
+
+            int nRet;
+            try
+            {
+                nRet = -1;
+
+                string[] args = sArgs.Split(';');
+                if (args.Length > 12)
+                {
+                    Hashtable hashTable = new Hashtable();
+                    for (int idx = 0; idx < args.Length; idx++)
+                    {
+                        string arg = args[idx];
+                        if (Equals(arg, null) || arg.Length == 0)
+                        {
+                            continue;
+                        }
+
+                        nRet = arg.IndexOf("'");
+                        string key = nRet > -1 ? arg.Substring(0, nRet) : arg;
+                        
+                        string val;
+                        if ( nRet > -1)
+                            val = arg.Substring( nRet+1 );
+                        else
+                            val = "";
+                        hashTable[key] = val;
+                    }
+
+                    try
+                    {
+                        settings.Duration = Convert.ToInt32(hashTable["iViewMode"]);
+                        settings.Offset = Convert.ToInt32(hashTable["nMode"]);
+
+                        settings.IsActive = Convert.ToBoolean(Convert.ToInt32(hashTable["bShowSplash"]));
+                        settings.IsMuted = Convert.ToBoolean(Convert.ToInt32(hashTable["bUseDefaultConfig"]));
+                        settings.IsHalted = Convert.ToBoolean(Convert.ToInt32(hashTable["bRetainCaseFields"]));
+                        settings.Limit = Convert.ToInt32(hashTable["nDefaultEntity"]);
+
+                        settings.IsHidden = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedTemplateNames"]));
+
+                        settings.IsMarked = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedIndividualTemplateNames"]));
+                        settings.IsBlocked = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedMatterTemplateNames"]));
+                        settings.IsLocked = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedFileTemplateNames"]));
+                        settings.Score = Convert.ToInt32(hashTable["nGridDefaultRowToDisplay"]);
+
+                        settings.Categories = (string)hashTable["sIndvCBArrayString"];
+                        settings.Attributes = (string)hashTable["sTaskCBArrayString"];
+
+                        settings.IsPaused = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedTaskTemplateDATValues"]));
+                        settings.IsReady = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenQueryFill"]));
+                        settings.IsEnabled = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenClaimPrefFill"]));
+                        settings.IsVisible = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenTaskFill"]));
+
+                        settings.IsSelected = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogClientName"]));
+                        settings.IsFrozen = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogDateTime"]));
+                        settings.IsLoaded = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogContactName"]));
+
+                        settings.Level = Convert.ToInt32(hashTable["nEnableSPLogClaimType"]);
+                        settings.CategoryFromCode(Convert.ToInt32(hashTable["nSPHomePhoneMapping"]));
+                        settings.Revision = Convert.ToInt32(hashTable["nSPEmailAddressesMapping"]);
+                        settings.IsDirty = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPDecisionLetter"]));
+
+                        settings.Depth = Convert.ToInt32(hashTable["nSPDecisionLetterNote_CaseFieldSPExtRefNo"]);
+                        settings.Rank = Convert.ToInt32(hashTable["nCdbnStgEmailAddressesMapping"]);
+
+                        settings.Owner = (string)hashTable["sSPPAClientName"];
+                        settings.Weight = Convert.ToInt32(hashTable["nSPEventTemplateCode"]);
+                        settings.Width = Convert.ToInt32(hashTable["nSPClaimTypeCodeMapCode"]);
+                        settings.Height = Convert.ToInt32(hashTable["nSetExactScreenContactPos"]);
+
+                        settings.Label  = Convert.ToString( hashTable[ "sEASyIPXmlConfigFilePath" ] );
+
+                    }
+                    catch (Exception exc)
+                    {
+                        if (logger != null) logger.WriteEntry("ProcessArgs() - ucFa0SmwaiR2p6B: Error Processing Param String: " + exc.Message +
+                            "Default Params will be used....");
+                        return 0;
+                    }
+                }
+
+                nRet = 1;
+            }
+            catch (Exception exc)
+            {
+                if (logger != null) logger.WriteEntry("ProcessArgs() - f4G6uZY1LD: Error Processing Param String: " + exc.Message +
+                    "Default Params will be used....");
+                nRet = 1;
+            }
+
+            return nRet;
+        }
+
+        public string GetActGroupNames()
+        {
+            string sText = null;
+
+            try
+            {
+
+            if (Framework == null || !Framework.IsLoggedOn)
+            {
+                if (logger != null) logger.WriteEntry("GetActGroupNames() " + "**** Error: Act Framework Is Not Logged On...\n");
+                return sText;
+            }
+
+            ContactForm groupReader = new ContactForm(Framework);
+            groupReader.GetGroupNames(ref sText);
+
+            if (logger != null) logger.WriteEntry("GetActGroupNames() " + "Returning act Groups: '" + sText + "'...");
+            return (sText);
+
+            }
+            catch (Exception exc)
+            {
+                if (logger != null) logger.WriteEntry("GetActGroupNames() Error: " + exc.Message + "\n");
+            }
+            return sText;
+        }
+
+        public bool IsLogOpen()
+        {
+    		try
+	    	{
+                if (logger == null)
+                {
+                    return false;
+                }
+                return (true);
+	    	}
+	    	catch (Exception exc)
+		    {
+                if (logger != null) logger.WriteEntry("IsActFMLoggedIn() Error: " + exc.Message + "\n");
+                return (false);
+            }
+        }
+
+        public int OpenLog( string sLogFilePath )
+        {
+		    try
+		    {
+                if (sLogFilePath.Length == 0) 
+                {
+			         return (0);
+                }
+
+			     logger = new FileLogger( sLogFilePath );
+
+                if (logger != null) logger.WriteEntry("OpenLog() " + "Act Framework Log Successfully Opened...");
+				return(1);
+		    }
+		    catch (Exception exc)
+		    {
+                if (logger != null) logger.WriteEntry("OpenLog() Error: " + exc.Message + "f5UKAuFNqX1DxvBI");
+				return(0);
+		    }
+        }
+
+        public bool CloseLog()
+        {
+   		try
+		{
+            if (logger != null) logger.Close2();
+            return (true);
+        }
+        catch (Exception exc)
+        {
+                
+            if (logger != null) logger.WriteEntry("CloseLog() Error: " + exc.Message + "\n");
+            return ( false);
+	    }
+        }
+
+        public bool IsACTFMLoggedIn()
+        {
+		    try
+		    {
+                if (Framework == null)
+                {
+                    if (logger != null) logger.WriteEntry("IsACTFMLoggedIn() Error: Act FRAMEWORK IS NOT YET INITIALIZED--...returning false...");
+                    return (false);
+                }
+
+                return (Framework.IsLoggedOn);
+            }
+            catch (Exception exc)
+            {
+                if (logger != null) logger.WriteEntry("IsActFMLoggedIn() Error: " + exc.Message + "\n");
+                 return (false);
+	        }
+        }
+ 
+        public int Login( string sXmlPadFile, string sUserName, string sPassword )
+        {
+            try
+            {
+                sXmlPadFile.Replace("\\", "\\\\");
+
+                Status = NotesManager.FromIdalroVelAct2005;
+
+            if (sXmlPadFile.Length == 0)
+            {
+                if (logger != null) logger.WriteEntry("Login() Error: Log File Path not specified... G3EZx2LWngN5kdYkApN");
+                return (-1);
+            }
+
+                 if (Framework.IsLoggedOn)
+                 {
+                     Framework.LogOff();
+                 }
+
+                 Framework.LogOn( sXmlPadFile, sUserName, sPassword );
+
+                 if( Framework.IsLoggedOn )
+                 {
+                        Status = NotesManager.FromActFM;
+                 }
+
+            }
+            catch (Exception exc)
+            {
+                if (logger != null) logger.WriteEntry("Login() Error: " + exc.Message + "\n");
+                return (-1);
+            }
+            return (1);
+       }
+
+    
+        public int GetRecordCount()
+        {
+            try
+            {
+                contactList = Framework.Contacts.GetContacts( null );
+
+            if (contactList != null )
+            {
+                if (logger != null) logger.WriteEntry("GetRecordCount() Retrieved This Many Out Of The ActFM's Contacts Table: " + contactList.Count.ToString() + "...");
+                return ((int)contactList.Count);
+            }
+
+            }
+            catch (Exception exc)
+            {
+                if (logger != null) logger.WriteEntry("GetRecordCount() Error: " + exc.Message + "\n");
+            }
+
+            return (0);
+        }
+
+        public string GetContactFromContListByIndx(int nIndex, bool bAbort)
+        {
+            string sReturnText;
+
+            try
+            {
+                Contact oContact;
+
+            if (contactList == null)
+            {
+               contactList = Framework.Contacts.GetContacts( null );
+            }
+
+            oContact = contactList[nIndex];
+
+            if ( oContact == null )
+            {
+                if (logger != null) logger.WriteEntry("GetContactIndexFormat() " + "Requested To Retrieve Record In The Contact List At An Index Not Available---...");
+                return ("");
+            }
+
+            sReturnText = "";
+
+            ContactExporter sEASyIP = new ContactExporter( Framework );
+            sEASyIP.AssignCurrentContact(oContact);
+            sEASyIP.AssignEASyIPGlobalSettings(settings);
+            if (logger != null) sEASyIP.AssignEASyIPLogSettings(logger);
+
+
+            sEASyIP.AssignCaseFieldDescriptorNames(checkColumns);
+            sEASyIP.AssignCaseFieldDescriptorHashSeqMap(companyNames);
+            sEASyIP.AssignCaseFieldDescriptorsPopulate(contactFieldNames);
+
+            sReturnText = sEASyIP.FillEASyIPDataBlock(attachmentTypes);
+
+            return (sReturnText);
+
+            }
+            catch (Exception exc)
+            {
+                if (logger != null) logger.WriteEntry("GetContactIndexFormat Error: array indexing: " + exc.Message + "W9ELrtOsUQy");
+            }
+
+            return ("");
+        }
+
+
+        public int InitializeContactLookUp(string sQueryString, bool bCheckLastReIndexedDateTime)
+        {
+            try
+            {
+                activityService = new ContactSearch();
+
+			    activityService.SetFramework(Framework);
+                activityService.SetLogger(logger);
+
+                if (activityService.SearchContacts( sQueryString, bCheckLastReIndexedDateTime) != 1)
+                {
+			        return (0);
+                }
+
+			    return (1);
+            }
+            catch (Exception exc)
+            {
+                if (logger != null) logger.WriteEntry("InitializeContactLookUp() Error: " + exc.Message);
+                return (-1);
+            }
+        }
+
+
+        public int InitializeCompanyLookUp(string sQueryString)
+        {
+           activityService = new ContactSearch();
+
+			 activityService.SetFramework(Framework);
+          activityService.SetLogger(logger);
+			 activityService.SearchCompanies(sQueryString);
+
+             return (1);
+        }
+
+    
+    public int GetContactLookUpCount() 
+    {
+        return (activityService.ContactCount);
+    }
+
+    public int GetCompanyLookUpCount() 
+    {
+        return (activityService.CompanyCount);
+    }
+
+    public string GetContactLookUpDataByIndx(int Indx, bool lAbort) 
+    {
+        try
+        {
+            if (lAbort)
+            {
+                DestroyContactLookup();
+                return ("");
+            }
+
+        Contact oContact = null;
+        if (Indx == activityService.ContactCount - 1 )
+        {
+            oContact = Framework.Contacts.GetMyRecord(  );
+            if (logger != null) logger.WriteEntry("GetMyRecord() " + "**************************************************");
+        }
+        else
+            oContact = activityService.GetContact(Indx);
+
+        string sText = "";
+
+        ContactExporter sEASyIP = new ContactExporter( Framework );
+        sEASyIP.AssignCurrentContact(oContact);
+        sEASyIP.AssignEASyIPGlobalSettings(settings);
+        if (logger != null) sEASyIP.AssignEASyIPLogSettings(logger);
+
+
+        sEASyIP.AssignCaseFieldDescriptorNames(checkColumns);
+        sEASyIP.AssignCaseFieldDescriptorsPopulate(companyNames);
+        sEASyIP.AssignCaseFieldDescriptorsPopulate(contactFieldNames);
+
+        sText = sEASyIP.FillEASyIPDataBlock(attachmentTypes);
+
+        oContact = null;
+        sEASyIP = null;
+
+        return (sText);
+
+       }
+       catch (Exception exc)
+        {
+            if (logger != null) logger.WriteEntry("GetContactLookUpDataByIndx() Error: " + exc.Message + "\n");
+            return ("");
+        }
+    }
+
+    public string GetCompanyLookUpDataByIndx(int Indx, bool lAbort) 
+    {
+        try
+        {
+            if (lAbort)
+            {
+                DestroyCompanyLookup();
+                return ("");
+            }
+
+        Company oCompany = null;
+        if (logger != null) logger.WriteEntry("SOLICITOR SEARCH " + "**************************************************");
+        string sText = "";
+        PlayerRecord oIAECompany;
+
+            ContactExporter sEASyIP = new ContactExporter( Framework );
+            sEASyIP.AssignCurrentCompany(oCompany);
+            sEASyIP.AssignEASyIPGlobalSettings(settings);
+            if (logger != null) sEASyIP.AssignEASyIPLogSettings(logger);
+
+            bool bFilled = false;
+            bFilled = sEASyIP.FillDataBlockCompany(activityTitles);
+
+            if (bFilled)
+            {
+                oIAECompany = sEASyIP.GetIAECompany();
+                oIAECompany.JoinParts(ref sText);
+            }
+
+        oCompany = null;
+        sEASyIP = null;
+	    oIAECompany = null;
+
+        return (sText);
+
+        }
+        catch (Exception exc)
+        {
+            if (logger != null) logger.WriteEntry("GetCompanyLookUpDataByIndx() Error: " + exc.Message + "\n");
+            return ("");
+        }
+        
+    }
+
+    public int DestroyContactLookup()
+    {
+        activityService = null;
+        System.GC.Collect();
+
+        return (1);
+    }
+
+    public int DestroyCompanyLookup()
+    {
+        activityService = null;
+        System.GC.Collect();
+
+        return (1);
+    }
+    
+    public int GetLookUpCountByCriteria(string sCriteria) 
+    {        
+        return (activityService.ContactCount);
+    }
+
+    public int GetLookUpByCriteriaDataByIndx(int Indx, bool bAbort) 
+    {
+        return (1);
+    }
+
+    public bool BringContactToForeFrontByID( string guid )
+    {
+        try
+        {
+            string sCurrentId = null;
+            System.DateTime dtg;
+
+            if ( !GetCurrentContactId(ref sCurrentId) )
+            {
+                if (logger != null) logger.WriteEntry("BringContactToForeFrontByID() Error: Cant Determine If Given Contact Is Present Already - IbKMCxtBh6oCOi65iWP...");
+                return (false);
+            }
+
+            dtg = DateTime.Now;
+            
+            if ( sCurrentId == null )
+            {
+                return (false);
+            }
+
+            if ( sCurrentId.CompareTo(guid) != 0 )
+            {
+               string sMessage = "\\\\TESTING" + "|" + guid + "|" + "USE" + "|" + dtg.ToString();
+               SendMessageToWindow(sMessage, false );
+            }
+            
+
+            if (logger != null) logger.WriteEntry("BringContactToForeFrontByID() Brought The Current Contact To ForeFront Successfully, So Requesting Replay Back From EASyIP In Case Of New EASyIP Window - p8PPgO94P7pNACWmT4");
+
+
+            Status = NotesManager.FromACTFM_SortList;
+
+            return (true);
+
+       }
+       catch (Exception)
+        {
+            if (logger != null) logger.WriteEntry("BringContactToForeFrontByID() Error: ");
+            return (false);
+       }
+    }
+    }
+}
