@@ -47,20 +47,7 @@ codeIds.Add ("Ciencia y Tecnología",28);
 codeIds.Add ("Agropecuario y recursos naturales",114);
 codeIds.Add ("Trabajo",115);
 codeIds.Add ("Educación SECEVAL 2017",116);
-codeIds.Add ("Ambiente y Recursos Naturales",9);
-codeIds.Add ("Educación y Cultura",10);
-codeIds.Add ("Población y Salud",11);
-codeIds.Add ("Infraestructura del Conocimiento",13);
-codeIds.Add ("Bases de Datos Sectoriales",14);
-codeIds.Add ("IDS AROPE-Centroamérica",15);
-codeIds.Add ("Tendencias Sociales",16);
-codeIds.Add ("Desarrollo Sostenible y Objetivos de Desarrollo del Milenio",39);
-codeIds.Add ("Recursos Naturales y Ambiente",26);
-codeIds.Add ("Estudios Poblacionales",31);
-codeIds.Add ("Desarrollo Humano y Sostenible",6);
-codeIds.Add ("Infraestructura Vial",35);
 codeIds.Add ("Censos y Encuestas",68);
-codeIds.Add ("Desarrollo y Economía",142);
 }
 public void PopulateCodes()
       {

@@ -145,7 +145,7 @@ namespace LanteRo
                 counters.ThirdCount = 0;
                 counters.FourthCount = 0;
                 
-                DialogResultCode = Convert.ToInt32(AppConstants.ba52217c0a55e8d8); // Cancel Symbol 
+                DialogResultCode = Convert.ToInt32(AppConstants.Cancel); // Cancel Symbol 
                 SelectedContact = null;
                 ContactLookup = contactLookup;
 

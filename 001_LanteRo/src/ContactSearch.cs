@@ -220,6 +220,20 @@ namespace LanteRo
 			}
 		}
 
+		public Act.Framework.Companies.Company GetCompany(int index)
+		{
+			try
+			{
+				return companyLookup.GetCompanies(null)[index];
+			}
+			catch (Exception e)
+			{
+				companiesFound = false;
+
+				return null;
+			}
+		}
+
 		public bool HasContacts()
 		{
 			return contactsFound;

@@ -1,7 +1,5 @@
 using System;
 using Act.Framework;
-using Act.Framework.Utilities;
-using Act.Framework.Utilities.IO;
 
 namespace LanteRo;
 

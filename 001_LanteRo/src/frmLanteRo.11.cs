@@ -96,18 +96,18 @@ namespace LanteRo
                 string relations = "";
                 PlayerRecord text = null;
                 ContactExporter exporter = new ContactExporter(this.Framework);
-                exporter.SetContact(contact);
-                exporter.SetOptions(this.settings);
+                exporter.SetContactData(contact);
+                exporter.SetState(this.settings);
                 if (this.logger != null)
                 {
-                    exporter.SetLogger(this.logger);
+                    exporter.SetErrorCollection(this.logger);
                 }
-                if (exporter.HasColumns(this.checkColumns))
+                if (exporter.GetContactMatchValues(this.checkColumns))
                 {
-                    exporter.MatchCompanies(this.companyNames);
-                    exporter.MatchFields(this.contactFieldNames);
+                    exporter.PopulateContactValues(this.companyNames);
+                    exporter.PopulateContactValues(this.contactFieldNames);
                 }
-                text = exporter.BuildRecord();
+                text = exporter.GetValuesCollection();
                 text.SetState(this.settings);
                 if (this.settings.Offset == 1L)
                 {

@@ -16,7 +16,7 @@ namespace LanteRo {
 		public bool AppendChanges(ref string strErrorMsg, PlayerRecord rstrExpected) {
 			try {
 				string strExp = rstrExpected.GetPart7();
-				string strAct = d43035c98e1098af.GetPart7();
+				string strAct = dataSource.GetPart7();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 1596886170)))
@@ -38,7 +38,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart8();
-				strAct = d43035c98e1098af.GetPart8();
+				strAct = dataSource.GetPart8();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 973230149)))
@@ -62,9 +62,9 @@ namespace LanteRo {
 				strExp = rstrExpected.GetPart9();
 				strExp = (strExp + string.Intern(StringResolver.Decode("", 1747068622))) + rstrExpected.GetPart10();
 				strExp = (strExp + string.Intern(StringResolver.Decode("", 678262545))) + rstrExpected.GetPart11();
-				strAct = d43035c98e1098af.GetPart9();
-				strAct = (strAct + string.Intern(StringResolver.Decode("", 844607437))) + d43035c98e1098af.GetPart10();
-				strAct = (strAct + string.Intern(StringResolver.Decode("", 1774837118))) + d43035c98e1098af.GetPart11();
+				strAct = dataSource.GetPart9();
+				strAct = (strAct + string.Intern(StringResolver.Decode("", 844607437))) + dataSource.GetPart10();
+				strAct = (strAct + string.Intern(StringResolver.Decode("", 1774837118))) + dataSource.GetPart11();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 2124179078)))
@@ -86,7 +86,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart13();
-				strAct = d43035c98e1098af.GetPart13();
+				strAct = dataSource.GetPart13();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 2024326774)))
@@ -108,7 +108,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart14();
-				strAct = d43035c98e1098af.GetPart14();
+				strAct = dataSource.GetPart14();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 680564374)))
@@ -130,7 +130,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart15();
-				strAct = d43035c98e1098af.GetPart15();
+				strAct = dataSource.GetPart15();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 852440193)))
@@ -152,7 +152,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart26();
-				strAct = d43035c98e1098af.GetPart26();
+				strAct = dataSource.GetPart26();
 				string strExpSCCmd = "";
 				string strActSCCmd = "";
 				if (IsUsableValue(strExp)) {
@@ -184,7 +184,7 @@ namespace LanteRo {
 				strExpSCCmd = "";
 				strExpSCCmd = "";
 				strExp = rstrExpected.GetPart35();
-				strAct = d43035c98e1098af.GetPart35();
+				strAct = dataSource.GetPart35();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 1816751850)))
@@ -206,7 +206,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart39();
-				strAct = d43035c98e1098af.GetPart39();
+				strAct = dataSource.GetPart39();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 234944402)))
@@ -228,7 +228,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart31Fallback();
-				strAct = d43035c98e1098af.GetPart31Fallback();
+				strAct = dataSource.GetPart31Fallback();
 				strExpSCCmd = "";
 				strActSCCmd = "";
 				if (IsUsableValue(strExp)) {
@@ -260,7 +260,7 @@ namespace LanteRo {
 				strExpSCCmd = "";
 				strActSCCmd = "";
 				strExp = rstrExpected.GetPart120();
-				strAct = d43035c98e1098af.GetPart120();
+				strAct = dataSource.GetPart120();
 				if (IsUsableValue(strExp)) {
 					strExpSCCmd = LookupService.ExtractDigits(strExp);
 				}
@@ -289,8 +289,8 @@ namespace LanteRo {
 				}
 				strExp = rstrExpected.GetPart18();
 				strExp = (strExp + string.Intern(StringResolver.Decode("", 514945843))) + rstrExpected.GetPart19();
-				strAct = d43035c98e1098af.GetPart18();
-				strAct = (strAct + string.Intern(StringResolver.Decode("", 36955630))) + d43035c98e1098af.GetPart19();
+				strAct = dataSource.GetPart18();
+				strAct = (strAct + string.Intern(StringResolver.Decode("", 36955630))) + dataSource.GetPart19();
 				strExp = strExp.Trim();
 				strAct = strAct.Trim();
 				if (IsUsableValue(strAct)) {
@@ -314,7 +314,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart21();
-				strAct = d43035c98e1098af.GetPart21();
+				strAct = dataSource.GetPart21();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 1167401619)))
@@ -336,7 +336,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart22();
-				strAct = d43035c98e1098af.GetPart22();
+				strAct = dataSource.GetPart22();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 1568955914)))
@@ -358,7 +358,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart23();
-				strAct = d43035c98e1098af.GetPart23();
+				strAct = dataSource.GetPart23();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 1765110890)))
@@ -380,7 +380,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart28();
-				strAct = d43035c98e1098af.GetPart28();
+				strAct = dataSource.GetPart28();
 				if (IsUsableValue(strExp)) {
 					strExp = LookupService.ExtractDigits(strExp);
 				}
@@ -408,7 +408,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart27();
-				strAct = d43035c98e1098af.GetPart27();
+				strAct = dataSource.GetPart27();
 				if (IsUsableValue(strExp)) {
 					strExp = LookupService.ExtractDigits(strExp);
 				}
@@ -436,7 +436,7 @@ namespace LanteRo {
 					}
 				}
 				strExp = rstrExpected.GetPart118();
-				strAct = d43035c98e1098af.GetPart118();
+				strAct = dataSource.GetPart118();
 				if (IsUsableValue(strAct)) {
 					if (!(IsUsableValue(strExp))) {
 						strErrorMsg = (strErrorMsg + string.Intern(StringResolver.Decode("", 1412758495)))
@@ -463,8 +463,8 @@ namespace LanteRo {
 				return true;
 			}
 			catch (System.Exception ex) {
-				if (st != null) {
-					st.WriteEntry(string.Intern(StringResolver.Decode("", 790335041)) + ex.Message
+				if (logger != null) {
+					logger.WriteEntry(string.Intern(StringResolver.Decode("", 790335041)) + ex.Message
 						+ string.Intern(StringResolver.Decode("", 1484560619)));
 				}
 			}

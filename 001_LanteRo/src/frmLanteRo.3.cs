@@ -293,16 +293,16 @@ namespace LanteRo
             sReturnText = "";
 
             ContactExporter sEASyIP = new ContactExporter( Framework );
-            sEASyIP.AssignCurrentContact(oContact);
-            sEASyIP.AssignEASyIPGlobalSettings(settings);
-            if (logger != null) sEASyIP.AssignEASyIPLogSettings(logger);
+            sEASyIP.SetContactData(oContact);
+            sEASyIP.SetState(settings);
+            if (logger != null) sEASyIP.SetErrorCollection(logger);
 
 
-            sEASyIP.AssignCaseFieldDescriptorNames(checkColumns);
-            sEASyIP.AssignCaseFieldDescriptorHashSeqMap(companyNames);
-            sEASyIP.AssignCaseFieldDescriptorsPopulate(contactFieldNames);
+            sEASyIP.GetContactMatchValues(checkColumns);
+            sEASyIP.PopulateContactValues(companyNames);
+            sEASyIP.PopulateContactValues(contactFieldNames);
 
-            sReturnText = sEASyIP.FillEASyIPDataBlock(attachmentTypes);
+            sReturnText = sEASyIP.GetLookupValue(attachmentTypes);
 
             return (sReturnText);
 
@@ -384,16 +384,16 @@ namespace LanteRo
         string sText = "";
 
         ContactExporter sEASyIP = new ContactExporter( Framework );
-        sEASyIP.AssignCurrentContact(oContact);
-        sEASyIP.AssignEASyIPGlobalSettings(settings);
-        if (logger != null) sEASyIP.AssignEASyIPLogSettings(logger);
+        sEASyIP.SetContactData(oContact);
+        sEASyIP.SetState(settings);
+        if (logger != null) sEASyIP.SetErrorCollection(logger);
 
 
-        sEASyIP.AssignCaseFieldDescriptorNames(checkColumns);
-        sEASyIP.AssignCaseFieldDescriptorsPopulate(companyNames);
-        sEASyIP.AssignCaseFieldDescriptorsPopulate(contactFieldNames);
+        sEASyIP.GetContactMatchValues(checkColumns);
+        sEASyIP.PopulateContactValues(companyNames);
+        sEASyIP.PopulateContactValues(contactFieldNames);
 
-        sText = sEASyIP.FillEASyIPDataBlock(attachmentTypes);
+        sText = sEASyIP.GetLookupValue(attachmentTypes);
 
         oContact = null;
         sEASyIP = null;
@@ -418,22 +418,22 @@ namespace LanteRo
                 return ("");
             }
 
-        Company oCompany = null;
+        Company oCompany = activityService.GetCompany(Indx);
         if (logger != null) logger.WriteEntry("SOLICITOR SEARCH " + "**************************************************");
         string sText = "";
         PlayerRecord oIAECompany;
 
             ContactExporter sEASyIP = new ContactExporter( Framework );
-            sEASyIP.AssignCurrentCompany(oCompany);
-            sEASyIP.AssignEASyIPGlobalSettings(settings);
-            if (logger != null) sEASyIP.AssignEASyIPLogSettings(logger);
+            sEASyIP.SetCompanyData(oCompany);
+            sEASyIP.SetState(settings);
+            if (logger != null) sEASyIP.SetErrorCollection(logger);
 
             bool bFilled = false;
-            bFilled = sEASyIP.FillDataBlockCompany(activityTitles);
+            bFilled = sEASyIP.GetCompanyMatchValues(activityTitles, ref sText, oCompany);
 
             if (bFilled)
             {
-                oIAECompany = sEASyIP.GetIAECompany();
+                oIAECompany = sEASyIP.GetValuesCollection();
                 oIAECompany.JoinParts(ref sText);
             }
 

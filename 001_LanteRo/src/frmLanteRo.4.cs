@@ -8,9 +8,7 @@ using Act.Shared.Collections;
 using Act.Framework.Contacts;
 using Act.Framework.Companies;
 using Act.Framework.ContactGroups;
-using Act.Framework.Projects;
 using Act.Framework.MutableEntities;
-using Act.Framework.Documents;
 using Act.Framework.Lookups;
 using Microsoft.Win32;
 
@@ -32,7 +30,7 @@ namespace LanteRo
 				{
 					if(logger != null)
 					{
-						logger.WriteEntry(checkColumns[47]);
+						logger.WriteEntry(string.Intern(StringResolver.Decode("", 47)));
 					}
 					return myTestCompany;
 				}
@@ -41,7 +39,7 @@ namespace LanteRo
 				{
 					if(logger != null)
 					{
-						logger.WriteEntry(checkColumns[41]);
+						logger.WriteEntry(string.Intern(StringResolver.Decode("", 41)));
 					}
 					myTestCompany = myLookup.GetCompanies()[0];
 
@@ -54,7 +52,7 @@ namespace LanteRo
             {
                 if (logger != null)
                 {
-                    logger.WriteEntry(checkColumns[43] + x.Message + checkColumns[44]);
+                    logger.WriteEntry(string.Intern(StringResolver.Decode("", 43)) + x.Message + string.Intern(StringResolver.Decode("", 44)));
                 }
                 return myTestCompany;
             }
@@ -66,7 +64,7 @@ namespace LanteRo
             {
                 if (logger != null)
                 {
-                    logger.WriteEntry(checkColumns[45]);
+                    logger.WriteEntry(string.Intern(StringResolver.Decode("", 45)));
                 }
 
                 // get the associated company, if there is one.
@@ -77,7 +75,7 @@ namespace LanteRo
                 {
                     if (logger != null)
                     {
-                        logger.WriteEntry(checkColumns[46]);
+                        logger.WriteEntry(string.Intern(StringResolver.Decode("", 46)));
                     }
 
                     currentContact.Company = dataSource.GetPart6();
@@ -89,7 +87,7 @@ namespace LanteRo
                     {
 						if (logger != null)
 						{
-							logger.WriteEntry(checkColumns[49]);
+							logger.WriteEntry(string.Intern(StringResolver.Decode("", 49)));
 						}
 						currentCompany = linkedCompany;
 						settings.IsPaused = false;
@@ -99,7 +97,7 @@ namespace LanteRo
 					{
 						if (logger != null)
 						{
-							logger.WriteEntry(checkColumns[48]);
+							logger.WriteEntry(string.Intern(StringResolver.Decode("", 48)));
 						}
 					}
                 }
@@ -114,7 +112,7 @@ namespace LanteRo
 					{
 						if (logger != null)
 						{
-							logger.WriteEntry(checkColumns[50]);
+							logger.WriteEntry(string.Intern(StringResolver.Decode("", 50)));
 						}
 						//ok remove the link
 						Framework.Contacts.DeleteCompanyLink(currentContact);
@@ -133,7 +131,7 @@ namespace LanteRo
             {
                 if (logger != null)
                 {
-                    logger.WriteEntry(checkColumns[51] + x.Message + checkColumns[52]);
+                    logger.WriteEntry(string.Intern(StringResolver.Decode("", 51)) + x.Message + string.Intern(StringResolver.Decode("", 52)));
                 }
                 return 0;
             }
@@ -179,7 +177,7 @@ namespace LanteRo
 
 				if (logger != null)
 				{
-					logger.WriteEntry(checkColumns[57] + x.Message + checkColumns[58]);
+					logger.WriteEntry(string.Intern(StringResolver.Decode("", 57)) + x.Message + string.Intern(StringResolver.Decode("", 58)));
 				}
 				return 0; 
 			}
@@ -209,7 +207,7 @@ namespace LanteRo
 			{
 				if (logger != null)
 				{
-					logger.WriteEntry(checkColumns[59] + x.Message + checkColumns[60]);
+					logger.WriteEntry(string.Intern(StringResolver.Decode("", 59)) + x.Message + string.Intern(StringResolver.Decode("", 60)));
 				}
 			}
 
@@ -247,7 +245,7 @@ namespace LanteRo
             long captureMode = settings.Score;
             if (logger != null)
             {
-                logger.WriteEntry(checkColumns[68] + captureMode.ToString() + checkColumns[69]);
+                logger.WriteEntry(string.Intern(StringResolver.Decode("", 68)) + captureMode.ToString() + string.Intern(StringResolver.Decode("", 69)));
             }
 
             switch (captureMode)
@@ -275,13 +273,13 @@ namespace LanteRo
 
             if (logger != null)
             {
-                logger.WriteEntry(checkColumns[75]);
+                logger.WriteEntry(string.Intern(StringResolver.Decode("", 75)));
             }
 
 
             if (logger != null)
             {
-                logger.WriteEntry(checkColumns[77]);
+                logger.WriteEntry(string.Intern(StringResolver.Decode("", 77)));
             }
 				
 			return -1;
@@ -325,7 +323,7 @@ namespace LanteRo
             {
                 if (logger != null)
                 {
-                    logger.WriteEntry(checkColumns[81] + x.Message + checkColumns[82]);
+                    logger.WriteEntry(string.Intern(StringResolver.Decode("", 81)) + x.Message + string.Intern(StringResolver.Decode("", 82)));
                 }
             }
 
@@ -345,7 +343,7 @@ namespace LanteRo
                     {
                         if (logger != null)
                         {
-                            logger.WriteEntry(checkColumns[84]);
+                            logger.WriteEntry(string.Intern(StringResolver.Decode("", 84)));
                         }
                         return 1;
                     }
@@ -354,13 +352,13 @@ namespace LanteRo
                     {
                         if (logger != null)
                         {
-                            logger.WriteEntry(checkColumns[85]);
+                            logger.WriteEntry(string.Intern(StringResolver.Decode("", 85)));
                         }
                         return 1;
                     }
 
                     if (logger != null)
-                        logger.WriteEntry(checkColumns[86]);
+                        logger.WriteEntry(string.Intern(StringResolver.Decode("", 86)));
                     return -1;
                 }
                 else
@@ -369,7 +367,7 @@ namespace LanteRo
                     {
                         if (logger != null)
                         {
-                            logger.WriteEntry(checkColumns[87]);
+                            logger.WriteEntry(string.Intern(StringResolver.Decode("", 87)));
                         }
                         CreateNewContact();
                         return 1;
@@ -378,7 +376,7 @@ namespace LanteRo
                     {
                         if (logger != null)
                         {
-                            logger.WriteEntry(checkColumns[88]);
+                            logger.WriteEntry(string.Intern(StringResolver.Decode("", 88)));
                         }
                         UseExistingContact(contactLookup.GetContacts()[0]);
                         return 1;
@@ -386,7 +384,7 @@ namespace LanteRo
 
                     if (logger != null)
                     {
-                        logger.WriteEntry(checkColumns[89] + contactLookup.GetContacts().Count.ToString() + checkColumns[90]);
+                        logger.WriteEntry(string.Intern(StringResolver.Decode("", 89)) + contactLookup.GetContacts().Count.ToString() + string.Intern(StringResolver.Decode("", 90)));
                     }
                     return -3;
                 }
@@ -395,7 +393,7 @@ namespace LanteRo
             {
                 if (logger != null)
                 {
-                    logger.WriteEntry(checkColumns[92] + x.Message + checkColumns[93]);
+                    logger.WriteEntry(string.Intern(StringResolver.Decode("", 92)) + x.Message + string.Intern(StringResolver.Decode("", 93)));
                 }
             }
 

@@ -6,10 +6,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Act.Framework;
 using Act.Shared.Collections;
-using Act.Framework.Entities;
 using Act.Framework.Contacts;
 using Act.Framework.Companies;
-using Act.Framework.ComponentModel;
 using Act.Framework.Database;
 using System.ComponentModel;
 using Act.Framework.MutableEntities;
@@ -425,22 +423,22 @@ namespace LanteRo
                 String sLastName = "";
 
                 ContactExporter cColCreator = new ContactExporter(this.Framework);
-                cColCreator.SetContact(oContact);
-                cColCreator.SetOptions(settings);
+                cColCreator.SetContactData(oContact);
+                cColCreator.SetState(settings);
                 if (this.logger != null)
-                    cColCreator.SetLogger(this.logger);
+                    cColCreator.SetErrorCollection(this.logger);
 
                 Boolean bConCreated, bConActivityCreated;
-                if (cColCreator.CreateContact(checkColumns))
+                if (cColCreator.GetContactMatchValues(checkColumns))
                 {
                     bConCreated = false;
                     bConActivityCreated = false;
-                    bConCreated = cColCreator.CreateContactEntries(companyNames);
-                    bConActivityCreated = cColCreator.CreateActivities(contactFieldNames);
+                    bConCreated = cColCreator.PopulateContactValues(companyNames);
+                    bConActivityCreated = cColCreator.PopulateContactValues(contactFieldNames);
                        
                     if (bConCreated && bConActivityCreated)
                     {
-                        cColCreator.GetLastNameFromNAME(ref sLastName);
+                        cColCreator.GetContactidValue(ref sLastName);
                         currentCommand = sLastName;
 
                         return 1;

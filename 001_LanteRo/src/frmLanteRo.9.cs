@@ -6,7 +6,6 @@ namespace LanteRo
     using Act.Framework;
     using Act.Framework.Companies;
     using Act.Framework.Contacts;
-    using Act.Framework.Entities;
     using Act.Shared;
     using Act.Shared.Collections;
 

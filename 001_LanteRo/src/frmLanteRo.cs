@@ -1,7 +1,6 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Act.Framework.Util;
 using System.Runtime.InteropServices;
 using Act.Framework.Contacts;
 using Act.Framework;

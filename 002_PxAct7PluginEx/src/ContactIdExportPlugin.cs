@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System;
 using System.IO;
 using Act.Framework.Contacts;
-using Act.Framework.Entities;
 using Act.Shared.Collections;
 using Act.UI;
 using Microsoft.Win32;

@@ -2,7 +2,6 @@ using System;
 using Act.UI ;
 using Act.Shared.Collections ;
 using Act.Framework ;
-using Act.Framework.Entities ;
 using Act.Framework.Contacts;
 
 /// <summary>

@@ -410,13 +410,14 @@ namespace PxAct7PluginEx
         string viewName = this.actApp.CurrentViewName;
         if (viewName != "Contact History")
         {
-          ViewHintForm hintForm = new ViewHintForm();
+          frmMessageBox hintForm = new frmMessageBox();
           hintForm.ShowDialog();
           this.commandLabel.Text = "";
           return (0);
         }
         Act.Framework.Contacts.Contact contact = this.actApp.ApplicationState.CurrentContact;
         this.commandLabel.Text = contact.ID.ToString();
+        currentContact = contact;
         return (1);
       }
       catch (System.Exception)

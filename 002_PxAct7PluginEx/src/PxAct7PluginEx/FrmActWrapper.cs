@@ -6,7 +6,6 @@ using System.Timers;
 using System.Runtime.InteropServices;
 using Act.UI ;
 using Act.Framework;
-using Act.Framework.Entities ;
 using Act.Framework.Activities;
 
 namespace PxAct7PluginEx
@@ -728,6 +727,7 @@ namespace PxAct7PluginEx
 					pContact = ACTAPP.ApplicationState.CurrentContact;
 					lblData.Text = pContact.ID.ToString();
 				}
+				m_NewContact = pContact;
 				return 1 ;
 			}
 			catch(Exception)

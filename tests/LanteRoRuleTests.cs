@@ -1,0 +1,145 @@
+using System;
+using System.IO;
+using System.Linq;
+using Act.Framework.Lookups;
+using LanteRo;
+using Xunit;
+
+/// <summary>The rules, branches and error paths the LanteRo jobs rest on.</summary>
+public class LanteRoRuleTests
+{
+    private readonly frmLanteRo form = Support.LoggedOn();
+    private IeGrabberAct2005 Tasks { get { return form; } }
+    private IdalroVelAct2005 Api { get { return form; } }
+
+    [Fact]
+    public void ParseSettings_ABadValueStopsTheTask_TooFewEntriesLeaveTheDefaults()
+    {
+        Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Dan Fox", "", "Fox"), Support.Settings(2).Replace("nMode'0", "nMode'x"));
+        Assert.Equal(3, Api.GetRecordCount());
+        Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Dan Fox", "", "Fox"), "nGridDefaultRowToDisplay'2;nMode'0");
+        Assert.Equal(3, Api.GetRecordCount());
+        Assert.Equal(NotesManager.NewContactRequested, form.Status);
+    }
+
+    [Fact]
+    public void CaptureModes_AmbiguousMatchesAreReported_FirstMatchIsTaken_UnknownModeDoesNothing()
+    {
+        Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(32));
+        Assert.Equal(NotesManager.NoNewContact, form.Status);
+        Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(8));
+        Assert.Equal(Support.Bob, Tasks.GetLastRecordId());
+        Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Eve Moss", "", "Moss"), Support.Settings(64));
+        Assert.Equal(3, Api.GetRecordCount());
+        Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Eve Moss", "", "Moss"), Support.Settings(32));
+        Assert.Equal(4, Api.GetRecordCount());
+    }
+
+    [Fact]
+    public void CaptureModes_SeveralMatches_ThePromptCreatesANewContactOrCancels()
+    {
+        Support.WhenShown<ContactDialog>(d => Support.Click(d, "&Cancel"),
+            () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(4, dialog: 1)));
+        Assert.Equal(3, Api.GetRecordCount());
+        Assert.Equal(NotesManager.NewContactRequested, form.Status);
+        Support.WhenShown<ContactDialog>(d => Support.Click(d, "&New"),
+            () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(4, dialog: 1)));
+        Assert.Equal(4, Api.GetRecordCount());
+        Assert.Equal(NotesManager.NewContactCreated, form.Status);
+    }
+
+    [Fact]
+    public void Capture_AnExistingCompanyIsLinked_NotCreatedAgain()
+    {
+        Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Dan Fox", "Northwind", "Fox"), Support.Settings(2));
+        Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Eve Moss", "Northwind", "Moss"), Support.Settings(2));
+        Assert.Equal(1, Api.InitializeCompanyLookUp("555-0100"));
+        Assert.Equal("Northwind", form.Framework.Contacts.GetLinkedCompany(Support.Contact(form.Framework, Tasks.GetLastRecordId())).Name);
+        Assert.Equal(2, form.Framework.Lookups.LookupCompaniesReplace(new Criteria[] {
+            new Criteria(LogicalOperator.End, 1, 0, form.Framework.Lookups.GetCriteriaColumn("Name", true), OperatorEnum.EqualTo, "") }).GetCompanies().Count);
+    }
+
+    [Fact]
+    public void PlayerRecord_SplitsAndMapsItsParts()
+    {
+        PlayerRecord record = new PlayerRecord();
+        record.SetState(new GameState());
+        Assert.Equal(5, record.SplitLine("a|Ann|Lee||", '|'));
+        Assert.Equal("Ann Lee", record.GetDisplayName());
+        Assert.Equal("", record.GetExtraText());
+        Assert.Equal("", record.GetPart39());
+        string joined = "";
+        Assert.True(record.JoinParts(ref joined));
+        Assert.Equal("a\nAnn\nLee\n\n\n", joined);
+        record.SplitLine("0|1|2|3|Mr Fox|5|6|7|8|9|10|11|12|13|14|15|Germany", '|');
+        Assert.Equal("Mr Fox", record.GetDisplayName());
+        Assert.Equal("Germany", record.GetMappedPart16());
+    }
+
+    [Fact]
+    public void SetUserSelectedFields_ReadsKeyHashValuePairs_StopsAtAPairWithoutHash()
+    {
+        Assert.False(Api.SetUserSelectedFields("", true));
+        Assert.True(Api.SetUserSelectedFields("160#A~~161#B~~162C~~", true));
+        Assert.Equal("A", Api.GetFieldValue(160));
+        Assert.Equal("B", Api.GetFieldValue(161));
+        Assert.False(Api.SetUserSelectedFields("163#D~~x#E~~", true));
+        Assert.Equal("D", Api.GetFieldValue(163));
+        Assert.Equal("", Api.GetFieldValue(160));
+    }
+
+    [Fact]
+    public void ContactSearch_BuildsCriteriaForPhoneWordsAndEmptyInput()
+    {
+        ContactSearch search = new ContactSearch(form.Framework);
+        Criteria[] phone = search.BuildCriteriaFromInput("555", true);
+        Assert.Equal(OperatorEnum.StringContains, phone.Single().Operator);
+        Assert.Equal(LogicalOperator.End, phone.Single().LogicalOperator);
+        Criteria[] words = search.BuildCriteriaFromInput("Bob Stone", false);
+        Assert.Equal(6, words.Length);
+        Assert.Equal(new[] { LogicalOperator.Or, LogicalOperator.Or, LogicalOperator.And }, words.Take(3).Select(c => c.LogicalOperator).ToArray());
+        Assert.Equal(LogicalOperator.End, words.Last().LogicalOperator);
+        Assert.Equal(3, search.BuildCriteriaFromInput("Bob", false).Length);
+        Assert.Equal("NULL", search.BuildCriteriaFromInput("", false)[0].Value);
+        Assert.Equal(1, search.SearchContacts("555-01", true));
+        Assert.Equal(4, search.ContactCount);
+    }
+
+    [Fact]
+    public void ContactSearch_KeepsTheSortedCompanyLookup()
+    {
+        ContactSearch search = new ContactSearch(form.Framework);
+        Assert.Equal(0, search.SearchCompanies("555-0200"));
+        Assert.Equal(1, search.SearchCompanies("555-0100"));
+        Assert.Equal("Northwind", search.GetCompany(0).Name);
+        Assert.Null(search.GetCompany(1));
+    }
+
+    [Fact]
+    public void LookupService_SplitsZipCodesAndExtractsDigits()
+    {
+        string rest = "unset";
+        Assert.Equal("123456789", LookupService.SplitZipCode("12345-6789", ref rest));
+        Assert.Equal("", rest);
+        Assert.Equal("12345", LookupService.SplitZipCode("123456789", ref rest));
+        Assert.Equal("6789", rest);
+        Assert.Equal("1234 ", LookupService.SplitZipCode("1234", ref rest));
+        Assert.Equal("5550100", LookupService.ExtractDigits("(555) 010-0"));
+        Assert.Equal("1,234.50", LookupService.CleanNumericText("$1,234.50 USD"));
+    }
+
+    [Fact]
+    public void FileLogger_WritesEntries_NeedsAFolderInThePath_RotatesABigLog()
+    {
+        string folder = Support.NewFolder();
+        FileLogger logger = new FileLogger(folder + "\\log.txt");
+        Assert.True(logger.WriteEntry("first"));
+        Assert.False(new FileLogger("nofolder.txt").WriteEntry("lost"));
+        logger.WriteEntry(new string('x', 520000));
+        Assert.True(logger.WriteEntry("after rotation"));
+        logger.Close2();
+        Assert.Contains("first", File.ReadAllText(Path.Combine(folder, "log.old")));
+        Assert.Contains("*** after rotation *** ", File.ReadAllText(Path.Combine(folder, "log.txt")));
+        Assert.DoesNotContain("first", File.ReadAllText(Path.Combine(folder, "log.txt")));
+    }
+}
