@@ -49,6 +49,14 @@ public class LanteRoRuleTests
     }
 
     [Fact]
+    public void CaptureModes_SeveralMatches_TheBrowserTakesTheContactShown()
+    {
+        Support.WhenShown<ContactBrowserForm>(b => { Support.Click(b, "->"); Support.Click(b, "Ok"); },
+            () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(4, dialog: 0)));
+        Assert.Equal(Support.Carla, Tasks.GetLastRecordId());
+    }
+
+    [Fact]
     public void Capture_AnExistingCompanyIsLinked_NotCreatedAgain()
     {
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Dan Fox", "Northwind", "Fox"), Support.Settings(2));
