@@ -68,6 +68,28 @@ public class LanteRoRuleTests
     }
 
     [Fact]
+    public void Differences_EachFormListsTheOldAndNewValue_SkipsUnusableNewValues()
+    {
+        string[] parts = Support.Capture("Ann Lee", "", "Lee").Split('|');
+        parts[7] = "ann@new.example";
+        parts[8] = "admin@mailhost.example";
+        Tasks.StartProcessingJALVIVIKMessage(string.Join("|", parts), Support.Settings(4));
+        PlayerRecord old = new PlayerRecord();
+        old.SetState(new GameState());
+        old.SplitLine("|||||||ann@old.example|old@example", '|');
+        string compared = "", appended = "", changed = "";
+        Assert.True(Api.CompareRecords(ref compared, old));
+        Assert.True(Api.AppendDifferences(ref appended, old));
+        Assert.True(Api.AppendChanges(ref changed, old));
+        foreach (string text in new[] { compared, appended, changed })
+        {
+            Assert.StartsWith("ann@old.exampleann@new.example", text);
+            Assert.DoesNotContain("@mailhost", text);
+            Assert.DoesNotContain("old@example", text);
+        }
+    }
+
+    [Fact]
     public void PlayerRecord_SplitsAndMapsItsParts()
     {
         PlayerRecord record = new PlayerRecord();
