@@ -54,7 +54,7 @@ namespace Act.Framework.MutableEntities
             ID = id;
         }
 
-        public object this[string name]
+        internal object this[string name]
         {
             get
             {
@@ -181,13 +181,13 @@ namespace Act.Framework.Contacts
                 : items.OrderBy(key, StringComparer.CurrentCultureIgnoreCase)).ToList();
         }
 
-        public void Remove(T item)
+        internal void Remove(T item)
         {
             if (items.Remove(item) && RemoveComplete != null)
                 RemoveComplete(this, new DataListChangeEventArgs(item));
         }
 
-        public void Replace(IEnumerable<T> contents)
+        internal void Replace(IEnumerable<T> contents)
         {
             items = new List<T>(contents);
         }

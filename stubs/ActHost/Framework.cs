@@ -47,7 +47,7 @@ namespace Act.Framework
     {
         public ActDatabase ActDatabase;
         public string CurrentDatabase = "";
-        public string UserName = "";
+        internal string UserName = "";
         public ContactManager Contacts;
         public CompanyManager Companies;
         public LookupManager Lookups;

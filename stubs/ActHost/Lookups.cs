@@ -36,15 +36,15 @@ namespace Act.Framework.Lookups
 
     public class CriteriaColumn
     {
-        public MutableEntityFieldDescriptor Field;
+        internal MutableEntityFieldDescriptor Field;
     }
 
     public class Criteria
     {
         public LogicalOperator LogicalOperator;
-        public int NotFlag;
-        public int SpaceFlag;
-        public CriteriaColumn Column;
+        internal int NotFlag;
+        internal int SpaceFlag;
+        internal CriteriaColumn Column;
         public OperatorEnum Operator;
         public object Value;
 

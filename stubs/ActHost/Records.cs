@@ -266,7 +266,7 @@ namespace Act.Framework.Activities
             return activity;
         }
 
-        public void DeleteActivity(Activity activity)
+        internal void DeleteActivity(Activity activity)
         {
             Items.Remove(activity);
         }
@@ -278,8 +278,8 @@ namespace Act.Framework.Phones
     public class Country
     {
         public string Name;
-        public int Code;
-        public string MaskText;
+        internal int Code;
+        internal string MaskText;
     }
 
     public class Mask
