@@ -9,12 +9,8 @@ using Microsoft.Win32;
 using Xunit;
 
 /// <summary>One test a job of LanteRo (L1-L13), through its two interfaces as the outside tool calls it.</summary>
-public class LanteRoJobTests
+public class LanteRoJobTests : LanteRoTest
 {
-    private readonly frmLanteRo form = Support.LoggedOn();
-    private IdalroVelAct2005 Api { get { return form; } }
-    private IeGrabberAct2005 Tasks { get { return form; } }
-
     [Fact]
     public void L1_WritesTheLogFile()
     {

@@ -6,12 +6,8 @@ using LanteRo;
 using Xunit;
 
 /// <summary>The rules, branches and error paths the LanteRo jobs rest on.</summary>
-public class LanteRoRuleTests
+public class LanteRoRuleTests : LanteRoTest
 {
-    private readonly frmLanteRo form = Support.LoggedOn();
-    private IeGrabberAct2005 Tasks { get { return form; } }
-    private IdalroVelAct2005 Api { get { return form; } }
-
     [Fact]
     public void ParseSettings_ABadValueStopsTheTask_TooFewEntriesLeaveTheDefaults()
     {

@@ -109,6 +109,14 @@ static class Support
     }
 }
 
+/// <summary>frmLanteRo logged on to a fresh copy of the sample, seen through its two interfaces.</summary>
+public abstract class LanteRoTest
+{
+    protected readonly frmLanteRo form = Support.LoggedOn();
+    protected IdalroVelAct2005 Api { get { return form; } }
+    protected IeGrabberAct2005 Tasks { get { return form; } }
+}
+
 /// <summary>An import plug-in that schedules one call with the contact it is given.</summary>
 public class CallScheduler : IImportPlugin
 {
