@@ -19,6 +19,8 @@ namespace LanteRo
 		private int CaptureNewContact()
 		{
 			int nResult = DispatchByMode();
+			if (nResult == 1 && currentContact == null)
+				nResult = -3;
 			if (nResult == 1)
 			{
 				LinkCompanyToContact();

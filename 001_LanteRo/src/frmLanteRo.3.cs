@@ -431,12 +431,6 @@ namespace LanteRo
             bool bFilled = false;
             bFilled = sEASyIP.GetCompanyMatchValues(activityTitles, ref sText, oCompany);
 
-            if (bFilled)
-            {
-                oIAECompany = sEASyIP.GetValuesCollection();
-                oIAECompany.JoinParts(ref sText);
-            }
-
         oCompany = null;
         sEASyIP = null;
 	    oIAECompany = null;
