@@ -40,18 +40,10 @@ namespace LanteRo
 
 			foreach (string sFile in Directory.GetFiles(sFolder, "*.dll"))
 			{
-				try
+				foreach (Type type in Assembly.LoadFrom(sFile).GetExportedTypes())
 				{
-					foreach (Type type in Assembly.LoadFrom(sFile).GetExportedTypes())
-					{
-						if (typeof(IImportPlugin).IsAssignableFrom(type) && !type.IsAbstract)
-							plugins.Add((IImportPlugin)Activator.CreateInstance(type));
-					}
-				}
-				catch (Exception e)
-				{
-					if (logger != null)
-						logger.WriteEntry("Plugin " + sFile + " not loaded: " + e.Message);
+					if (typeof(IImportPlugin).IsAssignableFrom(type) && !type.IsAbstract)
+						plugins.Add((IImportPlugin)Activator.CreateInstance(type));
 				}
 			}
 			return true;

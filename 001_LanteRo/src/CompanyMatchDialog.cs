@@ -48,7 +48,6 @@ namespace LanteRo
 
 		public string HeaderText
 		{
-			get { return headerLabel.Text; }
 			set { headerLabel.Text = value; }
 		}
 

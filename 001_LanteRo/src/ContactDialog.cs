@@ -42,7 +42,6 @@ namespace LanteRo
 
 		public string Caption
 		{
-			get { return this.Text; }
 			set { this.Text = value; }
 		}
 
@@ -53,17 +52,13 @@ namespace LanteRo
 
 		public bool AllowSelect
 		{
-			get { return selectButton.Enabled; }
 			set { selectButton.Enabled = value; }
 		}
 
 		private void SelectButton_Click(object sender, EventArgs e)
 		{
-			if (AllowSelect)
-			{
-				ResultCode = (int)AppConstants.AddContact;
-				Close();
-			}
+			ResultCode = (int)AppConstants.AddContact;
+			Close();
 		}
 
 		private void NewButton_Click(object sender, EventArgs e)

@@ -140,7 +140,6 @@ namespace Act.UI
         public UILookupManager UILookupManager;
         public UIActivityManager UIActivityManager;
         public bool Activated;
-        public int Refreshes;
         /// <summary>What the host's user answers the next dialog; OK unless set.</summary>
         public DialogResult NextAnswer = DialogResult.OK;
 
@@ -201,12 +200,10 @@ namespace Act.UI
 
         public void Refresh()
         {
-            Refreshes++;
         }
 
         public void RefreshLoadedViews()
         {
-            Refreshes++;
         }
 
         public void BringToFront()
