@@ -1,6 +1,7 @@
 // Plays the outside tool's part: creates frmLanteRo and calls it through its two automation
 // interfaces by name, one call a line from standard input: the method name, then its arguments,
-// tab-separated. Each return value (and each ref argument after the call) is printed.
+// tab-separated. Each return value (and each ref argument after the call) is printed; a call that
+// fails prints its error, and the next line is read.
 using System;
 using System.Linq;
 using System.Reflection;
@@ -26,9 +27,21 @@ class Program
                 continue;
             }
             ParameterInfo[] parameters = method.GetParameters();
-            object[] args = parameters.Select((p, i) => Convert.ChangeType(i + 1 < parts.Length ? parts[i + 1] : "",
-                p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType)).ToArray();
-            object result = method.Invoke(form, args);
+            object[] args;
+            object result;
+            try
+            {
+                // A left-out argument takes its parameter type's default.
+                args = parameters.Select((p, i) => Argument(i + 1 < parts.Length ? parts[i + 1] : null,
+                    p.ParameterType.IsByRef ? p.ParameterType.GetElementType() : p.ParameterType)).ToArray();
+                result = method.Invoke(form, args);
+            }
+            catch (Exception e)
+            {
+                // The outside tool gets the call's error back and goes on.
+                Console.WriteLine(parts[0] + ": " + (e is TargetInvocationException ? e.InnerException.Message : e.Message));
+                continue;
+            }
             Console.WriteLine(parts[0] + " => " + (method.ReturnType == typeof(void) ? "(done)" : Convert.ToString(result)));
             for (int i = 0; i < parameters.Length; i++)
             {
@@ -36,5 +49,12 @@ class Program
                     Console.WriteLine("  " + parameters[i].Name + " = " + args[i]);
             }
         }
+    }
+
+    static object Argument(string text, Type type)
+    {
+        if (text == null)
+            return type.IsValueType ? Activator.CreateInstance(type) : (type == typeof(string) ? "" : null);
+        return Convert.ChangeType(text, type);
     }
 }
