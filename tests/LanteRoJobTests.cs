@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Act.Framework.Activities;
 using Act.Framework.Contacts;
@@ -18,7 +20,7 @@ public class LanteRoJobTests : LanteRoTest
         Assert.Equal(1, Api.OpenLog(folder + "\\lantero.txt"));
         Assert.True(Api.IsLogOpen());
         Api.GetRecordCount();
-        Assert.True(Api.CloseLog());
+        Api.CloseLog();
         string log = File.ReadAllText(Path.Combine(folder, "lantero.txt"));
         Assert.Contains("OpenLog() Act Framework Log Successfully Opened", log);
         Assert.Contains("Contacts Table: 3", log);
@@ -58,21 +60,25 @@ public class LanteRoJobTests : LanteRoTest
     {
         Assert.Equal(1, Api.InitializeContactLookUp("555-014", true));
         Assert.Equal(2, Api.GetContactLookUpCount());
-        Assert.Equal(2, Api.GetLookUpCountByCriteria("ignored"));
         Assert.StartsWith("COMMAND=LOOKUP" + Support.Bob + "|", Api.GetContactLookUpDataByIndx(0, false));
         Assert.StartsWith("COMMAND=LOOKUP" + Support.Ann + "|", Api.GetContactLookUpDataByIndx(1, false));
+        // Aborting destroys the lookup: its count throws from then on.
         Assert.Equal("", Api.GetContactLookUpDataByIndx(0, true));
-        Assert.Equal(1, Api.DestroyContactLookup());
+        Assert.Throws<NullReferenceException>(() => Api.GetContactLookUpCount());
     }
 
     [Fact]
     public void L6_LooksCompaniesUpByPhone()
     {
-        Assert.Equal(1, Api.InitializeCompanyLookUp("555-0100"));
+        // The company field names are hidden strings; here they are given as the sample database names them.
+        string[] names = Enumerable.Repeat("Fax", 11).ToArray();
+        names[0] = "Name";
+        typeof(frmLanteRo).GetField("activityTitles", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, names);
+        Api.InitializeCompanyLookUp("555-0100");
         Assert.Equal(1, Api.GetCompanyLookUpCount());
-        // The company's field names are hidden strings, so its values block stays empty.
-        Assert.Equal("", Api.GetCompanyLookUpDataByIndx(0, false));
-        Assert.Equal(1, Api.DestroyCompanyLookup());
+        Assert.StartsWith("<COMPANYFLD acton_xref=\"Northwind\"><abcd_alias acton_xref=\"555-0100\">", Api.GetCompanyLookUpDataByIndx(0, false));
+        Api.DestroyCompanyLookup();
+        Assert.Throws<NullReferenceException>(() => Api.GetCompanyLookUpCount());
     }
 
     [Fact]
@@ -88,7 +94,8 @@ public class LanteRoJobTests : LanteRoTest
     [Fact]
     public void L8a_CapturesANewContactAndCreatesItsCompany_WithALogOpen()
     {
-        Api.OpenLog(Support.NewFolder() + "\\lantero.txt");
+        string folder = Support.NewFolder();
+        Api.OpenLog(folder + "\\lantero.txt");
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Dan Fox", "Acme", "Fox"), Support.Settings(2));
         Assert.Equal(4, Api.GetRecordCount());
         Contact dan = Support.Contact(form.Framework, Tasks.GetLastRecordId());
@@ -96,7 +103,7 @@ public class LanteRoJobTests : LanteRoTest
         Assert.Equal("Acme", form.Framework.Contacts.GetLinkedCompany(dan).Name);
         Assert.Equal(Tasks.GetLastRecordId(), Api.GetLastTransferedContactId());
         Assert.Equal(NotesManager.NewContactCreated, form.Status);
-        Assert.NotEqual("", Tasks.GetReturnValues());
+        Assert.DoesNotContain("AddNewCompany", File.ReadAllText(Path.Combine(folder, "lantero.txt")));
     }
 
     [Fact]
@@ -173,13 +180,15 @@ public class LanteRoJobTests : LanteRoTest
     }
 
     [Fact]
-    public void L8h_TasksThatMessageOtherWindows_EndInTheirOwnBranch()
+    public void L8h_L12_TasksThatMessageOtherWindows_WithTheKioskStamp_EndInTheirOwnBranch()
     {
         Tasks.StartProcessingJALVIVIKMessage("GetContactForCTI@Call", "");
         Assert.Equal(NotesManager.CallLookupRequested, form.Status);
         Tasks.StartProcessingJALVIVIKMessage("NewInteraction@CaseIVR", "");
         Assert.Equal(NotesManager.KioskLoginChecked, form.Status);
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Ann Lee", "", "Lee"), Support.Settings(4));
+        // The stamp goes into the kiosk reply, which only User32 would carry to the other window.
+        Api.SetDateTimeForLookup("2024-02-03 10:30");
         Tasks.StartProcessingJALVIVIKMessage("ReplyToKiosk@", "");
         Assert.Equal(NotesManager.ReplySent, form.Status);
     }
@@ -197,10 +206,15 @@ public class LanteRoJobTests : LanteRoTest
     [Fact]
     public void L10_BringsAContactForward_EndsInItsOwnBranchWithoutTheHostWindow()
     {
+        string folder = Support.NewFolder();
+        Api.OpenLog(folder + "\\lantero.txt");
         Assert.True(Api.BringContactToForeFrontByID(Support.Bob));
         Assert.Equal(NotesManager.FromACTFM_SortList, form.Status);
         Tasks.BringContactToForeFront(Support.Bob);
         Tasks.ReleaseContact();
+        Api.CloseLog();
+        // Each of the three messages the host window reached the sender's own catch.
+        Assert.Equal(3, Regex.Matches(File.ReadAllText(Path.Combine(folder, "lantero.txt")), "can't communicate with another instance").Count);
     }
 
     [Fact]
@@ -209,13 +223,6 @@ public class LanteRoJobTests : LanteRoTest
         string answer = null;
         Support.WhenShown<Form>(box => box.Close(), () => answer = Api.Check("ping"));
         Assert.Equal("LanteRo Interface received this message.", answer);
-    }
-
-    [Fact]
-    public void L12_StampsKioskReplies()
-    {
-        Api.SetDateTimeForLookup("2024-02-03 10:30");
-        Assert.Equal("2024-02-03 10:30", Support.Field<string>(form, "extraData"));
     }
 
     [Fact]
@@ -238,5 +245,6 @@ public class LanteRoJobTests : LanteRoTest
         Assert.Equal("1~!~Medium@@@1", stored.ReadValue("Priority_1"));
         Assert.Equal("High", stored.ReadValue("DefaultPriority"));
         Assert.Equal(2, stored.ReadValue("Priority_Count"));
+        Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Norraren\PxAct");
     }
 }

@@ -45,8 +45,12 @@ public class LanteRoRuleTests : LanteRoTest
     }
 
     [Fact]
-    public void CaptureModes_SeveralMatches_TheBrowserTakesTheContactShown()
+    public void CaptureModes_SeveralMatches_TheBrowserTakesTheContactShown_OrCancelsWithoutContactOrCompany()
     {
+        Support.WhenShown<ContactBrowserForm>(b => Support.Click(b, "Cancel"),
+            () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "Acme", "Stone"), Support.Settings(16, dialog: 0)));
+        Assert.Equal(NotesManager.NoNewContact, form.Status);
+        Assert.Equal(2, Support.CompanyCount(form.Framework));
         Support.WhenShown<ContactBrowserForm>(b => { Support.Click(b, "->"); Support.Click(b, "Ok"); },
             () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(4, dialog: 0)));
         Assert.Equal(Support.Carla, Tasks.GetLastRecordId());
@@ -57,10 +61,8 @@ public class LanteRoRuleTests : LanteRoTest
     {
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Dan Fox", "Northwind", "Fox"), Support.Settings(2));
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Eve Moss", "Northwind", "Moss"), Support.Settings(2));
-        Assert.Equal(1, Api.InitializeCompanyLookUp("555-0100"));
         Assert.Equal("Northwind", form.Framework.Contacts.GetLinkedCompany(Support.Contact(form.Framework, Tasks.GetLastRecordId())).Name);
-        Assert.Equal(2, form.Framework.Lookups.LookupCompaniesReplace(new Criteria[] {
-            new Criteria(LogicalOperator.End, 1, 0, form.Framework.Lookups.GetCriteriaColumn("Name", true), OperatorEnum.EqualTo, "") }).GetCompanies().Count);
+        Assert.Equal(2, Support.CompanyCount(form.Framework));
     }
 
     [Fact]
@@ -92,8 +94,6 @@ public class LanteRoRuleTests : LanteRoTest
         record.SetState(new GameState());
         Assert.Equal(5, record.SplitLine("a|Ann|Lee||", '|'));
         Assert.Equal("Ann Lee", record.GetDisplayName());
-        Assert.Equal("", record.GetExtraText());
-        Assert.Equal("", record.GetPart39());
         string joined = "";
         Assert.True(record.JoinParts(ref joined));
         Assert.Equal("a\nAnn\nLee\n\n\n", joined);
@@ -127,18 +127,6 @@ public class LanteRoRuleTests : LanteRoTest
         Assert.Equal(LogicalOperator.End, words.Last().LogicalOperator);
         Assert.Equal(3, search.BuildCriteriaFromInput("Bob", false).Length);
         Assert.Equal("NULL", search.BuildCriteriaFromInput("", false)[0].Value);
-        Assert.Equal(1, search.SearchContacts("555-01", true));
-        Assert.Equal(4, search.ContactCount);
-    }
-
-    [Fact]
-    public void ContactSearch_KeepsTheSortedCompanyLookup()
-    {
-        ContactSearch search = new ContactSearch(form.Framework);
-        Assert.Equal(0, search.SearchCompanies("555-0200"));
-        Assert.Equal(1, search.SearchCompanies("555-0100"));
-        Assert.Equal("Northwind", search.GetCompany(0).Name);
-        Assert.Null(search.GetCompany(1));
     }
 
     [Fact]

@@ -11,7 +11,7 @@ using PxAct7PluginEx;
 using Xunit;
 
 /// <summary>The plug-ins (P1-P4), loaded by the host stand-in through OnLoad, driven through their hidden forms.</summary>
-public class PluginTests
+public class PluginTests : IDisposable
 {
     private readonly ActApplication app = new ActApplication(new ActFramework());
     private readonly string workDir = Support.NewFolder();
@@ -23,6 +23,13 @@ public class PluginTests
             key.SetValue("WorkDir", workDir);
         using (RegistryKey key = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Dormerel\p3 Express\Settings"))
             key.SetValue("PipelinerExpressDataFolder", workDir);
+    }
+
+    public void Dispose()
+    {
+        Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\dalroVel\Act8", false);
+        Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Dormerel\p3 Express\Settings", false);
+        Support.RemoveFolders();
     }
 
     private Contact Contact(string id)
@@ -98,7 +105,10 @@ public class PluginTests
         Assert.Equal("Carla Stone", app.ApplicationState.CurrentContact.FullName);
         Support.Send(wrapper, "SHOWCONTACTWITHOUTREFRESH|" + Support.Bob + "|0");
         Assert.Equal(3, app.ApplicationState.CurrentContactList.Count);
+        // The activity's dialog opens: it takes the user's answer.
+        app.NextAnswer = DialogResult.Cancel;
         Support.Send(wrapper, "SHOWACTIVITY|" + Support.Call);
+        Assert.Equal(DialogResult.OK, app.NextAnswer);
         Assert.Equal("1", Support.Send(wrapper, "CONFIRMACTIVITY|" + Support.Call));
         app.NextAnswer = DialogResult.Cancel;
         Assert.Equal("0", Support.Send(wrapper, "CONFIRMACTIVITY|" + Support.Call));
@@ -148,8 +158,14 @@ public class PluginTests
         Support.Send(form, "SHOWCONTACT|" + Support.Carla + "|0|");
         Assert.Equal("Carla Stone", app.ApplicationState.CurrentContact.FullName);
         Support.Send(form, "SHOWCONTACT|" + Support.Carla + "|1|2024-01-01");
+        Assert.Equal("Act.UI.IContactListView", app.CurrentViewName);
+        Assert.Empty(app.ApplicationState.CurrentContactList);
+        app.NextAnswer = DialogResult.Cancel;
         Support.Send(form, "SHOWACTIVITY|" + Support.Call);
+        Assert.Equal(DialogResult.OK, app.NextAnswer);
+        app.UIContactManager.ShowContact(Contact(Support.Carla));
         Support.Send(form, "EDITACTIVITY");
+        Assert.Equal("Call", app.ActFramework.Activities.GetActivities(Contact(Support.Carla)).Single().Type.Name);
         app.Activated = false;
         Support.Send(form, "ACTIVATEACT");
         Assert.True(app.Activated);

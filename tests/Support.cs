@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,6 +7,7 @@ using System.Windows.Forms;
 using Act.Framework;
 using Act.Framework.Activities;
 using Act.Framework.Contacts;
+using Act.Framework.Lookups;
 using LanteRo;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -25,11 +27,22 @@ static class Support
         return path;
     }
 
+    private static readonly List<string> folders = new List<string>();
+
     public static string NewFolder()
     {
         string folder = Path.Combine(Path.GetTempPath(), "lantero-" + Guid.NewGuid().ToString("N"));
         Directory.CreateDirectory(folder);
+        folders.Add(folder);
         return folder;
+    }
+
+    /// <summary>Removes the folders the test made.</summary>
+    public static void RemoveFolders()
+    {
+        foreach (string folder in folders)
+            Directory.Delete(folder, true);
+        folders.Clear();
     }
 
     public static frmLanteRo LoggedOn()
@@ -63,6 +76,13 @@ static class Support
     public static Contact Contact(ActFramework framework, string id)
     {
         return framework.Contacts.GetContactsByID(null, new Guid[] { new Guid(id) })[0];
+    }
+
+    /// <summary>All the companies of the database, through a lookup that every company passes.</summary>
+    public static int CompanyCount(ActFramework framework)
+    {
+        return framework.Lookups.LookupCompaniesReplace(new Criteria[] {
+            new Criteria(LogicalOperator.End, 1, 0, framework.Lookups.GetCriteriaColumn("Name", true), OperatorEnum.EqualTo, "") }).GetCompanies().Count;
     }
 
     public static T Field<T>(object owner, string name)
@@ -110,11 +130,17 @@ static class Support
 }
 
 /// <summary>frmLanteRo logged on to a fresh copy of the sample, seen through its two interfaces.</summary>
-public abstract class LanteRoTest
+public abstract class LanteRoTest : IDisposable
 {
     protected readonly frmLanteRo form = Support.LoggedOn();
     protected IdalroVelAct2005 Api { get { return form; } }
     protected IeGrabberAct2005 Tasks { get { return form; } }
+
+    public void Dispose()
+    {
+        Api.CloseLog();
+        Support.RemoveFolders();
+    }
 }
 
 /// <summary>An import plug-in that schedules one call with the contact it is given.</summary>
