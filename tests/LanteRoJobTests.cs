@@ -58,6 +58,7 @@ public class LanteRoJobTests : LanteRoTest
     [Fact]
     public void L5_LooksContactsUpByPhone_LastIndexIsTheUsersOwnRecord()
     {
+        Assert.Equal(0, Api.InitializeContactLookUp("555-999", true));
         Assert.Equal(1, Api.InitializeContactLookUp("555-014", true));
         Assert.Equal(2, Api.GetContactLookUpCount());
         Assert.StartsWith("COMMAND=LOOKUP" + Support.Bob + "|", Api.GetContactLookUpDataByIndx(0, false));
@@ -73,10 +74,14 @@ public class LanteRoJobTests : LanteRoTest
         // The company field names are hidden strings; here they are given as the sample database names them.
         string[] names = Enumerable.Repeat("Fax", 11).ToArray();
         names[0] = "Name";
+        names[10] = "CUSTOM_OK";
         typeof(frmLanteRo).GetField("activityTitles", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, names);
         Api.InitializeCompanyLookUp("555-0100");
         Assert.Equal(1, Api.GetCompanyLookUpCount());
-        Assert.StartsWith("<COMPANYFLD acton_xref=\"Northwind\"><abcd_alias acton_xref=\"555-0100\">", Api.GetCompanyLookUpDataByIndx(0, false));
+        string text = Api.GetCompanyLookUpDataByIndx(0, false);
+        Assert.StartsWith("<COMPANYFLD acton_xref=\"Northwind\"><abcd_alias acton_xref=\"555-0100\">", text);
+        // CUSTOM_OK, unset for this company, is left out and the fields after it still come.
+        Assert.EndsWith("<country acton_xref=\"555-0100\">", text);
         Api.DestroyCompanyLookup();
         Assert.Throws<NullReferenceException>(() => Api.GetCompanyLookUpCount());
     }
@@ -88,6 +93,7 @@ public class LanteRoJobTests : LanteRoTest
         Assert.True(Api.SetDisplayNamesforDefaultUserFields("150*Phone~~", true));
         Assert.Equal("TBL_CONTACT.TITLE", Api.GetFieldValue(151));
         Assert.Equal("Back Office Action", Api.GetFieldValue(1));
+        Assert.Equal("Sonda de El Salvador", Api.GetFieldValue(118));
         Assert.Equal("", Api.GetFieldValue(999));
     }
 
@@ -104,6 +110,14 @@ public class LanteRoJobTests : LanteRoTest
         Assert.Equal(Tasks.GetLastRecordId(), Api.GetLastTransferedContactId());
         Assert.Equal(NotesManager.NewContactCreated, form.Status);
         Assert.DoesNotContain("AddNewCompany", File.ReadAllText(Path.Combine(folder, "lantero.txt")));
+        // A user-mapped phone field of a contact whose country is given as a region code.
+        Api.SetUserSelectedFields("150#TBL_CONTACT.PHONE~~", true);
+        string[] parts = Support.Capture("Eve Moss", "", "Moss").Split('|');
+        Array.Resize(ref parts, 151);
+        parts[16] = "US";
+        parts[150] = "555-012-3456";
+        Tasks.StartProcessingJALVIVIKMessage(string.Join("|", parts), Support.Settings(2));
+        Assert.Equal("(555) 012-3456", Convert.ToString(Support.Contact(form.Framework, Tasks.GetLastRecordId()).Fields["Phonex_Phonenumber", true]));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.IO;
 using System.Linq;
 using Act.Framework.Lookups;
@@ -51,9 +52,15 @@ public class LanteRoRuleTests : LanteRoTest
             () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "Acme", "Stone"), Support.Settings(16, dialog: 0)));
         Assert.Equal(NotesManager.NoNewContact, form.Status);
         Assert.Equal(2, Support.CompanyCount(form.Framework));
-        Support.WhenShown<ContactBrowserForm>(b => { Support.Click(b, "->"); Support.Click(b, "Ok"); },
-            () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(4, dialog: 0)));
+        string[] styled = null;
+        Support.WhenShown<ContactBrowserForm>(b =>
+        {
+            styled = new[] { Support.Field<DataTable>(b, "gridTable").TableName, b.ContactGrid.TableStyles[0].MappingName };
+            Support.Click(b, "->");
+            Support.Click(b, "Ok");
+        }, () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(4, dialog: 0)));
         Assert.Equal(Support.Carla, Tasks.GetLastRecordId());
+        Assert.Equal(styled[0], styled[1]);
     }
 
     [Fact]
@@ -91,15 +98,17 @@ public class LanteRoRuleTests : LanteRoTest
     public void PlayerRecord_SplitsAndMapsItsParts()
     {
         PlayerRecord record = new PlayerRecord();
-        record.SetState(new GameState());
-        Assert.Equal(5, record.SplitLine("a|Ann|Lee||", '|'));
+        Assert.Equal(5, record.SplitLine("a|Ann|Lee|x\u001Fy|", '|'));
         Assert.Equal("Ann Lee", record.GetDisplayName());
         string joined = "";
         Assert.True(record.JoinParts(ref joined));
-        Assert.Equal("a\nAnn\nLee\n\n\n", joined);
-        record.SplitLine("0|1|2|3|Mr Fox|5|6|7|8|9|10|11|12|13|14|15|Germany", '|');
+        Assert.Equal("a\nAnn\nLee\nx\ny\n\n", joined);
+        record.SplitLine("0|1|2|3|Mr Fox|5|6|7|8|9|10|11|12|13|14|15|Germany|17|18", '|');
         Assert.Equal("Mr Fox", record.GetDisplayName());
+        Assert.Equal("18", record.GetPart18());
         Assert.Equal("Germany", record.GetMappedPart16());
+        record.SplitLine("0|1|2|3|4|5|6|7|8|9|10|11|12|13|14|15|职工", '|');
+        Assert.Equal("1医保分类=1&!# 医保类型=1", record.GetMappedPart16());
     }
 
     [Fact]
@@ -135,6 +144,7 @@ public class LanteRoRuleTests : LanteRoTest
         string rest = "unset";
         Assert.Equal("123456789", LookupService.SplitZipCode("12345-6789", ref rest));
         Assert.Equal("", rest);
+        Assert.Equal("12345", LookupService.SplitZipCode("123 45", ref rest));
         Assert.Equal("12345", LookupService.SplitZipCode("123456789", ref rest));
         Assert.Equal("6789", rest);
         Assert.Equal("1234 ", LookupService.SplitZipCode("1234", ref rest));

@@ -72,6 +72,8 @@ public class PluginTests : IDisposable
         FrmActWrapper wrapper = LoadWrapper(new v3::PxPluginAppEx());
         app.LoadView("Act.UI.IContactListView", "Contact List");
         Assert.Equal(Support.Ann, Support.Send(wrapper, "GETDATA|1"));
+        // The per-database log cannot be opened; the shared log still gets the line.
+        Directory.CreateDirectory(Path.Combine(workDir, "SalesActDeletedRecords.txt"));
         app.RemoveContact(Contact(Support.Carla));
         Assert.Equal(Support.Carla + "|Sales" + Environment.NewLine, File.ReadAllText(Path.Combine(workDir, "ActDeletedRecords.txt")));
     }

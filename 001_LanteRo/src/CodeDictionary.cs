@@ -81,7 +81,7 @@ Dictionary.Add((int)21,"Demográfico");
 Dictionary.Add((int)22,"Vital y social"); 
 Dictionary.Add((int)23,"Justicia y Seguridad"); 
 Dictionary.Add((int)24,"Salud"); 
-Dictionary.Add((int)112,"Sonda de El Salvador"); 
+Dictionary.Add((int)118,"Sonda de El Salvador"); 
 Dictionary.Add((int)28,"Ciencia y Tecnología"); 
 Dictionary.Add((int)114,"Agropecuario y recursos naturales"); 
 Dictionary.Add((int)115,"Trabajo"); 

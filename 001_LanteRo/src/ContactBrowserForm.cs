@@ -963,7 +963,7 @@ namespace LanteRo
                 tableStyle.AllowSorting = false;
                 tableStyle.PreferredColumnWidth = 200;
                 tableStyle.RowHeadersVisible = false;
-                tableStyle.MappingName = string.Intern("Table1");
+                tableStyle.MappingName = gridTable.TableName;
                 //
                 DataGridColumnStyle fieldNameColumn = new DataGridTextBoxColumn();
                 fieldNameColumn.MappingName = string.Intern("FieldName");

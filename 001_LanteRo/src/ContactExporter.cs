@@ -114,7 +114,7 @@ namespace LanteRo
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[0],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		string replyStringValue;
-		if (replyObjectValue_out.ToString().Length != 0)//NAME 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//NAME 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<COMPANYFLD acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -122,7 +122,7 @@ namespace LanteRo
 		//setting the ALIAS property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[1],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//ALIAS 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//ALIAS 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<abcd_alias acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -130,7 +130,7 @@ namespace LanteRo
 		//setting the COMPANYID property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[2],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//COMPANYID 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//COMPANYID 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + replyStringValue + string.Intern("<companyid>");
@@ -138,7 +138,7 @@ namespace LanteRo
 		//setting the REVENUE property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[10],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//REVENUE 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//REVENUE 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + replyStringValue + string.Intern("<revenue>");
@@ -147,7 +147,7 @@ namespace LanteRo
 		//setting the PHONE property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[3],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//PHONE 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//PHONE 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<phone acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -155,7 +155,7 @@ namespace LanteRo
 		//setting the FAX property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[4],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//FAX 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//FAX 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<fax acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -163,7 +163,7 @@ namespace LanteRo
 		//setting the ADDRESS_1 property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[5],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//ADDRESS_1 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//ADDRESS_1 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<address_1 acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -171,7 +171,7 @@ namespace LanteRo
 		//setting the ADDRESS_2 property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[6],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//ADDRESS_2 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//ADDRESS_2 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<address_2 acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -179,7 +179,7 @@ namespace LanteRo
 		//setting the CITY property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[7],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//CITY 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//CITY 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<city acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -187,7 +187,7 @@ namespace LanteRo
 		//setting the STATE property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[8],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//STATE 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//STATE 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<state acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -195,7 +195,7 @@ namespace LanteRo
 		//setting the COUNTRY property
 		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[9],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
-		if (replyObjectValue_out.ToString().Length != 0)//COUNTRY 
+		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//COUNTRY 
 		{
 		    replyStringValue = replyObjectValue_out.ToString();
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<country acton_xref=\"") + replyStringValue + string.Intern("\">");
@@ -560,7 +560,7 @@ namespace LanteRo
                 {
                     string temp_culturename = thePartnerExtension.ActDatabase.Culture.Name.ToString();
                     string[] value = temp_culturename.Split(new char[] { '-' });
-                    if (value.Length > 0)
+                    if (value.Length > 1)
                         s = value[1];//start looking after the '-'
                     
                     if (s != null)
@@ -583,10 +583,10 @@ namespace LanteRo
                 {
                     string value = cinfo[cnt].Name.ToString();
                     string[] valsplit = value.Split(new char[] { '-' });
-                    if (valsplit.Length > 0 && valsplit[1].CompareTo(s) == 0)
+                    if (valsplit.Length > 1 && valsplit[1].CompareTo(s) == 0)
                     {
                         int index = cinfo[cnt].EnglishName.IndexOf('(', 0, cinfo[cnt].EnglishName.Length - 1);
-                        s = (cinfo[cnt].EnglishName.Substring(cinfo[cnt].EnglishName.Length - 1, index));
+                        s = (cinfo[cnt].EnglishName.Substring(index + 1, cinfo[cnt].EnglishName.Length - index - 2));
                     }
                 }
                 int i_countrycode = thePartnerExtension.PhoneManager.GetCountryCodeFromCountry(s);//gets the proper computed code
@@ -611,7 +611,7 @@ namespace LanteRo
                 if(!char.IsDigit(phasing_chars[phitr]))
                     phasing_chars[phitr]=' ';
             }
-            string s = new string(phasing_chars);
+            string s = new string(phasing_chars).Replace(" ", "");
             return s.Replace(string.Intern("IsDigit= FALSE") , "");
         }
 

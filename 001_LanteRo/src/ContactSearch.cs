@@ -150,7 +150,7 @@ namespace LanteRo
 
 				return 0; // Error
 			}
-			return 1;
+			return 0;
 		}
 
 		public int SearchCompanies(String sPhoneNumber)
@@ -186,6 +186,8 @@ namespace LanteRo
 				
 				// Get the lookup object for this search
 				clookup = m_PxManager.Lookups.LookupCompaniesReplace( criteria );
+				if (null == clookup)
+					return 0;
 
 				// See if we got any company matches
 				int iCompanyNum = clookup.GetCompanies(null).Count;
@@ -337,7 +339,8 @@ namespace LanteRo
 			}
 			catch (Exception e)
 			{
-				m_LogOutput.WriteEntry("Error in Lookup Criteria" );
+				if ((m_LogOutput != null))
+					m_LogOutput.WriteEntry("Error in Lookup Criteria" );
 				return null;
 			}
 		}
@@ -408,7 +411,7 @@ namespace LanteRo
 			{
 				tokenizer = new PlayerRecord();
 				Criteria[] criteriaToSearch=null;
-				sPhoneNumber.Trim();
+				sPhoneNumber = sPhoneNumber.Trim();
 					
 				if (bCanFormat == true)
 				{
@@ -423,7 +426,7 @@ namespace LanteRo
 						if ( tokenizer.HasParts() == true )
 						{
 							String sPhonePXFormat = tokenizer.GetFirstPart();
-							sPhonePXFormat.Trim();
+							sPhonePXFormat = sPhonePXFormat.Trim();
 							if (sPhonePXFormat.Length != 0)
 							{
 								SingleTermMode = 1;
@@ -526,6 +529,8 @@ namespace LanteRo
 			}
 			catch (Exception e)
 			{
+				if ((m_LogOutput != null))
+					m_LogOutput.WriteEntry("[PxLookup:BuildCrossCriteria] Exception: " + e.Message + ".");
 				return null;
 			}
 		}
@@ -582,6 +587,8 @@ namespace LanteRo
 			}
 			catch (Exception e)
 			{
+				if ((m_LogOutput != null))
+					m_LogOutput.WriteEntry("[PxLookup:BuildFieldCriteria] Exception: " + e.Message + ".");
 				return null;
 			}
 		}

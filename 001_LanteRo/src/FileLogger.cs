@@ -78,7 +78,7 @@ namespace LanteRo
 
 				this.DeleteAndRenameBigFile(LogFilePath);
 
-				String sRunDate = System.DateTime.Now.ToLongDateString();
+				String sRunDate = System.DateTime.Now.ToString("D", new System.Globalization.CultureInfo("en-US"));
 				String dateTime = sRunDate;
 				i = sRunDate.IndexOf(",");
                                 dateTime = sRunDate.Substring(i+2, 3) + " "; // Get the Month
@@ -133,10 +133,10 @@ namespace LanteRo
 				{
 					sNewFile = sLogFilePath;
 					
-					sNewFile = sNewFile.Replace(".txt", ".old");
+					sNewFile = Path.ChangeExtension(sNewFile, ".old");
+					Close2();
 					System.IO.File.Copy(sLogFilePath, sNewFile, true);
 
-					Close2();
 					li_LogFile.Delete();
 					Open();
 				}

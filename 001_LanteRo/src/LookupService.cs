@@ -405,7 +405,8 @@ namespace LanteRo {
                     return aIndata.Trim()
                                 .Replace("/***/","")
                                 .Replace("-","")
-                                .Replace(".","");
+                                .Replace(".","")
+                                .Replace(" ","").Replace(",","").Replace(":","").Replace("–","").Replace("/","").Replace("*","");
                 }
                 else {
                     char[] inData = new char[9];

@@ -22,7 +22,7 @@ public class PlayerRecord
 
         m_Non1 = MsgProValue;
 
-        new GameState();
+        m_App = new GameState();
         this.InitParts();
     }
 
@@ -70,7 +70,7 @@ public class PlayerRecord
                 allSpliStrDataString = m_SplitString[i];
                 if ((allSpliStrDataString != null) && (allSpliStrDataString.Length != 0))//判断数组中的数是否为空
                 {
-                    allSpliStrDataString.Replace(System.Convert.ToString(0x1F), System.Convert.ToString(FileCommand.acLF));
+                    allSpliStrDataString = allSpliStrDataString.Replace(System.Convert.ToString((char)0x1F), System.Convert.ToString(FileCommand.acLF));
                     strForCopyToTextBox = strForCopyToTextBox + allSpliStrDataString + System.Convert.ToString(FileCommand.acLF);
                 }//处理数组中的空数值。
                 else
@@ -341,7 +341,7 @@ public class PlayerRecord
                 cmpStr = m_Non1.GetValue(i, 1).ToString();
 
                 string[] charSeparators = cmpStr.Split(new char[] { '»' });
-                for (int j = 0; j < charSeparators.Length - 1; j++)
+                for (int j = 0; j < charSeparators.Length; j++)
                 {
                     if (charSeparators[j].ToLower().CompareTo(result.ToLower()) == 0)
                     {

@@ -103,7 +103,7 @@ namespace LanteRo
 				}
 
 				//Save the Contact so that any changes made are saved.
-                 currentContact.Update();
+                 if (currentContact != null) currentContact.Update();
 
 				return 1; //Success
 			}
@@ -419,7 +419,7 @@ namespace LanteRo
 					oNewAttachment = Framework.SupplementalFileManager.CreateAttachment(AttachmentMate.History,
 						sEmailBodyPath, sFileName, false);
 					Framework.Histories.CreateHistory(Framework.Contacts.GetContactAsContactList(currentContact), Guid.Empty, new HistoryType(SystemHistoryType.Attachment), false, DateTime.Now, DateTime.Now,
-						sEmailBodyPath, string.Empty, oNewAttachment);
+						sEmailBodyPath, string.Empty, oNewAttachment).Update();
 
 					isEditing = false;
 

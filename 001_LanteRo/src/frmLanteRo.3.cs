@@ -183,6 +183,7 @@ namespace LanteRo
    		try
 		{
             if (logger != null) logger.Close2();
+            logger = null;
             return (true);
         }
         catch (Exception exc)

@@ -150,7 +150,7 @@ namespace LanteRo
             
 			if (settings.Category == Category.Always || settings.Category == Category.IncompleteData)
 			{
-				if (!settings.IsFrozen)
+				if (settings.IsFrozen)
 				{
 					return settings.Level;
 				}
@@ -235,7 +235,8 @@ namespace LanteRo
 
 			settings.IsFrozen = matchDialog.GetRememberChoice();
 			settings.Level = matchDialog.GetSelectedIndex();
-			return matchDialog.GetSelectedIndex();
+			matchDialog.Dispose();
+			return settings.Level;
 		}
 
 		#endregion big public methods
@@ -253,7 +254,7 @@ namespace LanteRo
                 case 2:
                     return TryCreateContact();
                 case 4:
-                    if (settings.Category == Category.IncompleteData || settings.Category == Category.IncompleteData)
+                    if (settings.Category == Category.Always || settings.Category == Category.IncompleteData)
                     {
                         return SelectSingleContact();
                     }

@@ -357,7 +357,7 @@ namespace LanteRo
                     contact.FullName = dataSource.GetDisplayName();
                 // Check activation for custom fields
                 string result = Framework.Preferences.UserPreferences.GetStringValue(StringResolver.Resolve("customfieldactivation", 1175630396));
-                if (result.Equals(StringResolver.Resolve("never", 466434914)))
+                if (StringResolver.Resolve("never", 466434914).Equals(result))
                 {
                     // Deactivate custom fields
                     ((MutableEntity)contact).Fields[StringResolver.Resolve("CUSTOM_OK", 1065309916), true] = false;

@@ -66,11 +66,11 @@ namespace LanteRo
                 {
                     string sRegion = aInfo[iInfo].Name.ToString();
                     string[] aPart1 = sRegion.Split('-');
-                    if (aPart1.Length > 0){
+                    if (aPart1.Length > 1){
                         if (aPart1[1].CompareTo(sCountryFromIE) == 0)
                         {
                             int iPos = aInfo[iInfo].EnglishName.IndexOf('(', 0, aInfo[iInfo].EnglishName.Length - 1);
-                            sCountryFromIE = aInfo[iInfo].EnglishName.Substring(aInfo[iInfo].EnglishName.Length - 1, iPos);
+                            sCountryFromIE = aInfo[iInfo].EnglishName.Substring(iPos + 1, aInfo[iInfo].EnglishName.Length - iPos - 2);
                         }
                     }
                 }
@@ -92,7 +92,7 @@ namespace LanteRo
                 //get Mask from Country from IE
                 Mask oMask = Framework.PhoneManager.GetDefaultMask(sCountryFromIE, false);
                 //set selected country to masl
-                if (o_countryToUse != null)
+                if (o_countryToUse != null && oMask != null)
                     oMask.Country = o_countryToUse;
 
                 //get default mask if not found
@@ -298,8 +298,11 @@ namespace LanteRo
                   
                 }
             }
-            catch
-            { }
+            catch (Exception ex)
+            {
+                if (this.logger != null)
+                    this.logger.WriteEntry("Error on company field " + sField + ": " + ex.Message + ".");
+            }
         }
 
         private String GetCompanyFieldText(Act.Framework.Companies.Company oCompany, string sField)

@@ -443,6 +443,7 @@ namespace LanteRo
                                 {
                                     logger.WriteEntry(string.Intern("A PROBLEM HAS OCCURRED WHILE TRYING TO CREATE A NEW CASE OUT OF THE CONTACT (OPEN CASE + CONTACT)"));
                                 }
+                                return 0;
                             }
                         }
                     }

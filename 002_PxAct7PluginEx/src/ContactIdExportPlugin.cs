@@ -34,7 +34,9 @@ public class ContactIdExportPlugin : Act.UI.IPlugin
 
   public void OnUnLoad()
   {
-
+    actApp.ViewLoaded -= new Act.UI.ViewEventHandler(OnViewLoaded);
+    actApp.ViewUnloaded -= new Act.UI.ViewEventHandler(OnViewUnloaded);
+    commandForm.Close();
   }
 
   #region Event Handlers

@@ -47,7 +47,11 @@ public class PxPluginAppEx : IPlugin
 			
 		public void OnUnLoad()
 		{
-			
+			ACTAPP.ViewLoaded -= new Act.UI.ViewEventHandler(APP_ViewLoaded);
+			ACTAPP.ViewUnloaded -= new Act.UI.ViewEventHandler(APP_ViewUnloaded);
+			ACTAPP.AfterLogon -= new EventHandler(AfterLogon);
+			ACTAPP.BeforeLogoff -= new EventHandler(BeforeLogoff);
+			PxForm.Close();
 		}
 
 		private void AfterLogon(object sender,System.EventArgs e)
@@ -134,10 +138,16 @@ public class PxPluginAppEx : IPlugin
 				
 				m_Contact = (Contact)dataListChangeEventArgs.Item;
                 
-				// If the item is not a Contact, or the first log throws, the second log is skipped
-				// and the error is swallowed.
-				ActDeletedRecordsForPRD(m_Contact.ID.ToString());
-				ActDeletedRecordsForEXE(m_Contact.ID.ToString());
+				// If the item is not a Contact the error is swallowed; the second log is written even
+				// if the first throws.
+				try
+				{
+					ActDeletedRecordsForPRD(m_Contact.ID.ToString());
+				}
+				finally
+				{
+					ActDeletedRecordsForEXE(m_Contact.ID.ToString());
+				}
 
 			}
 			catch(Exception)

@@ -61,6 +61,11 @@ public class PxPluginAppEx : IPlugin
     /// </summary>
     public void OnUnLoad()
     {
+        ACTAPP.ViewLoaded -= new Act.UI.ViewEventHandler(APP_ViewLoaded);
+        ACTAPP.ViewUnloaded -= new Act.UI.ViewEventHandler(APP_ViewUnloaded);
+        ACTAPP.AfterLogon -= new EventHandler(AfterLogon);
+        ACTAPP.BeforeLogoff -= new EventHandler(BeforeLogoff);
+        PxForm.Close();
     }
 
     void AfterLogon(object sender, EventArgs e)
@@ -139,10 +144,16 @@ public class PxPluginAppEx : IPlugin
             // The cast throws for a non-Contact item; the catch below drops that deletion without
             // logging.
             m_Contact = (Contact)dataListChangeEventArgs.Item;
-            // Both logs are written per deleted contact; if the first throws, the second is
-            // skipped.
-            ActDeletedRecordsForPRD(m_Contact.ID.ToString());
-            ActDeletedRecordsForEXE(m_Contact.ID.ToString());
+            // Both logs are written per deleted contact; the second is written even if the first
+            // throws.
+            try
+            {
+                ActDeletedRecordsForPRD(m_Contact.ID.ToString());
+            }
+            finally
+            {
+                ActDeletedRecordsForEXE(m_Contact.ID.ToString());
+            }
         }
         catch(Exception objEx)
         {

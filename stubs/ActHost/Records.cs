@@ -141,12 +141,9 @@ namespace Act.Framework.Histories
             return new History { Manager = this, Contacts = new Contact[] { contact }, Type = type, Start = start, End = end, Regarding = regarding, Details = details };
         }
 
-        /// <summary>A history with an attachment is kept at once.</summary>
         public History CreateHistory(ContactList contacts, Guid activityId, HistoryType type, bool isPrivate, DateTime start, DateTime end, string regarding, string details, Attachment attachment)
         {
-            History history = new History { Manager = this, Contacts = contacts.ToArray(), Type = type, Start = start, End = end, Regarding = regarding, Details = details, Attachment = attachment };
-            history.Update();
-            return history;
+            return new History { Manager = this, Contacts = contacts.ToArray(), Type = type, Start = start, End = end, Regarding = regarding, Details = details, Attachment = attachment };
         }
 
         public History[] GetHistories(Contact contact)

@@ -146,7 +146,7 @@ namespace PxAct7PluginEx
         }
         else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.SetNotesCommand) == 0)
         {
-          SetNotes(parts[1]);
+          SetNotes(commandText.Substring(parts[0].Length + 1));
         }
         else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.ActivateActCommand) == 0)
         {
@@ -213,7 +213,7 @@ namespace PxAct7PluginEx
         if (currentContact != null)
         {
           Act.Framework.SupplementalFiles.Attachment attachment = framework.SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.File, path, fileName, false);
-          framework.Histories.CreateHistory(framework.Contacts.GetContactAsContactList(currentContact), System.Guid.Empty, new Act.Framework.Histories.HistoryType((Act.Framework.Histories.SystemHistoryType)(-1)), false, System.DateTime.Now, System.DateTime.Now, path, string.Empty, attachment);
+          framework.Histories.CreateHistory(framework.Contacts.GetContactAsContactList(currentContact), System.Guid.Empty, new Act.Framework.Histories.HistoryType((Act.Framework.Histories.SystemHistoryType)(-1)), false, System.DateTime.Now, System.DateTime.Now, path, string.Empty, attachment).Update();
           return true;
         }
       }

@@ -210,7 +210,7 @@ namespace PxAct7PluginEx
 				{
 				
 								
-					SetNotes(arrPipeParams[1]);
+					SetNotes(sTemp.Substring(arrPipeParams[0].Length + 1));
 				}
 				else if (arrPipeParams[0].CompareTo(ACTIVATEACT) == 0)
 				{
@@ -303,7 +303,7 @@ namespace PxAct7PluginEx
 				{
 					Act.Framework.SupplementalFiles.Attachment attach = ACTFM.SupplementalFileManager.CreateAttachment(Act.Framework.SupplementalFiles.AttachmentMate.Document , csAttachmentFile, sAttachmentFile, false);																									
 					// The history's regarding text is the full path, not the display name.
-					ACTFM.Histories.CreateHistory (ACTFM.Contacts.GetContactAsContactList(m_NewContact) , Guid.Empty , new Act.Framework.Histories.HistoryType(Act.Framework.Histories.SystemHistoryType.None) , false, DateTime.Now , DateTime.Now , csAttachmentFile , "" , attach);
+					ACTFM.Histories.CreateHistory (ACTFM.Contacts.GetContactAsContactList(m_NewContact) , Guid.Empty , new Act.Framework.Histories.HistoryType(Act.Framework.Histories.SystemHistoryType.None) , false, DateTime.Now , DateTime.Now , csAttachmentFile , "" , attach).Update();
 					return true;
 				}
 							    
