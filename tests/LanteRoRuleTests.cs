@@ -79,8 +79,8 @@ public class LanteRoRuleTests : LanteRoTest
         parts[7] = "ann@new.example";
         parts[8] = "admin@mailhost.example";
         Tasks.StartProcessingJALVIVIKMessage(string.Join("|", parts), Support.Settings(4));
-        PlayerRecord old = new PlayerRecord();
-        old.SetState(new GameState());
+        ContactRecord old = new ContactRecord();
+        old.SetState(new TaskSettings());
         old.SplitLine("|||||||ann@old.example|old@example", '|');
         string compared = "", appended = "", changed = "";
         Assert.True(Api.CompareRecords(ref compared, old));
@@ -97,7 +97,7 @@ public class LanteRoRuleTests : LanteRoTest
     [Fact]
     public void PlayerRecord_SplitsAndMapsItsParts()
     {
-        PlayerRecord record = new PlayerRecord();
+        ContactRecord record = new ContactRecord();
         Assert.Equal(5, record.SplitLine("a|Ann|Lee|x\u001Fy|", '|'));
         Assert.Equal("Ann Lee", record.GetDisplayName());
         string joined = "";

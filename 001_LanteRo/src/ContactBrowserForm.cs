@@ -53,7 +53,7 @@ namespace LanteRo
         private DataTable originTable = new DataTable("OriginTable");
         private FieldCounters counters;
         public int TotalContacts; /* total no of Contacts in the Contact lookup*/
-        public PlayerRecord FieldMap;
+        public ContactRecord FieldMap;
         private FileLogger logger;
         public int CurrentIndex;
         public int DialogResultCode;
@@ -62,7 +62,7 @@ namespace LanteRo
         public string FirstNameField = string.Intern("FirstName");
         public string LastNameField = string.Intern("SecondName");
         private ListViewItem currentItem;
-        public GameState ContactSource;
+        public TaskSettings ContactSource;
         public SecondaryMessageCatalog ValueProvider;
         public ContactLookup ContactLookup;
         public Contact SelectedContact;
@@ -178,7 +178,7 @@ namespace LanteRo
             base.Dispose(disposing);
         }
         #region Public Procedures
-        public void SetContext(ref ActFramework framework, ref PlayerRecord fieldMap, ref GameState contactSource, ref SecondaryMessageCatalog valueProvider)
+        public void SetContext(ref ActFramework framework, ref ContactRecord fieldMap, ref TaskSettings contactSource, ref SecondaryMessageCatalog valueProvider)
         {
             Framework = framework;
             FieldMap = fieldMap;

@@ -12,9 +12,9 @@ namespace LanteRo
         private ActFramework thePartnerExtension;
         private Act.Framework.Contacts.Contact myContactData;
         private Act.Framework.Companies.Company myCompanyData;
-        private GameState mycommonconfig;
+        private TaskSettings mycommonconfig;
         private FileLogger myErrorCollection;
-        private PlayerRecord myContactValuesCollection;
+        private ContactRecord myContactValuesCollection;
         Act.Framework.MutableEntities.MutableEntityFieldDescriptor fd;
         object replyObjectValue_out;
         public ContactExporter()
@@ -28,7 +28,7 @@ namespace LanteRo
         /// Sends back the collected values
         /// </summary>
         /// <returns>The values record</returns>
-        public PlayerRecord GetValuesCollection()
+        public ContactRecord GetValuesCollection()
         {
             return myContactValuesCollection;
         }
@@ -56,7 +56,7 @@ namespace LanteRo
         {
             myContactValuesCollection.SetPart104(string.Intern(""));
         }
-        public void SetState(GameState thecommonconfig)
+        public void SetState(TaskSettings thecommonconfig)
         {
             if (thecommonconfig != null)
             {
@@ -77,7 +77,7 @@ namespace LanteRo
                     return false;
                 }
                 myContactValuesCollection = null;
-                myContactValuesCollection = new PlayerRecord();
+                myContactValuesCollection = new ContactRecord();
                 if (!PopulateValues(FldDescriptorArray))
                 {
                     return false;
@@ -337,7 +337,7 @@ namespace LanteRo
             try
             {
                 myContactValuesCollection = null;
-                myContactValuesCollection = new PlayerRecord();
+                myContactValuesCollection = new ContactRecord();
                 if (FldDescriptorArray.Length <= 0)
                 {
                     return false;

@@ -45,7 +45,7 @@ namespace LanteRo
 			Single
 		}
 		
-		protected PlayerRecord tokenizer = null;
+		protected ContactRecord tokenizer = null;
 		private CodeDictionary m_oPhoneString = new CodeDictionary();
 		private int[] m_iPhoneField = null;
 		private int[] m_iPhonePhoneField = new int[]{ 4, 2, 39 };
@@ -409,7 +409,7 @@ namespace LanteRo
 		{
 			try
 			{
-				tokenizer = new PlayerRecord();
+				tokenizer = new ContactRecord();
 				Criteria[] criteriaToSearch=null;
 				sPhoneNumber = sPhoneNumber.Trim();
 					

@@ -62,7 +62,7 @@ namespace LanteRo
 	}
 
 	/// <summary>
-	/// GameState.CategoryFromCode gives Unknown and Type1 to Type8; the other categories have values of their own.
+	/// TaskSettings.CategoryFromCode gives Unknown and Type1 to Type8; the other categories have values of their own.
 	/// </summary>
 	public enum Category
 	{

@@ -33,9 +33,9 @@ namespace LanteRo
 		int ProcessContact(ContactLookup oContactLookup);
 		string GetCurrentDatabasePath();
 		bool StartImport(string sEmailBody);
-		bool CompareRecords(ref string text, PlayerRecord record);
-		bool AppendDifferences(ref string sErrors, PlayerRecord act2005B);
-		bool AppendChanges(ref string strErrorMsg, PlayerRecord rstrExpected);
+		bool CompareRecords(ref string text, ContactRecord record);
+		bool AppendDifferences(ref string sErrors, ContactRecord act2005B);
+		bool AppendChanges(ref string strErrorMsg, ContactRecord rstrExpected);
 		string Check(string sIncoming);
 		void SetDateTimeForLookup(string sDateTime);
 		bool SetUserSelectedFields(string sUserSelectedFields, bool bForceAssign);

@@ -12,8 +12,8 @@ namespace LanteRo {
 		#region Declarations
         // declaration of global ActFramework object (datamodule)
         private Act.Framework.ActFramework actfm = null;
-        private PlayerRecord           seng = null;
-        private GameState                     SearchOptions = null;
+        private ContactRecord           seng = null;
+        private TaskSettings                     SearchOptions = null;
         private FileLogger          log = null;
 
 		#endregion
@@ -41,12 +41,12 @@ namespace LanteRo {
                 this.actfm = actfm1;
             
         }
-        public void SetSearchInput(PlayerRecord seng1) {
+        public void SetSearchInput(ContactRecord seng1) {
             if (seng1 != null) 
                 this.seng = seng1;
   
         }
-        public void SetOptions(GameState SearchOptions1) {
+        public void SetOptions(TaskSettings SearchOptions1) {
             if (SearchOptions1 != null) 
                 this.SearchOptions = SearchOptions1;
  

@@ -13,7 +13,7 @@ namespace LanteRo {
 		/// <param name="strErrorMsg">receives the description of the differences</param>
 		/// <param name="rstrExpected">Holds the expected values</param>
 		/// <returns>true to indicate success false other wise</returns>
-		public bool AppendChanges(ref string strErrorMsg, PlayerRecord rstrExpected) {
+		public bool AppendChanges(ref string strErrorMsg, ContactRecord rstrExpected) {
 			try {
 				string strExp = rstrExpected.GetPart7();
 				string strAct = dataSource.GetPart7();

@@ -5,7 +5,7 @@ namespace LanteRo
 {
     public partial class frmLanteRo : System.Windows.Forms.Form, IdalroVelAct2005
     {
-        public bool AppendDifferences(ref string sErrors, PlayerRecord act2005B)
+        public bool AppendDifferences(ref string sErrors, ContactRecord act2005B)
         {
             try
             {

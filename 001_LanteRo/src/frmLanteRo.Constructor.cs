@@ -706,8 +706,8 @@ namespace LanteRo
 )) };
 	        hasReportedLength = false;
 	        lastLength = 0;
-	        settings = new GameState();
-	      	dataSource = new PlayerRecord();
+	        settings = new TaskSettings();
+	      	dataSource = new ContactRecord();
 	      	connectionWatcher = null;
 	      	components = null;
 	        //

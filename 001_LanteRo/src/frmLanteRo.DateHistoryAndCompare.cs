@@ -94,7 +94,7 @@ namespace LanteRo
                     this.logger.WriteEntry(string.Intern(StringResolver.Resolve("", 608346553)));
                 }
                 string relations = "";
-                PlayerRecord text = null;
+                ContactRecord text = null;
                 ContactExporter exporter = new ContactExporter(this.Framework);
                 exporter.SetContactData(contact);
                 exporter.SetState(this.settings);
@@ -141,7 +141,7 @@ namespace LanteRo
             }
         }
         
-        public bool CompareRecords(ref string text, PlayerRecord record)
+        public bool CompareRecords(ref string text, ContactRecord record)
         {
             try
             {

@@ -422,7 +422,7 @@ namespace LanteRo
         Company oCompany = activityService.GetCompany(Indx);
         if (logger != null) logger.WriteEntry("SOLICITOR SEARCH " + "**************************************************");
         string sText = "";
-        PlayerRecord oIAECompany;
+        ContactRecord oIAECompany;
 
             ContactExporter sEASyIP = new ContactExporter( Framework );
             sEASyIP.SetCompanyData(oCompany);

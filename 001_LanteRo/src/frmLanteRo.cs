@@ -168,9 +168,9 @@ namespace LanteRo
 		private int lastLength;
 		private bool isRunning;
 
-		private GameState settings;
+		private TaskSettings settings;
 		private ContactForm contactForm;
-		private PlayerRecord dataSource;
+		private ContactRecord dataSource;
 		private LookupService dataLoader;
 		private MessageCatalog collector;
 		private SecondaryMessageCatalog contactSerializer;

@@ -2,7 +2,7 @@ using System;
 
 namespace LanteRo;
 
-public class GameState
+public class TaskSettings
 {
     private Boolean m_IsVisible;
 

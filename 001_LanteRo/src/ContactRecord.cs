@@ -3,9 +3,9 @@ using Act.Framework;
 
 namespace LanteRo;
 
-public class PlayerRecord
+public class ContactRecord
 {
-    private GameState m_App;
+    private TaskSettings m_Settings;
 
     private string[] m_SplitString = null;
 
@@ -13,7 +13,7 @@ public class PlayerRecord
 
     #region Constructors
 
-    public PlayerRecord()
+    public ContactRecord()
     {
         string[,] MsgProValue =
             {{"1医保分类=1&!# 医保类型=1", "职工"},{"1医保分类=1&# 医保类型=3","牙职工"},{"1医保分类=1&0!(住院天数=0&住院总费用=0)", "无费用职工"},
@@ -22,7 +22,7 @@ public class PlayerRecord
 
         m_Non1 = MsgProValue;
 
-        m_App = new GameState();
+        m_Settings = new TaskSettings();
         this.InitParts();
     }
 
@@ -34,11 +34,11 @@ public class PlayerRecord
         m_SplitString = new string[628];
     }
 
-    public void SetState(GameState state)
+    public void SetState(TaskSettings state)
     {
         if (state != null)
         {
-            m_App = state;
+            m_Settings = state;
         }
     }
 
@@ -220,7 +220,7 @@ public class PlayerRecord
     {
         if (m_SplitString.Length > 18)
         {
-            if ((m_App.Category == Category.Type5) || (m_App.Category == Category.Type6))
+            if ((m_Settings.Category == Category.Type5) || (m_Settings.Category == Category.Type6))
             {
                 return m_SplitString[18];
             }
@@ -236,7 +236,7 @@ public class PlayerRecord
     {
         if (m_SplitString.Length > 19)
         {
-            if ((m_App.Category == Category.Type5) || (m_App.Category == Category.Type6))
+            if ((m_Settings.Category == Category.Type5) || (m_Settings.Category == Category.Type6))
             {
                 return m_SplitString[19];
             }
@@ -252,7 +252,7 @@ public class PlayerRecord
     {
         if (m_SplitString.Length > 20)
         {
-            if ((m_App.Category == Category.Type5) || (m_App.Category == Category.Type6))
+            if ((m_Settings.Category == Category.Type5) || (m_Settings.Category == Category.Type6))
             {
                 return m_SplitString[20];
             }
@@ -483,7 +483,7 @@ public class PlayerRecord
     {
         if (m_SplitString.Length > 118)
         {
-            if ((m_App.Category == Category.Type5) || (m_App.Category == Category.Type6))
+            if ((m_Settings.Category == Category.Type5) || (m_Settings.Category == Category.Type6))
             {
                 return m_SplitString[118];
             }
