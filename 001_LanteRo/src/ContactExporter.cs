@@ -406,7 +406,7 @@ namespace LanteRo
 		{
 			if (rc==85)
 			{
-                if (mycommonconfig.IsLocked)
+                if (mycommonconfig.NeedFileTemplateNames)
 				{
                     fd = thePartnerExtension.Contacts.GetContactFieldDescriptor(FldDescriptorArray[itr],true);
 					replyStringValue = GetContactFldValue(fd);

@@ -102,7 +102,7 @@ namespace LanteRo
 	}
 
 	/// <summary>
-	/// Which pick dialog settings.Revision asks for.
+	/// Which pick dialog settings.PickDialog asks for.
 	/// </summary>
 	public enum DialogKind
 	{
@@ -111,7 +111,7 @@ namespace LanteRo
 	}
 
 	/// <summary>
-	/// settings.Offset: 0 business (company) fields, 1 postal (person) fields, 2 both.
+	/// settings.SyncMode: 0 business (company) fields, 1 postal (person) fields, 2 both.
 	/// </summary>
 	public enum SyncMode
 	{

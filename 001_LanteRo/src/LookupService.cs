@@ -167,20 +167,20 @@ namespace LanteRo {
                 if (log != null)
                     log.WriteEntry("In QueryCompaniesByOptions.....");
 
-                if (SearchOptions.HasAlpha && seng.GetPart6().Length > 0)
+                if (SearchOptions.CompanySearchCode6 && seng.GetPart6().Length > 0)
                     clCriteria++;
 
 
-                if (SearchOptions.HasBeta && seng.GetPart8().Length > 0)
+                if (SearchOptions.CompanySearchCode8 && seng.GetPart8().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.HasGamma && seng.GetPart26Fallback().Length > 0)
+                if (SearchOptions.CompanySearchCode26 && seng.GetPart26Fallback().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.HasDelta && seng.GetPart13().Length > 0)
+                if (SearchOptions.CompanySearchCode13 && seng.GetPart13().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.HasEpsilon && seng.GetPart15().Length > 0)
+                if (SearchOptions.CompanySearchCode15 && seng.GetPart15().Length > 0)
                     clCriteria++;
 
                 if (clCriteria == 0)
@@ -190,21 +190,21 @@ namespace LanteRo {
 
                 int i = 0;
 
-                if (SearchOptions.HasAlpha && seng.GetPart6().Length > 0) {
+                if (SearchOptions.CompanySearchCode6 && seng.GetPart6().Length > 0) {
 
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "COMPANYBASEID", true);
                     arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart6());
                     i++;
                 }
 
-                if (SearchOptions.HasBeta && seng.GetPart8().Length > 0) {
+                if (SearchOptions.CompanySearchCode8 && seng.GetPart8().Length > 0) {
 
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "COMPANYID", true);
                     arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart8());
                     i++;
                 }
 
-                if (SearchOptions.HasGamma && seng.GetPart26Fallback().Length > 0) {
+                if (SearchOptions.CompanySearchCode26 && seng.GetPart26Fallback().Length > 0) {
                     strSearch = ExtractDigits(seng.GetPart26Fallback());
                     if(log != null)
                         log.WriteEntry("strSearch post OrgNrExttactor: " + strSearch + " ");
@@ -213,14 +213,14 @@ namespace LanteRo {
                     i++;
                 }
 
-                if (SearchOptions.HasDelta && seng.GetPart13().Length > 0) {
+                if (SearchOptions.CompanySearchCode13 && seng.GetPart13().Length > 0) {
 
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyAddress", "WORKADDRESSLINE1", true);
                     arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart13());
                     i++;
                 }
 
-                if (SearchOptions.HasEpsilon && seng.GetPart15().Length > 0) {
+                if (SearchOptions.CompanySearchCode15 && seng.GetPart15().Length > 0) {
 
                     strSearch = SplitZipCode(seng.GetPart15(), ref strSearch1);
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyAddress", "ZIPCODE", true);
@@ -253,30 +253,30 @@ namespace LanteRo {
                 if (log != null)
                     log.WriteEntry("In QueryContactsByOptions...............");
 
-                if (SearchOptions.HasZeta && seng.GetDisplayName().Length > 0)
+                if (SearchOptions.ContactSearchCode4 && seng.GetDisplayName().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.HasEta && seng.GetPart6().Length > 0)
+                if (SearchOptions.ContactSearchCode6 && seng.GetPart6().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.Offset == 1) {
-                    if (SearchOptions.HasTheta && seng.GetPart118().Length > 0) 
+                if (SearchOptions.SyncMode == 1) {
+                    if (SearchOptions.ContactSearchCode39 && seng.GetPart118().Length > 0) 
                         clCriteria++;
 
-                    if (SearchOptions.HasIota && seng.GetPart28().Length > 0) 
+                    if (SearchOptions.ContactSearchCode26 && seng.GetPart28().Length > 0) 
                         clCriteria++;
 
-                    if (SearchOptions.HasKappa && seng.GetPart23().Length > 0) 
+                    if (SearchOptions.ContactSearchCode15 && seng.GetPart23().Length > 0) 
                         clCriteria++;
                 }
                 else {
-                    if (SearchOptions.HasTheta && seng.GetPart39().Length > 0) 
+                    if (SearchOptions.ContactSearchCode39 && seng.GetPart39().Length > 0) 
                         clCriteria++;
 
-                    if (SearchOptions.HasIota && seng.GetPart26Fallback().Length > 0) 
+                    if (SearchOptions.ContactSearchCode26 && seng.GetPart26Fallback().Length > 0) 
                         clCriteria++;
 
-                    if (SearchOptions.HasKappa && seng.GetPart15().Length > 0) 
+                    if (SearchOptions.ContactSearchCode15 && seng.GetPart15().Length > 0) 
                         clCriteria++;
                 }
 
@@ -288,21 +288,21 @@ namespace LanteRo {
 
                 int i = 0;
 
-                if (SearchOptions.HasZeta && this.seng.GetDisplayName().Length > 0) {
+                if (SearchOptions.ContactSearchCode4 && this.seng.GetDisplayName().Length > 0) {
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("LocalContactBase", "LocalContactBaseGuid", true);
                     arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, OperatorEnum.Equals, this.seng.GetDisplayName());
                     i ++;
                 }
 
-                if (SearchOptions.HasEta && this.seng.GetPart6().Length > 0) {
+                if (SearchOptions.ContactSearchCode6 && this.seng.GetPart6().Length > 0) {
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", "CONTACTBASEID", true);
                     arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, this.seng.GetPart6());
                     i ++;
                 }
 
-                if (SearchOptions.Offset == 1) {
+                if (SearchOptions.SyncMode == 1) {
 
-                    if (SearchOptions.HasTheta && this.seng.GetPart118().Length > 0) {
+                    if (SearchOptions.ContactSearchCode39 && this.seng.GetPart118().Length > 0) {
                         string strLast = "LASTNAME";
                         String strcolSearch = this.seng.GetPart118();
                         colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strLast, true);
@@ -310,7 +310,7 @@ namespace LanteRo {
                         i ++;
                     }
 
-                    if (SearchOptions.HasIota && this.seng.GetPart28().Length > 0) {
+                    if (SearchOptions.ContactSearchCode26 && this.seng.GetPart28().Length > 0) {
                         string strPersId = "PersonalId";
                         string PersonId;
                         PersonId = ExtractDigits(this.seng.GetPart28());
@@ -321,7 +321,7 @@ namespace LanteRo {
                         i ++;
                     }
 
-                    if (SearchOptions.HasKappa && seng.GetPart23().Length > 0) {
+                    if (SearchOptions.ContactSearchCode15 && seng.GetPart23().Length > 0) {
                         string strZipCode = "ZIPCODE";
 
                         string PostNr;
@@ -333,14 +333,14 @@ namespace LanteRo {
                     }
                 }
                 else {// new template
-                    if (SearchOptions.HasTheta && this.seng.GetPart39().Length > 0) {
+                    if (SearchOptions.ContactSearchCode39 && this.seng.GetPart39().Length > 0) {
                         string strLast = "LASTNAME";
 
                         colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strLast, true);
                         arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, this.seng.GetPart39());
                         i ++;
                     }
-                    if (SearchOptions.HasIota && this.seng.GetPart26Fallback().Length > 0) {
+                    if (SearchOptions.ContactSearchCode26 && this.seng.GetPart26Fallback().Length > 0) {
                         string strPersId = "PersonalId";
                         string PersonId;
                         PersonId = ExtractDigits(this.seng.GetPart26Fallback());
@@ -350,7 +350,7 @@ namespace LanteRo {
                         arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, PersonId);
                         i ++;
                     }
-                    if (SearchOptions.HasKappa && this.seng.GetPart15().Length > 0) {
+                    if (SearchOptions.ContactSearchCode15 && this.seng.GetPart15().Length > 0) {
                         string strZipCode = "ZIPCODE";
 
                         string PostNr;

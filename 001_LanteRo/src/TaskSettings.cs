@@ -4,89 +4,89 @@ namespace LanteRo;
 
 public class TaskSettings
 {
-    private Boolean m_IsVisible;
+    private Boolean m_SkipDocGenTaskFill;
 
     private String m_Title;
 
-    private long m_Duration;
+    private long m_ViewMode;
 
-    private long m_Offset;
+    private long m_SyncMode;
 
-    private Boolean m_IsActive;
+    private Boolean m_ShowSplash;
 
-    private Boolean m_IsMuted;
+    private Boolean m_UseDefaultConfig;
 
-    private Boolean m_IsHalted;
+    private Boolean m_RetainCaseFields;
 
-    private long m_Limit;
+    private long m_DefaultEntity;
 
-    private Boolean m_IsHidden;
+    private Boolean m_NeedTemplateNames;
 
-    private Boolean m_IsBlocked;
+    private Boolean m_NeedMatterTemplateNames;
 
-    private Boolean m_IsMarked;
+    private Boolean m_NeedIndividualTemplateNames;
 
-    private Boolean m_IsLocked;
+    private Boolean m_NeedFileTemplateNames;
 
-    private long m_Score;
+    private long m_CaptureMode;
 
-    private String m_Categories;
+    private String m_ContactSearchCodes;
 
-    private String m_Attributes;
+    private String m_CompanySearchCodes;
 
-    private Boolean m_IsReady;
+    private Boolean m_SkipDocGenQueryFill;
 
-    private Boolean m_IsEnabled;
+    private Boolean m_SkipDocGenClaimPrefFill;
 
-    private Boolean m_IsSelected;
+    private Boolean m_EnableSPLogClientName;
 
-    private Boolean m_IsFrozen;
+    private Boolean m_RememberCompanyMatch;
 
-    private Boolean m_IsLoaded;
+    private Boolean m_EnableSPLogContactName;
 
-    private int m_Level = 0;
+    private int m_CompanyMatchChoice = 0;
 
-    private Boolean m_IsPaused;
+    private Boolean m_NeedTaskTemplateDATValues;
 
     private Category m_Category;
 
-    private long m_Revision;
+    private long m_PickDialog;
 
-    private Boolean m_IsDirty;
+    private Boolean m_EnableSPDecisionLetter;
 
-    private long m_Rank;
+    private long m_CdbnStgEmailAddressesMapping;
 
-    private String m_Owner;
+    private String m_SPPAClientName;
 
-    private long m_Weight;
+    private long m_SPEventTemplateCode;
 
-    private long m_Width;
+    private long m_SPClaimTypeCodeMapCode;
 
-    private long m_Height;
+    private long m_SetExactScreenContactPos;
 
-    private long m_Depth;
+    private long m_SPDecisionLetterNote;
 
-    private String m_Label;
+    private String m_DialogCaption;
 
-    private Boolean m_HasAlpha;
+    private Boolean m_CompanySearchCode6;
 
-    private Boolean m_HasBeta;
+    private Boolean m_CompanySearchCode8;
 
-    private Boolean m_HasGamma;
+    private Boolean m_CompanySearchCode26;
 
-    private Boolean m_HasDelta;
+    private Boolean m_CompanySearchCode13;
 
-    private Boolean m_HasEpsilon;
+    private Boolean m_CompanySearchCode15;
 
-    private Boolean m_HasZeta;
+    private Boolean m_ContactSearchCode4;
 
-    private Boolean m_HasEta;
+    private Boolean m_ContactSearchCode6;
 
-    private Boolean m_HasTheta;
+    private Boolean m_ContactSearchCode39;
 
-    private Boolean m_HasIota;
+    private Boolean m_ContactSearchCode26;
 
-    private Boolean m_HasKappa;
+    private Boolean m_ContactSearchCode15;
 
     public string Title
     {
@@ -94,214 +94,214 @@ public class TaskSettings
         set => m_Title = value;
     }
 
-    public long Duration
+    public long ViewMode
     {
-        get => m_Duration;
-        set => m_Duration = value;
+        get => m_ViewMode;
+        set => m_ViewMode = value;
     }
 
-    public long Offset
+    public long SyncMode
     {
-        get => m_Offset;
-        set => m_Offset = value;
+        get => m_SyncMode;
+        set => m_SyncMode = value;
     }
 
-    public Boolean IsActive
+    public Boolean ShowSplash
     {
-        get => m_IsActive;
-        set => m_IsActive = value;
+        get => m_ShowSplash;
+        set => m_ShowSplash = value;
     }
 
-    public Boolean IsMuted
+    public Boolean UseDefaultConfig
     {
-        get => m_IsMuted;
-        set => m_IsMuted = value;
+        get => m_UseDefaultConfig;
+        set => m_UseDefaultConfig = value;
     }
 
-    public Boolean IsHalted
+    public Boolean RetainCaseFields
     {
-        get => m_IsHalted;
-        set => m_IsHalted = value;
+        get => m_RetainCaseFields;
+        set => m_RetainCaseFields = value;
     }
 
-    public long Limit
+    public long DefaultEntity
     {
-        get => m_Limit;
-        set => m_Limit = value;
+        get => m_DefaultEntity;
+        set => m_DefaultEntity = value;
     }
 
-    public Boolean IsLocked
+    public Boolean NeedFileTemplateNames
     {
-        get => m_IsLocked;
-        set => m_IsLocked = value;
+        get => m_NeedFileTemplateNames;
+        set => m_NeedFileTemplateNames = value;
     }
 
-    public Boolean IsHidden
+    public Boolean NeedTemplateNames
     {
-        get => m_IsHidden;
-        set => m_IsHidden = value;
+        get => m_NeedTemplateNames;
+        set => m_NeedTemplateNames = value;
     }
 
-    public long Score
+    public long CaptureMode
     {
-        get => m_Score;
-        set => m_Score = value;
+        get => m_CaptureMode;
+        set => m_CaptureMode = value;
     }
 
-    public string Categories
+    public string ContactSearchCodes
     {
-        get => m_Categories;
+        get => m_ContactSearchCodes;
         set
         {
-            m_Categories = value;
-            UpdateCategoryFlags();
+            m_ContactSearchCodes = value;
+            UpdateContactSearchFlags();
         }
     }
 
-    public string Attributes
+    public string CompanySearchCodes
     {
-        get => m_Attributes;
+        get => m_CompanySearchCodes;
         set
         {
-            m_Attributes = value;
-            UpdateAttributeFlags();
+            m_CompanySearchCodes = value;
+            UpdateCompanySearchFlags();
         }
     }
 
-    public Boolean IsReady
+    public Boolean SkipDocGenQueryFill
     {
-        get => m_IsReady;
-        set => m_IsReady = value;
+        get => m_SkipDocGenQueryFill;
+        set => m_SkipDocGenQueryFill = value;
     }
 
-    public Boolean IsEnabled
+    public Boolean SkipDocGenClaimPrefFill
     {
-        get => m_IsEnabled;
-        set => m_IsEnabled = value;
+        get => m_SkipDocGenClaimPrefFill;
+        set => m_SkipDocGenClaimPrefFill = value;
     }
 
-    public Boolean IsVisible
+    public Boolean SkipDocGenTaskFill
     {
-        get => m_IsVisible;
-        set => m_IsVisible = value;
+        get => m_SkipDocGenTaskFill;
+        set => m_SkipDocGenTaskFill = value;
     }
 
-    public Boolean IsSelected
+    public Boolean EnableSPLogClientName
     {
-        get => m_IsSelected;
-        set => m_IsSelected = value;
+        get => m_EnableSPLogClientName;
+        set => m_EnableSPLogClientName = value;
     }
 
-    public Boolean IsFrozen
+    public Boolean RememberCompanyMatch
     {
-        get => m_IsFrozen;
-        set => m_IsFrozen = value;
+        get => m_RememberCompanyMatch;
+        set => m_RememberCompanyMatch = value;
     }
 
-    public Boolean IsLoaded
+    public Boolean EnableSPLogContactName
     {
-        get => m_IsLoaded;
-        set => m_IsLoaded = value;
+        get => m_EnableSPLogContactName;
+        set => m_EnableSPLogContactName = value;
     }
 
-    public int Level
+    public int CompanyMatchChoice
     {
-        get => m_Level;
-        set => m_Level = value;
+        get => m_CompanyMatchChoice;
+        set => m_CompanyMatchChoice = value;
     }
 
-    public Boolean IsPaused
+    public Boolean NeedTaskTemplateDATValues
     {
-        get => m_IsPaused;
-        set => m_IsPaused = value;
+        get => m_NeedTaskTemplateDATValues;
+        set => m_NeedTaskTemplateDATValues = value;
     }
 
-    public Boolean HasAlpha => m_HasAlpha;
+    public Boolean CompanySearchCode6 => m_CompanySearchCode6;
 
-    public Boolean HasBeta => m_HasBeta;
+    public Boolean CompanySearchCode8 => m_CompanySearchCode8;
 
-    public Boolean HasGamma => m_HasGamma;
+    public Boolean CompanySearchCode26 => m_CompanySearchCode26;
 
-    public Boolean HasDelta => m_HasDelta;
+    public Boolean CompanySearchCode13 => m_CompanySearchCode13;
 
-    public Boolean HasEpsilon => m_HasEpsilon;
+    public Boolean CompanySearchCode15 => m_CompanySearchCode15;
 
-    private void UpdateAttributeFlags()
+    private void UpdateCompanySearchFlags()
     {
-        string[] splitValuesString = m_Attributes.Split('&');
-        m_HasAlpha = false;
-        m_HasBeta = false;
-        m_HasGamma = false;
-        m_HasDelta = false;
-        m_HasEpsilon = false;
+        string[] splitValuesString = m_CompanySearchCodes.Split('&');
+        m_CompanySearchCode6 = false;
+        m_CompanySearchCode8 = false;
+        m_CompanySearchCode26 = false;
+        m_CompanySearchCode13 = false;
+        m_CompanySearchCode15 = false;
         if (Contains(splitValuesString, System.Convert.ToString(6)))
         {
-            m_HasAlpha = true;
+            m_CompanySearchCode6 = true;
         }
 
         if (Contains(splitValuesString, System.Convert.ToString(8)))
         {
-            m_HasBeta = true;
+            m_CompanySearchCode8 = true;
         }
 
         if (Contains(splitValuesString, System.Convert.ToString(26)))
         {
-            m_HasGamma = true;
+            m_CompanySearchCode26 = true;
         }
 
         if (Contains(splitValuesString, System.Convert.ToString(13)))
         {
-            m_HasDelta = true;
+            m_CompanySearchCode13 = true;
         }
 
         if (Contains(splitValuesString, System.Convert.ToString(15)))
         {
-            m_HasEpsilon = true;
+            m_CompanySearchCode15 = true;
         }
     }
 
-    public Boolean HasZeta => m_HasZeta;
+    public Boolean ContactSearchCode4 => m_ContactSearchCode4;
 
-    public Boolean HasEta => m_HasEta;
+    public Boolean ContactSearchCode6 => m_ContactSearchCode6;
 
-    public Boolean HasTheta => m_HasTheta;
+    public Boolean ContactSearchCode39 => m_ContactSearchCode39;
 
-    public Boolean HasIota => m_HasIota;
+    public Boolean ContactSearchCode26 => m_ContactSearchCode26;
 
-    public Boolean HasKappa => m_HasKappa;
+    public Boolean ContactSearchCode15 => m_ContactSearchCode15;
 
-    private void UpdateCategoryFlags()
+    private void UpdateContactSearchFlags()
     {
-        string[] splitValuesString = m_Categories.Split('&');
-        m_HasZeta = false;
-        m_HasEta = false;
-        m_HasTheta = false;
-        m_HasIota = false;
-        m_HasKappa = false;
+        string[] splitValuesString = m_ContactSearchCodes.Split('&');
+        m_ContactSearchCode4 = false;
+        m_ContactSearchCode6 = false;
+        m_ContactSearchCode39 = false;
+        m_ContactSearchCode26 = false;
+        m_ContactSearchCode15 = false;
 
         if (Contains(splitValuesString, System.Convert.ToString(4)))
         {
-            m_HasZeta = true;
+            m_ContactSearchCode4 = true;
         }
 
         if (Contains(splitValuesString, System.Convert.ToString(6)))
         {
-            m_HasEta = true;
+            m_ContactSearchCode6 = true;
         }
 
         if (Contains(splitValuesString, System.Convert.ToString(39)))
         {
-            m_HasTheta = true;
+            m_ContactSearchCode39 = true;
         }
 
         if (Contains(splitValuesString, System.Convert.ToString(26)))
         {
-            m_HasIota = true;
+            m_ContactSearchCode26 = true;
         }
 
         if (Contains(splitValuesString, System.Convert.ToString(15)))
         {
-            m_HasKappa = true;
+            m_ContactSearchCode15 = true;
         }
     }
 
@@ -377,69 +377,69 @@ public class TaskSettings
 
     public Category Category => m_Category;
 
-    public Boolean IsBlocked
+    public Boolean NeedMatterTemplateNames
     {
-        get => m_IsBlocked;
-        set => m_IsBlocked = value;
+        get => m_NeedMatterTemplateNames;
+        set => m_NeedMatterTemplateNames = value;
     }
 
-    public Boolean IsMarked
+    public Boolean NeedIndividualTemplateNames
     {
-        get => m_IsMarked;
-        set => m_IsMarked = value;
+        get => m_NeedIndividualTemplateNames;
+        set => m_NeedIndividualTemplateNames = value;
     }
 
-    public long Revision
+    public long PickDialog
     {
-        get => m_Revision;
-        set => m_Revision = value;
+        get => m_PickDialog;
+        set => m_PickDialog = value;
     }
 
-    public Boolean IsDirty
+    public Boolean EnableSPDecisionLetter
     {
-        get => m_IsDirty;
-        set => m_IsDirty = value;
+        get => m_EnableSPDecisionLetter;
+        set => m_EnableSPDecisionLetter = value;
     }
 
-    public string Owner
+    public string SPPAClientName
     {
-        get => m_Owner;
-        set => m_Owner = value;
+        get => m_SPPAClientName;
+        set => m_SPPAClientName = value;
     }
 
-    public long Rank
+    public long CdbnStgEmailAddressesMapping
     {
-        get => m_Rank;
-        set => m_Rank = value;
+        get => m_CdbnStgEmailAddressesMapping;
+        set => m_CdbnStgEmailAddressesMapping = value;
     }
 
-    public long Weight
+    public long SPEventTemplateCode
     {
-        get => m_Weight;
-        set => m_Weight = value;
+        get => m_SPEventTemplateCode;
+        set => m_SPEventTemplateCode = value;
     }
 
-    public long Width
+    public long SPClaimTypeCodeMapCode
     {
-        get => m_Width;
-        set => m_Width = value;
+        get => m_SPClaimTypeCodeMapCode;
+        set => m_SPClaimTypeCodeMapCode = value;
     }
 
-    public long Height
+    public long SetExactScreenContactPos
     {
-        get => m_Height;
-        set => m_Height = value;
+        get => m_SetExactScreenContactPos;
+        set => m_SetExactScreenContactPos = value;
     }
 
-    public long Depth
+    public long SPDecisionLetterNote
     {
-        get => m_Depth;
-        set => m_Depth = value;
+        get => m_SPDecisionLetterNote;
+        set => m_SPDecisionLetterNote = value;
     }
 
-    public string Label
+    public string DialogCaption
     {
-        get => m_Label;
-        set => m_Label = value;
+        get => m_DialogCaption;
+        set => m_DialogCaption = value;
     }
 }

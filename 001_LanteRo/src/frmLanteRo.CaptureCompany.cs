@@ -90,7 +90,7 @@ namespace LanteRo
 							logger.WriteEntry(string.Intern(StringResolver.Decode("", 49)));
 						}
 						currentCompany = linkedCompany;
-						settings.IsPaused = false;
+						settings.NeedTaskTemplateDATValues = false;
 						return 1;
 					}
 					else
@@ -150,9 +150,9 @@ namespace LanteRo
             
 			if (settings.Category == Category.Always || settings.Category == Category.IncompleteData)
 			{
-				if (settings.IsFrozen)
+				if (settings.RememberCompanyMatch)
 				{
-					return settings.Level;
+					return settings.CompanyMatchChoice;
 				}
 			}
 
@@ -165,7 +165,7 @@ namespace LanteRo
 			try
 			{
 				// link the contact to the company
-				if (settings.IsBlocked && currentContact != null && currentCompany != null)
+				if (settings.NeedMatterTemplateNames && currentContact != null && currentCompany != null)
 				{
 					Framework.Contacts.SetCompanyLink(currentContact, currentCompany);
 				}
@@ -223,27 +223,27 @@ namespace LanteRo
 			messages[1] = accountLine;
 
 			CompanyMatchDialog matchDialog = new CompanyMatchDialog();
-			matchDialog.HeaderText = settings.Label;
+			matchDialog.HeaderText = settings.DialogCaption;
 			if (settings.Category == Category.Always || settings.Category == Category.IncompleteData || settings.Category == Category.OnRequest)
 			{
 				matchDialog.OptionsPanel.Visible = true;
 			}
 			matchDialog.SetMessages(messages);
 			matchDialog.SetCompanyNames(contactAccount, companyName);
-			matchDialog.SetSelection(settings.Level);
+			matchDialog.SetSelection(settings.CompanyMatchChoice);
 			matchDialog.ShowDialog();
 
-			settings.IsFrozen = matchDialog.GetRememberChoice();
-			settings.Level = matchDialog.GetSelectedIndex();
+			settings.RememberCompanyMatch = matchDialog.GetRememberChoice();
+			settings.CompanyMatchChoice = matchDialog.GetSelectedIndex();
 			matchDialog.Dispose();
-			return settings.Level;
+			return settings.CompanyMatchChoice;
 		}
 
 		#endregion big public methods
 
         private int DispatchByMode()
         {
-            long captureMode = settings.Score;
+            long captureMode = settings.CaptureMode;
             if (logger != null)
             {
                 logger.WriteEntry(string.Intern(StringResolver.Decode("", 68)) + captureMode.ToString() + string.Intern(StringResolver.Decode("", 69)));
@@ -338,7 +338,7 @@ namespace LanteRo
                 ContactLookup contactLookup = null;
 
                 contactLookup = dataLoader.LookupContacts();
-                if (settings.IsDirty)
+                if (settings.EnableSPDecisionLetter)
                 {
                     if (contactLookup == null || contactLookup.GetContacts().Count == 0)
                     {
@@ -408,7 +408,7 @@ namespace LanteRo
                 ContactLookup contactLookup = null;
 
                 contactLookup = dataLoader.LookupContacts();
-                if (settings.IsDirty)
+                if (settings.EnableSPDecisionLetter)
                 {
                     if (contactLookup == null || contactLookup.GetContacts().Count == 0)
                     {

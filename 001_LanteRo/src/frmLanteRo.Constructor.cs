@@ -714,7 +714,7 @@ namespace LanteRo
 	        // Required for Windows Form Designer support
 	        //
 	        ConfigureForm();
-	        settings.IsActive = true;
+	        settings.ShowSplash = true;
 	        isEditing = false;
 	        isDirty = false;
 	        SelectedContact = null;

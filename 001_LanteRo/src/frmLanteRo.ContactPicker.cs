@@ -23,7 +23,7 @@ namespace LanteRo
             {
                 ContactLookup match = dataLoader.LookupContacts();
                 
-                if (settings.IsDirty == true)
+                if (settings.EnableSPDecisionLetter == true)
                 {
                     if (match == null || match.GetContacts(null).Count == 0)
                     {
@@ -74,7 +74,7 @@ namespace LanteRo
                         case AppConstants.AddContact:
                             if (logger != null)
                                 logger.WriteEntry(StringResolver.Resolve("Add contact", 33489905));
-                            if (settings.Revision == (int)DialogKind.Browser)
+                            if (settings.PickDialog == (int)DialogKind.Browser)
                             {
                                 if (logger != null)
                                     logger.WriteEntry(StringResolver.Resolve("Add contact: Remember contact is set...", 1315778506));
@@ -202,7 +202,7 @@ namespace LanteRo
                         case AppConstants.AddContact:
                             if (logger != null)
                                 logger.WriteEntry(StringResolver.Resolve("Add contact", 71549260));
-                            if (settings.Revision == (int)DialogKind.Browser)
+                            if (settings.PickDialog == (int)DialogKind.Browser)
                             {
                                 if (logger != null)
                                     logger.WriteEntry(StringResolver.Resolve("Add contact: Remember contact is set...", 1663841391));
@@ -282,7 +282,7 @@ namespace LanteRo
         private int ShowPrimaryDialog(ref ContactLookup lookup)
         {
             int result = (int)AppConstants.NewContact;
-            if (settings.Revision == (int)DialogKind.Browser)
+            if (settings.PickDialog == (int)DialogKind.Browser)
             {
                 ContactBrowserForm browser = new ContactBrowserForm(ref lookup);
                 browser.SetContext(ref Framework, ref dataSource, ref settings, ref contactSerializer);
@@ -294,10 +294,10 @@ namespace LanteRo
                 if (result == 4)
                     SelectedContact = browser.SelectedContact;
             }
-            else if (settings.Revision == (int)DialogKind.Prompt)
+            else if (settings.PickDialog == (int)DialogKind.Prompt)
             {
                 ContactDialog dialog = new ContactDialog();
-                dialog.Caption = settings.Label;
+                dialog.Caption = settings.DialogCaption;
                 dialog.MatchCount = lookup.GetContacts(null).Count;
                 dialog.AllowSelect = true;
                 dialog.ShowDialog();
@@ -315,7 +315,7 @@ namespace LanteRo
         private int ShowSecondaryDialog(ref ContactLookup lookup)
         {
             int result = (int)AppConstants.NewContact;
-            if (settings.Revision == (int)DialogKind.Browser)
+            if (settings.PickDialog == (int)DialogKind.Browser)
             {
                 ContactBrowserForm browser = new ContactBrowserForm(ref lookup);
                 browser.SetContext(ref Framework, ref dataSource, ref settings, ref contactSerializer);
@@ -327,10 +327,10 @@ namespace LanteRo
                 if (result == 4)
                     SelectedContact = browser.SelectedContact;
             }
-            else if (settings.Revision == (int)DialogKind.Prompt)
+            else if (settings.PickDialog == (int)DialogKind.Prompt)
             {
                 ContactDialog dialog = new ContactDialog();
-                dialog.Caption = settings.Label;
+                dialog.Caption = settings.DialogCaption;
                 dialog.MatchCount = lookup.GetContacts(null).Count;
                 dialog.AllowSelect = false;
                 dialog.ShowDialog();
@@ -351,7 +351,7 @@ namespace LanteRo
             try
             {
                 // Fullname
-                if (settings.IsHidden == true && dataSource.GetPart85().Length > 0)
+                if (settings.NeedTemplateNames == true && dataSource.GetPart85().Length > 0)
                     contact.FullName = dataSource.GetPart85() + StringResolver.Resolve(" ", 792332967) + dataSource.GetDisplayName();
                 else
                     contact.FullName = dataSource.GetDisplayName();
@@ -371,7 +371,7 @@ namespace LanteRo
                 SetContactBasics(contact);
                 ApplyMappedFields(contact);
                 SetContactNames(contact);
-                switch ((SyncMode)settings.Offset)
+                switch ((SyncMode)settings.SyncMode)
                 {
                     case SyncMode.Business:
                         ApplyContactFields(contact);
@@ -409,11 +409,11 @@ namespace LanteRo
                 MutableEntityFieldDescriptor custom = Framework.GetFieldDescriptor(StringResolver.Resolve("CUSTOM_OK", 911490856), true);
                 ((PropertyDescriptor)custom).SetValue(comp, dataSource.GetPart6());
                 ApplyCompanyFields(comp);
-                if (settings.IsMuted)
+                if (settings.UseDefaultConfig)
                 {
                     ApplyCompanyShortFields(comp);
                 }
-                if (settings.IsHalted)
+                if (settings.RetainCaseFields)
                 {
                     ApplyCompanyAltFields(comp);
                 }

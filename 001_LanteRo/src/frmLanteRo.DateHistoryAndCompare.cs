@@ -109,12 +109,12 @@ namespace LanteRo
                 }
                 text = exporter.GetValuesCollection();
                 text.SetState(this.settings);
-                if (this.settings.Offset == 1L)
+                if (this.settings.SyncMode == 1L)
                 {
                     this.EnsureSourceData();
                     this.AppendDifferences(ref relations, text);
                 }
-                else if (this.settings.Offset == 0L)
+                else if (this.settings.SyncMode == 0L)
                 {
                     this.CompareRecords(ref relations, text);
                 }

@@ -156,7 +156,7 @@ namespace LanteRo
                 }
                 if (this.dataSource.GetFirstPart().CompareTo(string.Intern("CheckForOpenCase@Query")) == 0)
                 {
-                    if (!this.settings.IsActive) return 0 /* FALSE */;
+                    if (!this.settings.ShowSplash) return 0 /* FALSE */;
 
                     if (logger != null)
                     {
@@ -276,14 +276,14 @@ namespace LanteRo
                 }
                 if (this.dataSource.GetFirstPart().CompareTo(string.Intern("NewInteraction@CaseIVR")) == 0)
                 {
-                    if (this.settings.IsSelected)
+                    if (this.settings.EnableSPLogClientName)
                     {
                         if (logger != null)
                         {
                             logger.WriteEntry(string.Intern("THE KIOSK USER MUST LOG IN"));
                         }
 
-                        if (this.settings.IsVisible == false)
+                        if (this.settings.SkipDocGenTaskFill == false)
                         {
                             if (logger != null)
                             {
@@ -383,7 +383,7 @@ namespace LanteRo
                         }
 
                         var relatedFlag = 0;
-                        if (this.settings.IsLoaded == true)
+                        if (this.settings.EnableSPLogContactName == true)
                         {
                             relatedFlag = 1;
                         }
@@ -415,7 +415,7 @@ namespace LanteRo
                                 }
 
                                 var newCaseFlag = 0;
-                                if (this.settings.IsLoaded == true)
+                                if (this.settings.EnableSPLogContactName == true)
                                 {
                                     newCaseFlag = 1;
                                 }

@@ -369,7 +369,7 @@ namespace LanteRo
             try
             {
                 int iType = 0;
-                if (settings.IsLocked)
+                if (settings.NeedFileTemplateNames)
                     iType = 1;
                 else
                     iType = 0;

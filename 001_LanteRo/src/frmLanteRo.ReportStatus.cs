@@ -120,8 +120,8 @@ namespace LanteRo
             }          
 
             if (settings.Category == Category.Remote || settings.Category == Category.RemoteSaveToFile || settings.Category == Category.hl64) {
-                message = string.Format(StrI("frmPx2005Revamp.afc0c412c3731f2e.stringFormat1"), operation, Convert.ToInt32(settings.IsFrozen));
-                message = message + StrI("frmPx2005Revamp.afc0c412c3731f2e.@string") + settings.Level.ToString();
+                message = string.Format(StrI("frmPx2005Revamp.afc0c412c3731f2e.stringFormat1"), operation, Convert.ToInt32(settings.RememberCompanyMatch));
+                message = message + StrI("frmPx2005Revamp.afc0c412c3731f2e.@string") + settings.CompanyMatchChoice.ToString();
             }
             else {
                 message = string.Format(StrI("frmPx2005Revamp.afc0c412c3731f2e.string"), operation);

@@ -50,47 +50,47 @@ namespace LanteRo
 
                     try
                     {
-                        settings.Duration = Convert.ToInt32(hashTable["iViewMode"]);
-                        settings.Offset = Convert.ToInt32(hashTable["nMode"]);
+                        settings.ViewMode = Convert.ToInt32(hashTable["iViewMode"]);
+                        settings.SyncMode = Convert.ToInt32(hashTable["nMode"]);
 
-                        settings.IsActive = Convert.ToBoolean(Convert.ToInt32(hashTable["bShowSplash"]));
-                        settings.IsMuted = Convert.ToBoolean(Convert.ToInt32(hashTable["bUseDefaultConfig"]));
-                        settings.IsHalted = Convert.ToBoolean(Convert.ToInt32(hashTable["bRetainCaseFields"]));
-                        settings.Limit = Convert.ToInt32(hashTable["nDefaultEntity"]);
+                        settings.ShowSplash = Convert.ToBoolean(Convert.ToInt32(hashTable["bShowSplash"]));
+                        settings.UseDefaultConfig = Convert.ToBoolean(Convert.ToInt32(hashTable["bUseDefaultConfig"]));
+                        settings.RetainCaseFields = Convert.ToBoolean(Convert.ToInt32(hashTable["bRetainCaseFields"]));
+                        settings.DefaultEntity = Convert.ToInt32(hashTable["nDefaultEntity"]);
 
-                        settings.IsHidden = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedTemplateNames"]));
+                        settings.NeedTemplateNames = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedTemplateNames"]));
 
-                        settings.IsMarked = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedIndividualTemplateNames"]));
-                        settings.IsBlocked = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedMatterTemplateNames"]));
-                        settings.IsLocked = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedFileTemplateNames"]));
-                        settings.Score = Convert.ToInt32(hashTable["nGridDefaultRowToDisplay"]);
+                        settings.NeedIndividualTemplateNames = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedIndividualTemplateNames"]));
+                        settings.NeedMatterTemplateNames = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedMatterTemplateNames"]));
+                        settings.NeedFileTemplateNames = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedFileTemplateNames"]));
+                        settings.CaptureMode = Convert.ToInt32(hashTable["nGridDefaultRowToDisplay"]);
 
-                        settings.Categories = (string)hashTable["sIndvCBArrayString"];
-                        settings.Attributes = (string)hashTable["sTaskCBArrayString"];
+                        settings.ContactSearchCodes = (string)hashTable["sIndvCBArrayString"];
+                        settings.CompanySearchCodes = (string)hashTable["sTaskCBArrayString"];
 
-                        settings.IsPaused = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedTaskTemplateDATValues"]));
-                        settings.IsReady = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenQueryFill"]));
-                        settings.IsEnabled = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenClaimPrefFill"]));
-                        settings.IsVisible = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenTaskFill"]));
+                        settings.NeedTaskTemplateDATValues = Convert.ToBoolean(Convert.ToInt32(hashTable["bNeedTaskTemplateDATValues"]));
+                        settings.SkipDocGenQueryFill = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenQueryFill"]));
+                        settings.SkipDocGenClaimPrefFill = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenClaimPrefFill"]));
+                        settings.SkipDocGenTaskFill = Convert.ToBoolean(Convert.ToInt32(hashTable["bSkipDocGenTaskFill"]));
 
-                        settings.IsSelected = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogClientName"]));
-                        settings.IsFrozen = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogDateTime"]));
-                        settings.IsLoaded = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogContactName"]));
+                        settings.EnableSPLogClientName = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogClientName"]));
+                        settings.RememberCompanyMatch = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogDateTime"]));
+                        settings.EnableSPLogContactName = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPLogContactName"]));
 
-                        settings.Level = Convert.ToInt32(hashTable["nEnableSPLogClaimType"]);
+                        settings.CompanyMatchChoice = Convert.ToInt32(hashTable["nEnableSPLogClaimType"]);
                         settings.CategoryFromCode(Convert.ToInt32(hashTable["nSPHomePhoneMapping"]));
-                        settings.Revision = Convert.ToInt32(hashTable["nSPEmailAddressesMapping"]);
-                        settings.IsDirty = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPDecisionLetter"]));
+                        settings.PickDialog = Convert.ToInt32(hashTable["nSPEmailAddressesMapping"]);
+                        settings.EnableSPDecisionLetter = Convert.ToBoolean(Convert.ToInt32(hashTable["bEnableSPDecisionLetter"]));
 
-                        settings.Depth = Convert.ToInt32(hashTable["nSPDecisionLetterNote_CaseFieldSPExtRefNo"]);
-                        settings.Rank = Convert.ToInt32(hashTable["nCdbnStgEmailAddressesMapping"]);
+                        settings.SPDecisionLetterNote = Convert.ToInt32(hashTable["nSPDecisionLetterNote_CaseFieldSPExtRefNo"]);
+                        settings.CdbnStgEmailAddressesMapping = Convert.ToInt32(hashTable["nCdbnStgEmailAddressesMapping"]);
 
-                        settings.Owner = (string)hashTable["sSPPAClientName"];
-                        settings.Weight = Convert.ToInt32(hashTable["nSPEventTemplateCode"]);
-                        settings.Width = Convert.ToInt32(hashTable["nSPClaimTypeCodeMapCode"]);
-                        settings.Height = Convert.ToInt32(hashTable["nSetExactScreenContactPos"]);
+                        settings.SPPAClientName = (string)hashTable["sSPPAClientName"];
+                        settings.SPEventTemplateCode = Convert.ToInt32(hashTable["nSPEventTemplateCode"]);
+                        settings.SPClaimTypeCodeMapCode = Convert.ToInt32(hashTable["nSPClaimTypeCodeMapCode"]);
+                        settings.SetExactScreenContactPos = Convert.ToInt32(hashTable["nSetExactScreenContactPos"]);
 
-                        settings.Label  = Convert.ToString( hashTable[ "sEASyIPXmlConfigFilePath" ] );
+                        settings.DialogCaption  = Convert.ToString( hashTable[ "sEASyIPXmlConfigFilePath" ] );
 
                     }
                     catch (Exception exc)

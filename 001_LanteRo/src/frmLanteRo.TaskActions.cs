@@ -25,7 +25,7 @@ namespace LanteRo
 
 				if (currentContact != null)
 				{
-					if (settings.Weight == 1)
+					if (settings.SPEventTemplateCode == 1)
 					{
 						if (logger != null)
 							logger.WriteEntry("ADU 1");
@@ -37,7 +37,7 @@ namespace LanteRo
 							logger.WriteEntry("Note [" + sNewActivityNote + "]");
 
 						//Notes
-						if (settings.Width == 1)
+						if (settings.SPClaimTypeCodeMapCode == 1)
 						{
 							if (logger != null)
 								logger.WriteEntry("Note is true");
@@ -54,7 +54,7 @@ namespace LanteRo
 						}
 
 						//history
-						if (settings.Height == 1)
+						if (settings.SetExactScreenContactPos == 1)
 						{
 							if (logger != null)
 								logger.WriteEntry("Adding a history");
@@ -78,15 +78,15 @@ namespace LanteRo
 					}
 
 					//What kind of activity
-					if (settings.Depth == 1)
+					if (settings.SPDecisionLetterNote == 1)
 					{
 						if (logger != null)
 							logger.WriteEntry("Checking on activity type to use");
 
-						string sNoteType = GetFieldValue(Convert.ToInt32(settings.Rank));
+						string sNoteType = GetFieldValue(Convert.ToInt32(settings.CdbnStgEmailAddressesMapping));
                        
 						if (sNoteType.Length > 0)
-							SetContactField(currentContact, sNoteType, settings.Owner, true);
+							SetContactField(currentContact, sNoteType, settings.SPPAClientName, true);
 
                     }
                     else
@@ -258,7 +258,7 @@ namespace LanteRo
 			bool bResult;
 			try
 			{
-				if (!isDirty && activityBatch.Activities.Count > 0 && settings.IsSelected)
+				if (!isDirty && activityBatch.Activities.Count > 0 && settings.EnableSPLogClientName)
 				{
 					isRunning = true;
 
@@ -297,7 +297,7 @@ namespace LanteRo
 		{
 			try
 			{
-				if (settings.IsVisible == true)
+				if (settings.SkipDocGenTaskFill == true)
 				{
 					if (logger != null)
 						logger.WriteEntry("Attempting to pass contact selection over to GlodalExt with 12054 mail selection form");
@@ -413,7 +413,7 @@ namespace LanteRo
 				Attachment oNewAttachment;
 				if (currentContact != null)
 				{
-					if (isLoggedIn == true && settings.IsReady == true)
+					if (isLoggedIn == true && settings.SkipDocGenQueryFill == true)
 						ReleaseContact();
 
 					oNewAttachment = Framework.SupplementalFileManager.CreateAttachment(AttachmentMate.History,
@@ -454,7 +454,7 @@ namespace LanteRo
 				if (isDirty == true)
 					return false;
 
-				if (settings.IsActive == false)
+				if (settings.ShowSplash == false)
 					return false;
 
 				if (logger != null)
@@ -474,7 +474,7 @@ namespace LanteRo
 				NoteType oNoteType = new NoteType(SystemNoteType.Note);
 				if (oNoteType != null && sNotePath != null && currentContact != null)
 				{
-					if (isLoggedIn == true && settings.IsReady == true)
+					if (isLoggedIn == true && settings.SkipDocGenQueryFill == true)
 						ReleaseContact();
 
 					currentNote = Framework.Notes.CreateNote(oNoteType, sNotePath, DateTime.Now, false, currentContact);

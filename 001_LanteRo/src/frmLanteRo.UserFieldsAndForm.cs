@@ -300,7 +300,7 @@ namespace LanteRo
         }
 		public void Initialize()
 		{
-		    this.settings.IsActive = true ;
+		    this.settings.ShowSplash = true ;
 		    this.isEditing = false;
 		    this.isDirty = false ;
 		    this.Framework = new ActFramework ();
