@@ -75,7 +75,7 @@ public class LanteRoJobTests : LanteRoTest
         string[] names = Enumerable.Repeat("Fax", 11).ToArray();
         names[0] = "Name";
         names[10] = "CUSTOM_OK";
-        typeof(frmLanteRo).GetField("activityTitles", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, names);
+        typeof(frmLanteRo).GetField("companyFields", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, names);
         Api.InitializeCompanyLookUp("555-0100");
         Assert.Equal(1, Api.GetCompanyLookUpCount());
         string text = Api.GetCompanyLookUpDataByIndx(0, false);
@@ -108,7 +108,7 @@ public class LanteRoJobTests : LanteRoTest
         Assert.Equal("Dan Fox", dan.FullName);
         Assert.Equal("Acme", form.Framework.Contacts.GetLinkedCompany(dan).Name);
         Assert.Equal(Tasks.GetLastRecordId(), Api.GetLastTransferedContactId());
-        Assert.Equal(NotesManager.NewContactCreated, form.Status);
+        Assert.Equal(TaskStatus.NewContactCreated, form.Status);
         Assert.DoesNotContain("AddNewCompany", File.ReadAllText(Path.Combine(folder, "lantero.txt")));
         // A user-mapped phone field of a contact whose country is given as a region code.
         Api.SetUserSelectedFields("150#TBL_CONTACT.PHONE~~", true);
@@ -136,7 +136,7 @@ public class LanteRoJobTests : LanteRoTest
     {
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Ann Lee", "", "Lee"), Support.Settings(4));
         Tasks.StartProcessingJALVIVIKMessage("CheckForOpenCase@Query|Called back about the order", "");
-        Assert.Equal(NotesManager.NoteAdded, form.Status);
+        Assert.Equal(TaskStatus.NoteAdded, form.Status);
         Assert.Equal("Called back about the order", form.Framework.Notes.GetNotes(Support.Contact(form.Framework, Support.Ann)).Single().Text);
     }
 
@@ -145,9 +145,9 @@ public class LanteRoJobTests : LanteRoTest
     {
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Ann Lee", "", "Lee"), Support.Settings(4));
         Tasks.StartProcessingJALVIVIKMessage("CheckForOpenCase@QueryAddress|2024-02-03|10:30|Visit|Talked", "");
-        Assert.Equal(NotesManager.DateHistorySaved, form.Status);
+        Assert.Equal(TaskStatus.DateHistorySaved, form.Status);
         Tasks.StartProcessingJALVIVIKMessage("CheckForOpenCase@QueryAddress|not a date|10:30|Visit|Talked", "");
-        Assert.Equal(NotesManager.DateHistoryRequested, form.Status);
+        Assert.Equal(TaskStatus.DateHistoryRequested, form.Status);
     }
 
     [Fact]
@@ -157,10 +157,10 @@ public class LanteRoJobTests : LanteRoTest
         File.WriteAllText(file, "body");
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Ann Lee", "", "Lee"), Support.Settings(4));
         Tasks.StartProcessingJALVIVIKMessage("NewCase@QueryIVR|" + file, "");
-        Assert.Equal(NotesManager.AttachmentAdded, form.Status);
+        Assert.Equal(TaskStatus.AttachmentAdded, form.Status);
         Assert.Contains(form.Framework.Histories.GetHistories(Support.Contact(form.Framework, Support.Ann)), h => h.Attachment != null && h.Attachment.Path == file);
         Tasks.StartProcessingJALVIVIKMessage("NewCase@QueryIVR|" + file + ".missing", "");
-        Assert.Equal(NotesManager.AttachmentRequested, form.Status);
+        Assert.Equal(TaskStatus.AttachmentRequested, form.Status);
     }
 
     [Fact]
@@ -170,19 +170,19 @@ public class LanteRoJobTests : LanteRoTest
         File.Copy(typeof(CallScheduler).Assembly.Location, Path.Combine(folder, "Scheduler.dll"));
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Ann Lee", "", "Lee"), Support.Settings(4));
         Tasks.StartProcessingJALVIVIKMessage("NewInteraction@Case|" + folder, "");
-        Assert.Equal(NotesManager.ImportCompleted, form.Status);
+        Assert.Equal(TaskStatus.ImportCompleted, form.Status);
         Activity activity = form.Framework.Activities.GetActivityInstancesByActivityId(
-            Support.Field<AttachmentHandler>(form, "activityBatch").Activities.Select(a => a.ActivityId).ToArray()).Single();
+            Support.Field<AttachmentHandler>(form, "attachmentHandler").Activities.Select(a => a.ActivityId).ToArray()).Single();
         Assert.Equal(Support.Ann, activity.Contact.ID.ToString());
         Tasks.StartProcessingJALVIVIKMessage("NewInteraction@Case|" + folder + "-missing", "");
-        Assert.Equal(NotesManager.ImportCompleted, form.Status);
+        Assert.Equal(TaskStatus.ImportCompleted, form.Status);
     }
 
     [Fact]
     public void L8f_ExportsTheContactFieldDefinitions()
     {
         Assert.Equal("Region [meta_REGION] TBL_CONTACT#~", Tasks.StartProcessingJALVIVIKMessage("ConnectToKioskServer@", ""));
-        Assert.Equal(NotesManager.FieldDefinitionsBuilt, form.Status);
+        Assert.Equal(TaskStatus.FieldDefinitionsBuilt, form.Status);
     }
 
     [Fact]
@@ -190,21 +190,21 @@ public class LanteRoJobTests : LanteRoTest
     {
         Assert.Equal("KioskRegister@1~!~Call~!~1|||2~!~Meeting~!~1|||3~!~To-do~!~0|||~@~0~!~High~!~1|||1~!~Medium~!~1|||",
             Tasks.StartProcessingJALVIVIKMessage("KioskRegister@", ""));
-        Assert.Equal(NotesManager.ActivitiesExported, form.Status);
+        Assert.Equal(TaskStatus.ActivitiesExported, form.Status);
     }
 
     [Fact]
     public void L8h_L12_TasksThatMessageOtherWindows_WithTheKioskStamp_EndInTheirOwnBranch()
     {
         Tasks.StartProcessingJALVIVIKMessage("GetContactForCTI@Call", "");
-        Assert.Equal(NotesManager.CallLookupRequested, form.Status);
+        Assert.Equal(TaskStatus.CallLookupRequested, form.Status);
         Tasks.StartProcessingJALVIVIKMessage("NewInteraction@CaseIVR", "");
-        Assert.Equal(NotesManager.KioskLoginChecked, form.Status);
+        Assert.Equal(TaskStatus.KioskLoginChecked, form.Status);
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Ann Lee", "", "Lee"), Support.Settings(4));
         // The stamp goes into the kiosk reply, which only User32 would carry to the other window.
         Api.SetDateTimeForLookup("2024-02-03 10:30");
         Tasks.StartProcessingJALVIVIKMessage("ReplyToKiosk@", "");
-        Assert.Equal(NotesManager.ReplySent, form.Status);
+        Assert.Equal(TaskStatus.ReplySent, form.Status);
     }
 
     [Fact]
@@ -223,7 +223,7 @@ public class LanteRoJobTests : LanteRoTest
         string folder = Support.NewFolder();
         Api.OpenLog(folder + "\\lantero.txt");
         Assert.True(Api.BringContactToForeFrontByID(Support.Bob));
-        Assert.Equal(NotesManager.FromACTFM_SortList, form.Status);
+        Assert.Equal(TaskStatus.FromACTFM_SortList, form.Status);
         Tasks.BringContactToForeFront(Support.Bob);
         Tasks.ReleaseContact();
         Api.CloseLog();

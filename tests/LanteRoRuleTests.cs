@@ -16,14 +16,14 @@ public class LanteRoRuleTests : LanteRoTest
         Assert.Equal(3, Api.GetRecordCount());
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Dan Fox", "", "Fox"), "nGridDefaultRowToDisplay'2;nMode'0");
         Assert.Equal(3, Api.GetRecordCount());
-        Assert.Equal(NotesManager.NewContactRequested, form.Status);
+        Assert.Equal(TaskStatus.NewContactRequested, form.Status);
     }
 
     [Fact]
     public void CaptureModes_AmbiguousMatchesAreReported_FirstMatchIsTaken_UnknownModeDoesNothing()
     {
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(32));
-        Assert.Equal(NotesManager.NoNewContact, form.Status);
+        Assert.Equal(TaskStatus.NoNewContact, form.Status);
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(8));
         Assert.Equal(Support.Bob, Tasks.GetLastRecordId());
         Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Eve Moss", "", "Moss"), Support.Settings(64));
@@ -38,11 +38,11 @@ public class LanteRoRuleTests : LanteRoTest
         Support.WhenShown<ContactDialog>(d => Support.Click(d, "&Cancel"),
             () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(4, dialog: 1)));
         Assert.Equal(3, Api.GetRecordCount());
-        Assert.Equal(NotesManager.NewContactRequested, form.Status);
+        Assert.Equal(TaskStatus.NewContactRequested, form.Status);
         Support.WhenShown<ContactDialog>(d => Support.Click(d, "&New"),
             () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "", "Stone"), Support.Settings(4, dialog: 1)));
         Assert.Equal(4, Api.GetRecordCount());
-        Assert.Equal(NotesManager.NewContactCreated, form.Status);
+        Assert.Equal(TaskStatus.NewContactCreated, form.Status);
     }
 
     [Fact]
@@ -50,7 +50,7 @@ public class LanteRoRuleTests : LanteRoTest
     {
         Support.WhenShown<ContactBrowserForm>(b => Support.Click(b, "Cancel"),
             () => Tasks.StartProcessingJALVIVIKMessage(Support.Capture("Stone", "Acme", "Stone"), Support.Settings(16, dialog: 0)));
-        Assert.Equal(NotesManager.NoNewContact, form.Status);
+        Assert.Equal(TaskStatus.NoNewContact, form.Status);
         Assert.Equal(2, Support.CompanyCount(form.Framework));
         string[] styled = null;
         Support.WhenShown<ContactBrowserForm>(b =>

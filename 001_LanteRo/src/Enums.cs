@@ -3,7 +3,7 @@ namespace LanteRo
 	/// <summary>
 	/// Status of the last task (frmLanteRo.Status); ReportStatus names it.
 	/// </summary>
-	public enum NotesManager
+	public enum TaskStatus
 	{
 		Success,
 		Processing,

@@ -12,7 +12,7 @@ namespace LanteRo {
 		#region Declarations
         // declaration of global ActFramework object (datamodule)
         private Act.Framework.ActFramework actfm = null;
-        private ContactRecord           seng = null;
+        private ContactRecord           searchRecord = null;
         private TaskSettings                     SearchOptions = null;
         private FileLogger          log = null;
 
@@ -41,9 +41,9 @@ namespace LanteRo {
                 this.actfm = actfm1;
             
         }
-        public void SetSearchInput(ContactRecord seng1) {
-            if (seng1 != null) 
-                this.seng = seng1;
+        public void SetSearchInput(ContactRecord searchRecord1) {
+            if (searchRecord1 != null) 
+                this.searchRecord = searchRecord1;
   
         }
         public void SetOptions(TaskSettings SearchOptions1) {
@@ -62,7 +62,7 @@ namespace LanteRo {
                 Criteria[] arrCriterias;
 
                 colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "CompanyBaseId", true);
-                arrCriterias = new Criteria[1] {new Criteria(LogicalOperator.And, 0, 0, colSearch, eOperator, this.seng.GetPart6())};
+                arrCriterias = new Criteria[1] {new Criteria(LogicalOperator.And, 0, 0, colSearch, eOperator, this.searchRecord.GetPart6())};
 
                 CompanyLookup CL = this.actfm.Lookups.LookupCompaniesReplace(arrCriterias);
 
@@ -167,20 +167,20 @@ namespace LanteRo {
                 if (log != null)
                     log.WriteEntry("In QueryCompaniesByOptions.....");
 
-                if (SearchOptions.CompanySearchCode6 && seng.GetPart6().Length > 0)
+                if (SearchOptions.CompanySearchCode6 && searchRecord.GetPart6().Length > 0)
                     clCriteria++;
 
 
-                if (SearchOptions.CompanySearchCode8 && seng.GetPart8().Length > 0)
+                if (SearchOptions.CompanySearchCode8 && searchRecord.GetPart8().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.CompanySearchCode26 && seng.GetPart26Fallback().Length > 0)
+                if (SearchOptions.CompanySearchCode26 && searchRecord.GetPart26Fallback().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.CompanySearchCode13 && seng.GetPart13().Length > 0)
+                if (SearchOptions.CompanySearchCode13 && searchRecord.GetPart13().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.CompanySearchCode15 && seng.GetPart15().Length > 0)
+                if (SearchOptions.CompanySearchCode15 && searchRecord.GetPart15().Length > 0)
                     clCriteria++;
 
                 if (clCriteria == 0)
@@ -190,22 +190,22 @@ namespace LanteRo {
 
                 int i = 0;
 
-                if (SearchOptions.CompanySearchCode6 && seng.GetPart6().Length > 0) {
+                if (SearchOptions.CompanySearchCode6 && searchRecord.GetPart6().Length > 0) {
 
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "COMPANYBASEID", true);
-                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart6());
+                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.searchRecord.GetPart6());
                     i++;
                 }
 
-                if (SearchOptions.CompanySearchCode8 && seng.GetPart8().Length > 0) {
+                if (SearchOptions.CompanySearchCode8 && searchRecord.GetPart8().Length > 0) {
 
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyBase", "COMPANYID", true);
-                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart8());
+                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.searchRecord.GetPart8());
                     i++;
                 }
 
-                if (SearchOptions.CompanySearchCode26 && seng.GetPart26Fallback().Length > 0) {
-                    strSearch = ExtractDigits(seng.GetPart26Fallback());
+                if (SearchOptions.CompanySearchCode26 && searchRecord.GetPart26Fallback().Length > 0) {
+                    strSearch = ExtractDigits(searchRecord.GetPart26Fallback());
                     if(log != null)
                         log.WriteEntry("strSearch post OrgNrExttactor: " + strSearch + " ");
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("Companylicences", "LICENCENUMBER", true);
@@ -213,16 +213,16 @@ namespace LanteRo {
                     i++;
                 }
 
-                if (SearchOptions.CompanySearchCode13 && seng.GetPart13().Length > 0) {
+                if (SearchOptions.CompanySearchCode13 && searchRecord.GetPart13().Length > 0) {
 
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyAddress", "WORKADDRESSLINE1", true);
-                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.seng.GetPart13());
+                    arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, eOperator, this.searchRecord.GetPart13());
                     i++;
                 }
 
-                if (SearchOptions.CompanySearchCode15 && seng.GetPart15().Length > 0) {
+                if (SearchOptions.CompanySearchCode15 && searchRecord.GetPart15().Length > 0) {
 
-                    strSearch = SplitZipCode(seng.GetPart15(), ref strSearch1);
+                    strSearch = SplitZipCode(searchRecord.GetPart15(), ref strSearch1);
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("CompanyAddress", "ZIPCODE", true);
                     arrCriterias[i] = new Criteria(logical, 0, 0, colSearch, OperatorEnum.Like, strSearch);
                     i++;
@@ -253,30 +253,30 @@ namespace LanteRo {
                 if (log != null)
                     log.WriteEntry("In QueryContactsByOptions...............");
 
-                if (SearchOptions.ContactSearchCode4 && seng.GetDisplayName().Length > 0)
+                if (SearchOptions.ContactSearchCode4 && searchRecord.GetDisplayName().Length > 0)
                     clCriteria++;
 
-                if (SearchOptions.ContactSearchCode6 && seng.GetPart6().Length > 0)
+                if (SearchOptions.ContactSearchCode6 && searchRecord.GetPart6().Length > 0)
                     clCriteria++;
 
                 if (SearchOptions.SyncMode == 1) {
-                    if (SearchOptions.ContactSearchCode39 && seng.GetPart118().Length > 0) 
+                    if (SearchOptions.ContactSearchCode39 && searchRecord.GetPart118().Length > 0) 
                         clCriteria++;
 
-                    if (SearchOptions.ContactSearchCode26 && seng.GetPart28().Length > 0) 
+                    if (SearchOptions.ContactSearchCode26 && searchRecord.GetPart28().Length > 0) 
                         clCriteria++;
 
-                    if (SearchOptions.ContactSearchCode15 && seng.GetPart23().Length > 0) 
+                    if (SearchOptions.ContactSearchCode15 && searchRecord.GetPart23().Length > 0) 
                         clCriteria++;
                 }
                 else {
-                    if (SearchOptions.ContactSearchCode39 && seng.GetPart39().Length > 0) 
+                    if (SearchOptions.ContactSearchCode39 && searchRecord.GetPart39().Length > 0) 
                         clCriteria++;
 
-                    if (SearchOptions.ContactSearchCode26 && seng.GetPart26Fallback().Length > 0) 
+                    if (SearchOptions.ContactSearchCode26 && searchRecord.GetPart26Fallback().Length > 0) 
                         clCriteria++;
 
-                    if (SearchOptions.ContactSearchCode15 && seng.GetPart15().Length > 0) 
+                    if (SearchOptions.ContactSearchCode15 && searchRecord.GetPart15().Length > 0) 
                         clCriteria++;
                 }
 
@@ -288,32 +288,32 @@ namespace LanteRo {
 
                 int i = 0;
 
-                if (SearchOptions.ContactSearchCode4 && this.seng.GetDisplayName().Length > 0) {
+                if (SearchOptions.ContactSearchCode4 && this.searchRecord.GetDisplayName().Length > 0) {
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("LocalContactBase", "LocalContactBaseGuid", true);
-                    arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, OperatorEnum.Equals, this.seng.GetDisplayName());
+                    arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, OperatorEnum.Equals, this.searchRecord.GetDisplayName());
                     i ++;
                 }
 
-                if (SearchOptions.ContactSearchCode6 && this.seng.GetPart6().Length > 0) {
+                if (SearchOptions.ContactSearchCode6 && this.searchRecord.GetPart6().Length > 0) {
                     colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", "CONTACTBASEID", true);
-                    arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, this.seng.GetPart6());
+                    arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, this.searchRecord.GetPart6());
                     i ++;
                 }
 
                 if (SearchOptions.SyncMode == 1) {
 
-                    if (SearchOptions.ContactSearchCode39 && this.seng.GetPart118().Length > 0) {
+                    if (SearchOptions.ContactSearchCode39 && this.searchRecord.GetPart118().Length > 0) {
                         string strLast = "LASTNAME";
-                        String strcolSearch = this.seng.GetPart118();
+                        String strcolSearch = this.searchRecord.GetPart118();
                         colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strLast, true);
                         arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, strcolSearch);
                         i ++;
                     }
 
-                    if (SearchOptions.ContactSearchCode26 && this.seng.GetPart28().Length > 0) {
+                    if (SearchOptions.ContactSearchCode26 && this.searchRecord.GetPart28().Length > 0) {
                         string strPersId = "PersonalId";
                         string PersonId;
-                        PersonId = ExtractDigits(this.seng.GetPart28());
+                        PersonId = ExtractDigits(this.searchRecord.GetPart28());
                         if (log != null)
                             log.WriteEntry("PersonId in querycontact: " + PersonId + " ");
                         colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strPersId, true);
@@ -321,41 +321,41 @@ namespace LanteRo {
                         i ++;
                     }
 
-                    if (SearchOptions.ContactSearchCode15 && seng.GetPart23().Length > 0) {
+                    if (SearchOptions.ContactSearchCode15 && searchRecord.GetPart23().Length > 0) {
                         string strZipCode = "ZIPCODE";
 
                         string PostNr;
 
-                        PostNr = SplitZipCode(this.seng.GetPart23(), ref strSearch1);
+                        PostNr = SplitZipCode(this.searchRecord.GetPart23(), ref strSearch1);
                         colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactAddress", strZipCode, true);
                         arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, OperatorEnum.Like, PostNr);
                         i ++;
                     }
                 }
                 else {// new template
-                    if (SearchOptions.ContactSearchCode39 && this.seng.GetPart39().Length > 0) {
+                    if (SearchOptions.ContactSearchCode39 && this.searchRecord.GetPart39().Length > 0) {
                         string strLast = "LASTNAME";
 
                         colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strLast, true);
-                        arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, this.seng.GetPart39());
+                        arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, this.searchRecord.GetPart39());
                         i ++;
                     }
-                    if (SearchOptions.ContactSearchCode26 && this.seng.GetPart26Fallback().Length > 0) {
+                    if (SearchOptions.ContactSearchCode26 && this.searchRecord.GetPart26Fallback().Length > 0) {
                         string strPersId = "PersonalId";
                         string PersonId;
-                        PersonId = ExtractDigits(this.seng.GetPart26Fallback());
+                        PersonId = ExtractDigits(this.searchRecord.GetPart26Fallback());
                         if (log != null)
                             log.WriteEntry("PersonId in querycontact: " + PersonId + " ");
                         colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactBase", strPersId, true);
                         arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, eOperator, PersonId);
                         i ++;
                     }
-                    if (SearchOptions.ContactSearchCode15 && this.seng.GetPart15().Length > 0) {
+                    if (SearchOptions.ContactSearchCode15 && this.searchRecord.GetPart15().Length > 0) {
                         string strZipCode = "ZIPCODE";
 
                         string PostNr;
 
-                        PostNr = SplitZipCode(this.seng.GetPart15(), ref strSearch1);
+                        PostNr = SplitZipCode(this.searchRecord.GetPart15(), ref strSearch1);
                         colSearch = this.actfm.Lookups.GetCriteriaColumn("ContactAddress", strZipCode, true);
                         arrCriterias[i] = new Criteria(LogicalOperator.Or, 0, 0, colSearch, OperatorEnum.Like, PostNr);
                         i ++;

@@ -25,7 +25,7 @@ namespace LanteRo
             try
             {
 				//try to find the lookup
-				CompanyLookup myLookup = dataLoader.LookupCompany(dataSource.GetPart6());
+				CompanyLookup myLookup = lookupService.LookupCompany(dataSource.GetPart6());
 				if(myLookup == null)
 				{
 					if(logger != null)
@@ -337,7 +337,7 @@ namespace LanteRo
             {
                 ContactLookup contactLookup = null;
 
-                contactLookup = dataLoader.LookupContacts();
+                contactLookup = lookupService.LookupContacts();
                 if (settings.EnableSPDecisionLetter)
                 {
                     if (contactLookup == null || contactLookup.GetContacts().Count == 0)
@@ -407,7 +407,7 @@ namespace LanteRo
             {
                 ContactLookup contactLookup = null;
 
-                contactLookup = dataLoader.LookupContacts();
+                contactLookup = lookupService.LookupContacts();
                 if (settings.EnableSPDecisionLetter)
                 {
                     if (contactLookup == null || contactLookup.GetContacts().Count == 0)

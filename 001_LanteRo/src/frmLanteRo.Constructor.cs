@@ -188,7 +188,7 @@ namespace LanteRo
 ,
 1056274134
 )) };
-	        companyIds = new string [] { 
+	        contactNameFields = new string [] { 
 	         string.Intern(StringResolver.Decode(
 ""
 ,
@@ -198,7 +198,7 @@ namespace LanteRo
 ,
 1416505273
 )) };
-	        activityTitles = new string [] { 
+	        companyFields = new string [] { 
 	         string.Intern(StringResolver.Decode(
 ""
 ,
@@ -252,7 +252,7 @@ namespace LanteRo
 ,
 982622573
 )) };
-	        activityIds = new string [] { 
+	        companyShortFields = new string [] { 
 	         string.Intern(StringResolver.Decode(
 ""
 ,

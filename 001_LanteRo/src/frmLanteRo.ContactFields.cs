@@ -64,35 +64,35 @@ namespace LanteRo
         {
             try
             {
-                SetCompanyField(company, activityTitles[0], dataSource.GetPart6(), false);
-                if ((dataSource.GetPart9().Length == 0) || (GetCompanyFieldText(company, activityTitles[1]) == dataSource.GetPart9()))
+                SetCompanyField(company, companyFields[0], dataSource.GetPart6(), false);
+                if ((dataSource.GetPart9().Length == 0) || (GetCompanyFieldText(company, companyFields[1]) == dataSource.GetPart9()))
                 {
-                    SetCompanyField(company, activityTitles[2], dataSource.GetPart10(), false);
-                    SetCompanyField(company, activityTitles[10], dataSource.GetPart11(), false);
+                    SetCompanyField(company, companyFields[2], dataSource.GetPart10(), false);
+                    SetCompanyField(company, companyFields[10], dataSource.GetPart11(), false);
 
                 }
                 else
                 {
-                    SetCompanyField(company, activityTitles[1], dataSource.GetPart9(), true);
-                    SetCompanyField(company, activityTitles[2], dataSource.GetPart10(), true);
-                    SetCompanyField(company, activityTitles[10], dataSource.GetPart11(), true);
+                    SetCompanyField(company, companyFields[1], dataSource.GetPart9(), true);
+                    SetCompanyField(company, companyFields[2], dataSource.GetPart10(), true);
+                    SetCompanyField(company, companyFields[10], dataSource.GetPart11(), true);
                 }
-                SetCompanyField(company, activityTitles[3], dataSource.GetPart13(), false);
-                SetCompanyField(company, activityTitles[4], dataSource.GetPart14(), false);
-                SetCompanyField(company, activityTitles[5], dataSource.GetPart15(), false);
-                SetCompanyField(company, activityTitles[6], dataSource.GetMappedPart16(), false);
-                if (dataSource.GetPart26Fallback().Length == 0 || (GetCompanyFieldText(company, activityTitles[7]) == dataSource.GetPart26Fallback()))
+                SetCompanyField(company, companyFields[3], dataSource.GetPart13(), false);
+                SetCompanyField(company, companyFields[4], dataSource.GetPart14(), false);
+                SetCompanyField(company, companyFields[5], dataSource.GetPart15(), false);
+                SetCompanyField(company, companyFields[6], dataSource.GetMappedPart16(), false);
+                if (dataSource.GetPart26Fallback().Length == 0 || (GetCompanyFieldText(company, companyFields[7]) == dataSource.GetPart26Fallback()))
                 {
-                    SetCompanyField(company, activityTitles[7], dataSource.GetPart27(), false);
+                    SetCompanyField(company, companyFields[7], dataSource.GetPart27(), false);
                 }
                 else
                 {
-                    SetCompanyField(company, activityTitles[7], dataSource.GetPart26Fallback(), true);
+                    SetCompanyField(company, companyFields[7], dataSource.GetPart26Fallback(), true);
                 }
-                SetCompanyField(company, activityTitles[8], dataSource.GetPart31(), false);
-                SetCompanyField(company, activityTitles[9], dataSource.GetPart35(), false);
-                SetCompanyField(company, activityTitles[11], dataSource.GetExtraText(), false);
-                SetCompanyField(company, activityTitles[12], dataSource.GetPart142(), false);
+                SetCompanyField(company, companyFields[8], dataSource.GetPart31(), false);
+                SetCompanyField(company, companyFields[9], dataSource.GetPart35(), false);
+                SetCompanyField(company, companyFields[11], dataSource.GetExtraText(), false);
+                SetCompanyField(company, companyFields[12], dataSource.GetPart142(), false);
 
             }
             catch (Exception ex)
@@ -105,30 +105,30 @@ namespace LanteRo
 
         private void SetContactNames(Contact contact)
         {
-            SetContactField(contact, companyIds[0], dataSource.GetPart39(), false);
-            SetContactField(contact, companyIds[1], dataSource.GetPart118(), false);
+            SetContactField(contact, contactNameFields[0], dataSource.GetPart39(), false);
+            SetContactField(contact, contactNameFields[1], dataSource.GetPart118(), false);
         }
         private void ApplyCompanyShortFields(Company company)
         {
             try
             {
 
-                if ((dataSource.GetPart9().Length == 0) || (GetCompanyFieldText(company, activityIds[0]) == dataSource.GetPart9()))
+                if ((dataSource.GetPart9().Length == 0) || (GetCompanyFieldText(company, companyShortFields[0]) == dataSource.GetPart9()))
                 {
-                    SetCompanyField(company, activityIds[1], dataSource.GetPart10(), false);
-                    SetCompanyField(company, activityIds[6], dataSource.GetPart11(), false);
+                    SetCompanyField(company, companyShortFields[1], dataSource.GetPart10(), false);
+                    SetCompanyField(company, companyShortFields[6], dataSource.GetPart11(), false);
                 }
                 else
                 {
 
-                    SetCompanyField(company, activityIds[0], dataSource.GetPart9(), true);
-                    SetCompanyField(company, activityIds[1], dataSource.GetPart10(), true);
-                    SetCompanyField(company, activityIds[6], dataSource.GetPart11(), true);
+                    SetCompanyField(company, companyShortFields[0], dataSource.GetPart9(), true);
+                    SetCompanyField(company, companyShortFields[1], dataSource.GetPart10(), true);
+                    SetCompanyField(company, companyShortFields[6], dataSource.GetPart11(), true);
                 }
-                SetCompanyField(company, activityIds[2], dataSource.GetPart13(), false);
-                SetCompanyField(company, activityIds[3], dataSource.GetPart14(), false);
-                SetCompanyField(company, activityIds[4], dataSource.GetPart15(), false);
-                SetCompanyField(company, activityIds[5], dataSource.GetMappedPart16(), false);
+                SetCompanyField(company, companyShortFields[2], dataSource.GetPart13(), false);
+                SetCompanyField(company, companyShortFields[3], dataSource.GetPart14(), false);
+                SetCompanyField(company, companyShortFields[4], dataSource.GetPart15(), false);
+                SetCompanyField(company, companyShortFields[5], dataSource.GetMappedPart16(), false);
 
             }
             catch (Exception ex)

@@ -21,7 +21,7 @@ namespace LanteRo
         {
             try
             {
-                ContactLookup match = dataLoader.LookupContacts();
+                ContactLookup match = lookupService.LookupContacts();
                 
                 if (settings.EnableSPDecisionLetter == true)
                 {
@@ -105,13 +105,13 @@ namespace LanteRo
                             if (logger != null)
                                 logger.WriteEntry(StringResolver.Resolve("Show all fields", 648902450));
                             
-                            this.Status = NotesManager.ShowAllFields;
+                            this.Status = TaskStatus.ShowAllFields;
                             return -1;
                         case AppConstants.AddNewContact:
                             if (logger != null)
                                 logger.WriteEntry(StringResolver.Resolve("Add new contact", 1035423743));
                             
-                            this.Status = NotesManager.AddNewContact;
+                            this.Status = TaskStatus.AddNewContact;
                             return -1;
                         case AppConstants.NewContact:
                             if (logger != null)
@@ -145,7 +145,7 @@ namespace LanteRo
         {
             try
             {
-                ContactLookup match = dataLoader.LookupContacts();
+                ContactLookup match = lookupService.LookupContacts();
                 
                 if (match == null || match.GetContacts(null).Count == 0)
                 {
@@ -180,7 +180,7 @@ namespace LanteRo
         {
             try
             {
-                ContactLookup match = dataLoader.LookupContacts();
+                ContactLookup match = lookupService.LookupContacts();
                 
                 if (match == null || match.GetContacts(null).Count == 0)
                 {
@@ -233,13 +233,13 @@ namespace LanteRo
                             if (logger != null)
                                 logger.WriteEntry(StringResolver.Resolve("Show all fields", 27498683));
                             
-                           this.Status = NotesManager.ShowAllFields;
+                           this.Status = TaskStatus.ShowAllFields;
                             return -1;
                         case AppConstants.AddNewContact:
                             if (logger != null)
                                 logger.WriteEntry(StringResolver.Resolve("Add new contact", 1232439606));
                             
-                            this.Status = NotesManager.AddNewContact;
+                            this.Status = TaskStatus.AddNewContact;
                             return -1;
                         case AppConstants.NewContact:
                             if (logger != null)

@@ -27,7 +27,7 @@ namespace LanteRo
                     logger.WriteEntry(string.Intern("** START OF PROCESSNEWTASK **"));
                 }
 
-                Status = NotesManager.Processing;
+                Status = TaskStatus.Processing;
 
                 settingsResult = 0;
                 if (userSettings.Length > 0)
@@ -78,28 +78,28 @@ namespace LanteRo
                         logger.WriteEntry(string.Intern("** NEW CONTACT K@C DETECTED**"));
                     }
 
-                    this.Status = NotesManager.NewContactRequested;
+                    this.Status = TaskStatus.NewContactRequested;
                     this.currentContact = null;
                     this.currentCompany = null;
 
-                    this.dataLoader = new LookupService();
-                    this.dataLoader.SetFramework(this.Framework);
-                    this.dataLoader.SetSearchInput(this.dataSource);
-                    this.dataLoader.SetOptions(this.settings);
+                    this.lookupService = new LookupService();
+                    this.lookupService.SetFramework(this.Framework);
+                    this.lookupService.SetSearchInput(this.dataSource);
+                    this.lookupService.SetOptions(this.settings);
                     if (logger != null)
                     {
-                        this.dataLoader.SetLogger(logger);
+                        this.lookupService.SetLogger(logger);
                     }
 
                     captureResult = this.CaptureNewContact();
                     if (captureResult == -3)
                     {
                         // No se ha detectado ningún nuevo contacto
-                        this.Status = NotesManager.NoNewContact;
+                        this.Status = TaskStatus.NoNewContact;
                     }
                     if (captureResult == -7)
                     {
-                        this.Status = NotesManager.NewContactCancelled;
+                        this.Status = TaskStatus.NewContactCancelled;
                     }
                     if (captureResult == 1)
                     {
@@ -108,7 +108,7 @@ namespace LanteRo
                             logger.WriteEntry(string.Intern("** NEW CONTACT HAS BEEN SUCCESSFULLY PROCESSED"));
                         }
 
-                        this.Status = NotesManager.NewContactCreated;
+                        this.Status = TaskStatus.NewContactCreated;
                         this.entityId = this.currentContact.ID.ToString();
 
                         return 1 /* TRUE */;
@@ -130,7 +130,7 @@ namespace LanteRo
                         logger.WriteEntry(string.Intern("** GET CONTACT FOR CTI CALL DETECTED**"));
                     }
 
-                    this.Status = NotesManager.CallLookupRequested;
+                    this.Status = TaskStatus.CallLookupRequested;
 
                     if (this.LoadContactFromWindow() == 1)
                     {
@@ -139,7 +139,7 @@ namespace LanteRo
                             logger.WriteEntry(string.Intern("** CONTACT FOUND BACK"));
                         }
 
-                        this.Status = NotesManager.ContactFound;
+                        this.Status = TaskStatus.ContactFound;
 
                         return 1 /* TRUE */;
                     }
@@ -163,7 +163,7 @@ namespace LanteRo
                         logger.WriteEntry(string.Intern("** CHECK FOR OPEN CASE DETECTED**"));
                     }
 
-                    this.Status = NotesManager.NoteRequested;
+                    this.Status = TaskStatus.NoteRequested;
 
                     if (this.AddNote(this.dataSource.GetSecondPart()) == true)
                     {
@@ -172,7 +172,7 @@ namespace LanteRo
                             logger.WriteEntry(string.Intern("** OPEN CASE HAS BEEN FOUND BY PX **"));
                         }
 
-                        this.Status = NotesManager.NoteAdded;
+                        this.Status = TaskStatus.NoteAdded;
 
                         return 1 /* TRUE */;
                     }
@@ -193,7 +193,7 @@ namespace LanteRo
                         logger.WriteEntry(string.Intern("** CHECK FOR OPEN CASE DETECTED**"));
                     }
 
-                    this.Status = NotesManager.DateHistoryRequested;
+                    this.Status = TaskStatus.DateHistoryRequested;
 
                     if (this.SaveDateHistory() == true)
                     {
@@ -202,7 +202,7 @@ namespace LanteRo
                             logger.WriteEntry(string.Intern("** OPEN CASE HAS BEEN FOUND BY KIOSK **"));
                         }
 
-                        this.Status = NotesManager.DateHistorySaved;
+                        this.Status = TaskStatus.DateHistorySaved;
 
                         return 1 /* TRUE */;
                     }
@@ -223,7 +223,7 @@ namespace LanteRo
                         logger.WriteEntry(string.Intern("** NEW CASE NO IDENTIFICADO DETECTED**"));
                     }
 
-                    this.Status = NotesManager.AttachmentRequested;
+                    this.Status = TaskStatus.AttachmentRequested;
 
                     if (this.AttachFile(this.dataSource.GetSecondPart()) == true)
                     {
@@ -231,7 +231,7 @@ namespace LanteRo
                         {
                             logger.WriteEntry(string.Intern("** NEW CASE NO IDENTIFICADO AUTHENTICATED **"));
                         }
-                        this.Status = NotesManager.AttachmentAdded;
+                        this.Status = TaskStatus.AttachmentAdded;
 
                         return 1 /* TRUE */;
                     }
@@ -252,7 +252,7 @@ namespace LanteRo
                         logger.WriteEntry(string.Intern("** NEW CASE NO IDENTIFICADO DETECTED **"));
                     }
 
-                    this.Status = NotesManager.ImportRequested;
+                    this.Status = TaskStatus.ImportRequested;
 
                     if (this.StartImport(this.dataSource.GetSecondPart()))
                     {
@@ -261,7 +261,7 @@ namespace LanteRo
                             logger.WriteEntry(string.Intern("** NEW CASE NO IDENTIFICADO HAS BEEN SUCCESSFULLY PROCESSED **"));
                         }
 
-                        this.Status = NotesManager.ImportCompleted;
+                        this.Status = TaskStatus.ImportCompleted;
 
                         return 1 /* TRUE */;
                     }
@@ -303,7 +303,7 @@ namespace LanteRo
                         }
                     }
 
-                    this.Status = NotesManager.KioskLoginChecked;
+                    this.Status = TaskStatus.KioskLoginChecked;
 
                     return 1 /* TRUE */;
                 }
@@ -331,7 +331,7 @@ namespace LanteRo
                         logger.WriteEntry(string.Intern("KIOSK FIELD DEFINITIONS PREPARED"));
                     }
 
-                    this.Status = NotesManager.FieldDefinitionsBuilt;
+                    this.Status = TaskStatus.FieldDefinitionsBuilt;
                     this.currentCommand = fieldDefinitions;
 
                     return 1;
@@ -352,7 +352,7 @@ namespace LanteRo
                     {
                         activitySync.SetErrorSink(logger);
                     }
-                    this.Status = NotesManager.ActivityExportRequested;
+                    this.Status = TaskStatus.ActivityExportRequested;
                     
                     if (activitySync.TryExportActivities(ref exportMessage) == false) return 0;
                     
@@ -361,14 +361,14 @@ namespace LanteRo
                         logger.WriteEntry(string.Intern("MESSAGE RECEIVED"));
                     }
 
-                    this.Status = NotesManager.ActivitiesExported;
+                    this.Status = TaskStatus.ActivitiesExported;
 
                     this.currentCommand = exportMessage;
                     return 1;
                 }
                 if (this.dataSource.GetFirstPart().CompareTo(string.Intern("ReplyToKiosk@")) == 0)
                 {
-                    this.Status = NotesManager.ReplyRequested;
+                    this.Status = TaskStatus.ReplyRequested;
 
                     if (logger != null)
                     {
@@ -401,7 +401,7 @@ namespace LanteRo
                         {
                             logger.WriteEntry(string.Intern("RETURN REQUEST DATA SENT"));
                         }
-                        this.Status = NotesManager.ReplySent;
+                        this.Status = TaskStatus.ReplySent;
                     }
                     else
                     {
@@ -434,7 +434,7 @@ namespace LanteRo
                                     logger.WriteEntry(string.Intern("RETURN REQUEST DATA SENT"));
                                 }
 
-                                this.Status = NotesManager.ReplySent;
+                                this.Status = TaskStatus.ReplySent;
 
                             }
                             else

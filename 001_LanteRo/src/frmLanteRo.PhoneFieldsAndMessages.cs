@@ -418,7 +418,7 @@ namespace LanteRo
                 else
                 {
                     currentContact = null;
-                    Status = NotesManager.NotFound;
+                    Status = TaskStatus.NotFound;
 
                     return 0;
                 }
@@ -475,7 +475,7 @@ namespace LanteRo
                 this.logger.WriteEntry("Entering StartProcessingJALVIVIKMessage");
             }
 
-            host = NotesManager.Success;
+            status = TaskStatus.Success;
             currentCommand = "";
             HandleRequest(sRawData, sSettings);
             ReportStatus();

@@ -14,107 +14,107 @@ namespace LanteRo
 
             switch (Status)
             {
-                case NotesManager.GetLocalMachineInfo:
+                case TaskStatus.GetLocalMachineInfo:
                     operation = "Get Local Machine Information";
                     break;
 
-                case NotesManager.GetLogicalDrive:
+                case TaskStatus.GetLogicalDrive:
                     operation = "GetLogicalDrive";
                     break;
 
-                case NotesManager.GetQuickAppInfo:
+                case TaskStatus.GetQuickAppInfo:
                     operation = "GetQuickAppInfo";
                     break;
 
-                case NotesManager.GetFolderIconToFile:
+                case TaskStatus.GetFolderIconToFile:
                     operation = "GetFolderIconToFile";
                     break;
 
-                case NotesManager.GetIconClassGuidImage:
+                case TaskStatus.GetIconClassGuidImage:
                     operation = "GetIconClassGuidImage";
                     break;
 
-                case NotesManager.GetDetailsOf:
+                case TaskStatus.GetDetailsOf:
                     operation = "Get Details Of";
                     break;
 
-                case NotesManager.Insert_Crlf:
+                case TaskStatus.Insert_Crlf:
                     operation = "Insert Crlf";
                     break;
 
-                case NotesManager.SetColumnDetails:
+                case TaskStatus.SetColumnDetails:
                     operation = "SetColumnDetails";
                     break;
 
-                case NotesManager.GetColumnDetails:
+                case TaskStatus.GetColumnDetails:
                     operation = "GetColumnDetails";
                     break;                
 
-                case NotesManager.Disk_GetProperty:
+                case TaskStatus.Disk_GetProperty:
                     operation = "Disk_GetProperty";
                     break;
 
-                case NotesManager.FileSystemInfo:
+                case TaskStatus.FileSystemInfo:
                     operation = "FileSystemInfo";
                     break;
 
-                case NotesManager.SetFileSystemInfo:
+                case TaskStatus.SetFileSystemInfo:
                     operation = "SetFileSystemInfo";
                     break;
 
-                case NotesManager.ExtractIconExSaveToFile:
+                case TaskStatus.ExtractIconExSaveToFile:
                     operation = "ExtractIconExSaveToFile";
                     break;
 
-                case NotesManager.FileIONative:
+                case TaskStatus.FileIONative:
                     operation = "FileIONative";
                     break;
 
-                case NotesManager.FileClass:
+                case TaskStatus.FileClass:
                     operation = "FileClass";
                     break;
 
-                case NotesManager.SetFileClass:
+                case TaskStatus.SetFileClass:
                     operation = "SetFileClass";
                     break;
 
-                case NotesManager.ExtractIconExSaveToFile2:
+                case TaskStatus.ExtractIconExSaveToFile2:
                     operation = "ExtractIconExSaveToFile2";
                     break;
 
-                case NotesManager.GetIconInfoFromFile:
+                case TaskStatus.GetIconInfoFromFile:
                     operation = "GetIconInfoFromFile";
                     break;
 
-                case NotesManager.ExtractIconExToFile:
+                case TaskStatus.ExtractIconExToFile:
                     operation = "ExtractIconExToFile";
                     break;
 
-                case NotesManager.DwmGetIcon:
+                case TaskStatus.DwmGetIcon:
                     operation = "DwmGetIcon(unsafe)";
                     break;
 
-                case NotesManager.GetLargeIconFromFile:
+                case TaskStatus.GetLargeIconFromFile:
                     operation = "GetLargeIconFromFile";
                     break;
 
-                case NotesManager.GetSmallIconFromFile:
+                case TaskStatus.GetSmallIconFromFile:
                     operation = "GetSmallIconFromFile";
                     break;
 
-                case NotesManager.GetLargeIconFromFile2:
+                case TaskStatus.GetLargeIconFromFile2:
                     operation = "GetLargeIconFromFile2";
                     break;
 
-                case NotesManager.GetSmallIconFromFile2:
+                case TaskStatus.GetSmallIconFromFile2:
                     operation = "GetSmallIconFromFile2";
                     break;
 
-                case NotesManager.GetParsingName:
+                case TaskStatus.GetParsingName:
                     operation = "GetParsingName";
                     break;
 
-                case NotesManager.PxActGetWindowRect:
+                case TaskStatus.PxActGetWindowRect:
                     operation = "PxActGetWindowRect";
                     break;
             }          

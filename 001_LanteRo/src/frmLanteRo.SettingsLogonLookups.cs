@@ -219,7 +219,7 @@ namespace LanteRo
             {
                 sXmlPadFile.Replace("\\", "\\\\");
 
-                Status = NotesManager.FromIdalroVelAct2005;
+                Status = TaskStatus.FromIdalroVelAct2005;
 
             if (sXmlPadFile.Length == 0)
             {
@@ -236,7 +236,7 @@ namespace LanteRo
 
                  if( Framework.IsLoggedOn )
                  {
-                        Status = NotesManager.FromActFM;
+                        Status = TaskStatus.FromActFM;
                  }
 
             }
@@ -321,12 +321,12 @@ namespace LanteRo
         {
             try
             {
-                activityService = new ContactSearch();
+                contactSearch = new ContactSearch();
 
-			    activityService.SetFramework(Framework);
-                activityService.SetLogger(logger);
+			    contactSearch.SetFramework(Framework);
+                contactSearch.SetLogger(logger);
 
-                if (activityService.SearchContacts( sQueryString, bCheckLastReIndexedDateTime) != 1)
+                if (contactSearch.SearchContacts( sQueryString, bCheckLastReIndexedDateTime) != 1)
                 {
 			        return (0);
                 }
@@ -343,11 +343,11 @@ namespace LanteRo
 
         public int InitializeCompanyLookUp(string sQueryString)
         {
-           activityService = new ContactSearch();
+           contactSearch = new ContactSearch();
 
-			 activityService.SetFramework(Framework);
-          activityService.SetLogger(logger);
-			 activityService.SearchCompanies(sQueryString);
+			 contactSearch.SetFramework(Framework);
+          contactSearch.SetLogger(logger);
+			 contactSearch.SearchCompanies(sQueryString);
 
              return (1);
         }
@@ -355,12 +355,12 @@ namespace LanteRo
     
     public int GetContactLookUpCount() 
     {
-        return (activityService.ContactCount);
+        return (contactSearch.ContactCount);
     }
 
     public int GetCompanyLookUpCount() 
     {
-        return (activityService.CompanyCount);
+        return (contactSearch.CompanyCount);
     }
 
     public string GetContactLookUpDataByIndx(int Indx, bool lAbort) 
@@ -374,13 +374,13 @@ namespace LanteRo
             }
 
         Contact oContact = null;
-        if (Indx == activityService.ContactCount - 1 )
+        if (Indx == contactSearch.ContactCount - 1 )
         {
             oContact = Framework.Contacts.GetMyRecord(  );
             if (logger != null) logger.WriteEntry("GetMyRecord() " + "**************************************************");
         }
         else
-            oContact = activityService.GetContact(Indx);
+            oContact = contactSearch.GetContact(Indx);
 
         string sText = "";
 
@@ -419,7 +419,7 @@ namespace LanteRo
                 return ("");
             }
 
-        Company oCompany = activityService.GetCompany(Indx);
+        Company oCompany = contactSearch.GetCompany(Indx);
         if (logger != null) logger.WriteEntry("SOLICITOR SEARCH " + "**************************************************");
         string sText = "";
         ContactRecord oIAECompany;
@@ -430,7 +430,7 @@ namespace LanteRo
             if (logger != null) sEASyIP.SetErrorCollection(logger);
 
             bool bFilled = false;
-            bFilled = sEASyIP.GetCompanyMatchValues(activityTitles, ref sText, oCompany);
+            bFilled = sEASyIP.GetCompanyMatchValues(companyFields, ref sText, oCompany);
 
         oCompany = null;
         sEASyIP = null;
@@ -449,7 +449,7 @@ namespace LanteRo
 
     public int DestroyContactLookup()
     {
-        activityService = null;
+        contactSearch = null;
         System.GC.Collect();
 
         return (1);
@@ -457,7 +457,7 @@ namespace LanteRo
 
     public int DestroyCompanyLookup()
     {
-        activityService = null;
+        contactSearch = null;
         System.GC.Collect();
 
         return (1);
@@ -465,7 +465,7 @@ namespace LanteRo
     
     public int GetLookUpCountByCriteria(string sCriteria) 
     {        
-        return (activityService.ContactCount);
+        return (contactSearch.ContactCount);
     }
 
     public int GetLookUpByCriteriaDataByIndx(int Indx, bool bAbort) 
@@ -503,7 +503,7 @@ namespace LanteRo
             if (logger != null) logger.WriteEntry("BringContactToForeFrontByID() Brought The Current Contact To ForeFront Successfully, So Requesting Replay Back From EASyIP In Case Of New EASyIP Window - p8PPgO94P7pNACWmT4");
 
 
-            Status = NotesManager.FromACTFM_SortList;
+            Status = TaskStatus.FromACTFM_SortList;
 
             return (true);
 

@@ -258,7 +258,7 @@ namespace LanteRo
 			bool bResult;
 			try
 			{
-				if (!isDirty && activityBatch.Activities.Count > 0 && settings.EnableSPLogClientName)
+				if (!isDirty && attachmentHandler.Activities.Count > 0 && settings.EnableSPLogClientName)
 				{
 					isRunning = true;
 
@@ -268,7 +268,7 @@ namespace LanteRo
 					if (logger != null)
 						logger.WriteEntry(StringResolver.GetString("", 816063579));
 
-					string sWindowText = StringResolver.GetString("", 2114637941) + '|' + activityBatch.Activities[0].ActivityId.ToString();
+					string sWindowText = StringResolver.GetString("", 2114637941) + '|' + attachmentHandler.Activities[0].ActivityId.ToString();
 
 					//PostMessage the request for the first activity of the batch
 		            SendMessageToWindow( sWindowText, true);
@@ -339,20 +339,20 @@ namespace LanteRo
 				//Set the environment
 				pendingFilePath = sEmailBody;
 
-				activityBatch = new AttachmentHandler();
+				attachmentHandler = new AttachmentHandler();
 
-				//pass the logger to the plugin activityBatch object
+				//pass the logger to the plugin attachmentHandler object
 				if (logger != null)
-					activityBatch.SetLog(logger);
+					attachmentHandler.SetLog(logger);
 
 				//What dll plugins are in the process directory
-				if (activityBatch.LoadPlugins(pendingFilePath))
+				if (attachmentHandler.LoadPlugins(pendingFilePath))
                 {
 					//How many did we find
-					if (activityBatch.GetCountOfPlugins() > 0)
+					if (attachmentHandler.GetCountOfPlugins() > 0)
                     {
 						//Setup each one found will be the data parameters to send to eacjj dll
-						activityBatch.SetupPlugins(Framework, currentContact);
+						attachmentHandler.SetupPlugins(Framework, currentContact);
 
 						if (logger != null)
 							logger.WriteEntry("Plugin processing is complete");

@@ -239,15 +239,15 @@ namespace LanteRo
 		    return false ;
         }
         
-        public NotesManager Status
+        public TaskStatus Status
 		{
 		    get
 		    {
-		        return this.host ;
+		        return this.status ;
 		    }
 		    set
 		    {
-		        this.host = value ;
+		        this.status = value ;
 		    }
 		}
 

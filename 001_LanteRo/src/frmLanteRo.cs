@@ -150,9 +150,9 @@ namespace LanteRo
 		private string[] checkColumns;
 		private string[] contactFieldNames;
 		private string[] companyNames;
-		private string[] companyIds;
-		private string[] activityTitles;
-		private string[] activityIds;
+		private string[] contactNameFields;
+		private string[] companyFields;
+		private string[] companyShortFields;
 		private string[] companyAltFieldNames;
 		private string[] attachmentNames;
 		private string[] attachmentPaths;
@@ -171,13 +171,13 @@ namespace LanteRo
 		private TaskSettings settings;
 		private ContactForm contactForm;
 		private ContactRecord dataSource;
-		private LookupService dataLoader;
+		private LookupService lookupService;
 		private MessageCatalog collector;
 		private SecondaryMessageCatalog contactSerializer;
-		private ContactSearch activityService;
+		private ContactSearch contactSearch;
 		public Contact SelectedContact;
-		private NotesManager host;
-		private AttachmentHandler activityBatch;
+		private TaskStatus status;
+		private AttachmentHandler attachmentHandler;
 		private ConnectionWatcher connectionWatcher;
 		public Act.Framework.ActFramework Framework;
 
