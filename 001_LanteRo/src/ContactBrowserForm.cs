@@ -53,7 +53,7 @@ namespace LanteRo
         private DataTable originTable = new DataTable("OriginTable");
         private FieldCounters counters;
         public int TotalContacts; /* total no of Contacts in the Contact lookup*/
-        public ContactRecord FieldMap;
+        public ContactRecord Record;
         private FileLogger logger;
         public int CurrentIndex;
         public int DialogResultCode;
@@ -62,8 +62,8 @@ namespace LanteRo
         public string FirstNameField = string.Intern("FirstName");
         public string LastNameField = string.Intern("SecondName");
         private ListViewItem currentItem;
-        public TaskSettings ContactSource;
-        public SecondaryMessageCatalog ValueProvider;
+        public TaskSettings Settings;
+        public FieldDisplayNameCatalog DisplayNames;
         public ContactLookup ContactLookup;
         public Contact SelectedContact;
         public ActFramework Framework;
@@ -178,12 +178,12 @@ namespace LanteRo
             base.Dispose(disposing);
         }
         #region Public Procedures
-        public void SetContext(ref ActFramework framework, ref ContactRecord fieldMap, ref TaskSettings contactSource, ref SecondaryMessageCatalog valueProvider)
+        public void SetContext(ref ActFramework framework, ref ContactRecord record, ref TaskSettings settings, ref FieldDisplayNameCatalog displayNames)
         {
             Framework = framework;
-            FieldMap = fieldMap;
-            ContactSource = contactSource;
-            ValueProvider = valueProvider;
+            Record = record;
+            Settings = settings;
+            DisplayNames = displayNames;
         }
 
         public void SetLogger(ref FileLogger fileLogger)
@@ -862,11 +862,11 @@ namespace LanteRo
                 {
                     if (table.Rows[index].ItemArray.GetValue(3).ToString() == SelectedMarker)
                     {
-                        FieldMap.SetPartByIndex(fieldIds[index], table.Rows[index].ItemArray.GetValue(1).ToString());
+                        Record.SetPartByIndex(fieldIds[index], table.Rows[index].ItemArray.GetValue(1).ToString());
                     }
                     else
                     {
-                        FieldMap.SetPartByIndex(fieldIds[index], table.Rows[index].ItemArray.GetValue(2).ToString());
+                        Record.SetPartByIndex(fieldIds[index], table.Rows[index].ItemArray.GetValue(2).ToString());
                     }
                 }
                 return true;
@@ -1034,7 +1034,7 @@ namespace LanteRo
                     if ((fieldIds[index] >= 128 && fieldIds[index] <= 137) || fieldIds[index] == 68 || fieldIds[index] == 138 || (fieldIds[index] >= 140 && fieldIds[index] <= 143))
                     {
                         label = null;
-                        ValueProvider.TryGetValue(fieldIds[index], ref label);
+                        DisplayNames.TryGetValue(fieldIds[index], ref label);
                         row[string.Intern("FieldName")] = label;
                     }
                     else
@@ -1042,7 +1042,7 @@ namespace LanteRo
                         row[string.Intern("FieldName")] = fieldNames[index, 0];
                     }
                     row[string.Intern("ValueQual")] = GetFieldValue(ContactLookup.GetContacts(null)[0], fieldNames[index, 1]);
-                    applyValue=FieldMap.GetPartAt(fieldIds[index]);
+                    applyValue=Record.GetPartAt(fieldIds[index]);
                     if (fieldIds[index] == 26 || fieldIds[index] == 27 || fieldIds[index] == 28 || fieldIds[index] == 29 || fieldIds[index] == 31) // date fields
                     {
                         if (applyValue != null || applyValue != "")

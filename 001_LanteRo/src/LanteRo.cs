@@ -10,9 +10,9 @@ using Act.Framework;
 namespace LanteRo
 {
 //--------------------------------------------------------------------------------
-public class MessageCatalog : System.Collections.DictionaryBase 
+public class FieldNameCatalog : System.Collections.DictionaryBase 
 {
-	public MessageCatalog 
+	public FieldNameCatalog 
 	()
 	{
 
@@ -145,9 +145,9 @@ return ret ;
 
 
 //--------------------------------------------------------------------------------
-public class SecondaryMessageCatalog : System.Collections.DictionaryBase 
+public class FieldDisplayNameCatalog : System.Collections.DictionaryBase 
 {
-	public SecondaryMessageCatalog 
+	public FieldDisplayNameCatalog 
 	()
 	{
 

@@ -235,21 +235,21 @@ namespace LanteRo
                     if ((int)dicLoop.Key == itKey)
                         return dicLoop.Value.ToString();
                 }
-                if (collector == null)
+                if (fieldNames == null)
                 {
-                    collector = new MessageCatalog();
-                    contactSerializer = new SecondaryMessageCatalog();
-                    collector.Clear();
-                    collector.Populate();
-                    contactSerializer.Clear();
-                    contactSerializer.Populate();
+                    fieldNames = new FieldNameCatalog();
+                    fieldDisplayNames = new FieldDisplayNameCatalog();
+                    fieldNames.Clear();
+                    fieldNames.Populate();
+                    fieldDisplayNames.Clear();
+                    fieldDisplayNames.Populate();
                 }
                 if (settings.Category == Category.NonDefault)
                     SetUserSelectedFields(databasePath, false);
 
-                if (collector.Count > 0)
+                if (fieldNames.Count > 0)
                 {
-                    foreach (DictionaryEntry dicLoop in collector)
+                    foreach (DictionaryEntry dicLoop in fieldNames)
                     {
                         if ((int)dicLoop.Key == itKey)
                             return dicLoop.Value.ToString();
@@ -276,21 +276,21 @@ namespace LanteRo
 
 
 
-                if (collector == null)
+                if (fieldNames == null)
                 {
-                    collector = new MessageCatalog();
-                    contactSerializer = new SecondaryMessageCatalog();
-                    collector.Clear();
-                    collector.Populate();
-                    contactSerializer.Clear();
-                    contactSerializer.Populate();
+                    fieldNames = new FieldNameCatalog();
+                    fieldDisplayNames = new FieldDisplayNameCatalog();
+                    fieldNames.Clear();
+                    fieldNames.Populate();
+                    fieldDisplayNames.Clear();
+                    fieldDisplayNames.Populate();
                 }
                 if (settings.Category == Category.NonDefault)
                     SetUserSelectedFields(databasePath, false);
 
-                if (collector.Count > 0)
+                if (fieldNames.Count > 0)
                 {
-                    foreach (DictionaryEntry dicLoop in collector)
+                    foreach (DictionaryEntry dicLoop in fieldNames)
                     {
                         SetContactField(contact, (string)dicLoop.Value, dataSource.GetPartByIndex((int)dicLoop.Key), false);
 

@@ -285,7 +285,7 @@ namespace LanteRo
             if (settings.PickDialog == (int)DialogKind.Browser)
             {
                 ContactBrowserForm browser = new ContactBrowserForm(ref lookup);
-                browser.SetContext(ref Framework, ref dataSource, ref settings, ref contactSerializer);
+                browser.SetContext(ref Framework, ref dataSource, ref settings, ref fieldDisplayNames);
                 browser.LoadData();
                 browser.TopLevel = true;
                 browser.TopMost = true;
@@ -318,7 +318,7 @@ namespace LanteRo
             if (settings.PickDialog == (int)DialogKind.Browser)
             {
                 ContactBrowserForm browser = new ContactBrowserForm(ref lookup);
-                browser.SetContext(ref Framework, ref dataSource, ref settings, ref contactSerializer);
+                browser.SetContext(ref Framework, ref dataSource, ref settings, ref fieldDisplayNames);
                 browser.LoadData();
                 browser.TopLevel = true;
                 browser.TopMost = true;

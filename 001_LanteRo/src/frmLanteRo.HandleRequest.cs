@@ -316,13 +316,13 @@ namespace LanteRo
 
                     string fieldDefinitions = "";
 
-                    collector = new MessageCatalog();
-                    contactSerializer = new SecondaryMessageCatalog();
+                    fieldNames = new FieldNameCatalog();
+                    fieldDisplayNames = new FieldDisplayNameCatalog();
 
-                    collector.Clear();
-                    collector.Populate();
-                    contactSerializer.Clear();
-                    contactSerializer.Populate();
+                    fieldNames.Clear();
+                    fieldNames.Populate();
+                    fieldDisplayNames.Clear();
+                    fieldDisplayNames.Populate();
 
                     if (this.BuildFieldDefinitions(ref fieldDefinitions) == false) return 0;
 

@@ -44,22 +44,22 @@ namespace LanteRo
 		        if( this.databasePath.Length == 0 || bForceAssign )
 		            this.databasePath = sUserSelectedFields ;
 		        
-		        if( this.collector == null && this.contactSerializer == null )
+		        if( this.fieldNames == null && this.fieldDisplayNames == null )
 		        {
-		            this.collector = new MessageCatalog();
-		            this.contactSerializer = new SecondaryMessageCatalog ();
+		            this.fieldNames = new FieldNameCatalog();
+		            this.fieldDisplayNames = new FieldDisplayNameCatalog ();
 		        }
-		        if( this.collector.Count != 0 || this.contactSerializer.Count != 0 )
+		        if( this.fieldNames.Count != 0 || this.fieldDisplayNames.Count != 0 )
 		        {
-		            this.collector.Clear();
-		            this.collector.Populate();
-		            this.contactSerializer.Clear();
-		            this.contactSerializer.Populate();
+		            this.fieldNames.Clear();
+		            this.fieldNames.Populate();
+		            this.fieldDisplayNames.Clear();
+		            this.fieldDisplayNames.Populate();
 		        }
 		        else
 		        {
-		            this.collector.Populate();
-		            this.contactSerializer.Populate();
+		            this.fieldNames.Populate();
+		            this.fieldDisplayNames.Populate();
 		        }
 
 		        while( sUserSelectedFields.Length > 0 )
@@ -74,7 +74,7 @@ namespace LanteRo
 		                {
 		                    sValue = sUserSelectedFields.Substring( 0, iPos );
 		                    sUserSelectedFields = sUserSelectedFields.Substring ( iPos + 2 );
-		                    this.collector.Set( Convert.ToInt32 (sKey), sValue );
+		                    this.fieldNames.Set( Convert.ToInt32 (sKey), sValue );
 		                }
 		            }
 		            else
@@ -104,17 +104,17 @@ namespace LanteRo
 		            return false ;
 		        }
 
-		        if( this.contactSerializer == null )
-		            this.contactSerializer = new SecondaryMessageCatalog ();
+		        if( this.fieldDisplayNames == null )
+		            this.fieldDisplayNames = new FieldDisplayNameCatalog ();
 
-		        if( this.contactSerializer.Count != 0 )
+		        if( this.fieldDisplayNames.Count != 0 )
 		        {
-		            this.contactSerializer.Clear();
-		            this.contactSerializer.Populate();
+		            this.fieldDisplayNames.Clear();
+		            this.fieldDisplayNames.Populate();
 		        }
 		        else
 		        { 
-		            this.contactSerializer.Populate();
+		            this.fieldDisplayNames.Populate();
 		        }
 
 		        while( sDefUserFields.Length > 0 )
@@ -129,7 +129,7 @@ namespace LanteRo
 		                {
 		                    sValue = sDefUserFields.Substring( 0, iPos );
 		                    sDefUserFields = sDefUserFields.Substring ( iPos + 2 );
-		                    this.contactSerializer.Set( Convert.ToInt32 (sKey), sValue );
+		                    this.fieldDisplayNames.Set( Convert.ToInt32 (sKey), sValue );
 		                }
 		            }
 		            else
@@ -335,17 +335,17 @@ namespace LanteRo
                 SortedList olsDescriptor = new SortedList();
                 SortedList olsDefaultDescriptor = new SortedList();
 
-		        if( this.collector.Count != 0 || this.contactSerializer.Count != 0 )
+		        if( this.fieldNames.Count != 0 || this.fieldDisplayNames.Count != 0 )
 		        {
-		            this.collector.Clear();
-		            this.collector.Populate();
-		            this.contactSerializer.Clear();
-		            this.contactSerializer.Populate();
+		            this.fieldNames.Clear();
+		            this.fieldNames.Populate();
+		            this.fieldDisplayNames.Clear();
+		            this.fieldDisplayNames.Populate();
 		        }
 		        else
 		        {
-		            this.collector.Populate();
-		            this.contactSerializer.Populate();
+		            this.fieldNames.Populate();
+		            this.fieldDisplayNames.Populate();
 		        }
 		        int iInitDescriptorCount = 148 ;
                                         
@@ -364,7 +364,7 @@ namespace LanteRo
                         continue;
                     }
                     int iDefDescr = -1;
-                    if( this.collector.FindKey( contactFieldDescriptor.TableName.Trim() + "." +contactFieldDescriptor.ColumnName.Trim(), ref iDefDescr ) == true && iDefDescr != -1 )
+                    if( this.fieldNames.FindKey( contactFieldDescriptor.TableName.Trim() + "." +contactFieldDescriptor.ColumnName.Trim(), ref iDefDescr ) == true && iDefDescr != -1 )
                     {
                         if( contactFieldDescriptor.ACTFieldType != FieldDataType.Dependency  && contactFieldDescriptor.ACTFieldType != FieldDataType.CalculatedValue )
                         {
@@ -385,7 +385,7 @@ namespace LanteRo
 
                 for( int iCount = 0; iCount < olsDescriptor.Count; iCount++ )
                 {
-                    this.collector.Set( iInitDescriptorCount, olsDescriptor.GetByIndex( iCount ).ToString() );
+                    this.fieldNames.Set( iInitDescriptorCount, olsDescriptor.GetByIndex( iCount ).ToString() );
                     iInitDescriptorCount++;
                     sIncoming = sIncoming + olsDescriptor.GetKey( iCount ) + "#" ;
                 }

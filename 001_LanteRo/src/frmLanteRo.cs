@@ -172,8 +172,8 @@ namespace LanteRo
 		private ContactForm contactForm;
 		private ContactRecord dataSource;
 		private LookupService lookupService;
-		private MessageCatalog collector;
-		private SecondaryMessageCatalog contactSerializer;
+		private FieldNameCatalog fieldNames;
+		private FieldDisplayNameCatalog fieldDisplayNames;
 		private ContactSearch contactSearch;
 		public Contact SelectedContact;
 		private TaskStatus status;
