@@ -8,12 +8,12 @@ namespace LanteRo
 	{
 		public frmLanteRo()
         {
-	        currentCommand = "";
-	        lastCommand = "";
-	        databasePath = "";
+	        replyText = "";
+	        statusMessage = "";
+	        userSelectedFields = "";
 	        isLoggedIn = false;
-	        extraData = System.DateTime.Now.ToString();
-	        entityId = "";
+	        lookupDateTime = System.DateTime.Now.ToString();
+	        capturedContactId = "";
 	        checkColumns = new string [] { 
 	         string.Intern(StringResolver.Decode(
 ""
@@ -670,7 +670,7 @@ namespace LanteRo
 ,
 2016159545
 )) };
-	        attachmentTypes = new string [] { 
+	        lookupValueFields = new string [] { 
 	         string.Intern(StringResolver.Decode(
 ""
 ,

@@ -245,7 +245,7 @@ namespace LanteRo
                     fieldDisplayNames.Populate();
                 }
                 if (settings.Category == Category.NonDefault)
-                    SetUserSelectedFields(databasePath, false);
+                    SetUserSelectedFields(userSelectedFields, false);
 
                 if (fieldNames.Count > 0)
                 {
@@ -286,7 +286,7 @@ namespace LanteRo
                     fieldDisplayNames.Populate();
                 }
                 if (settings.Category == Category.NonDefault)
-                    SetUserSelectedFields(databasePath, false);
+                    SetUserSelectedFields(userSelectedFields, false);
 
                 if (fieldNames.Count > 0)
                 {

@@ -109,7 +109,7 @@ namespace LanteRo
                         }
 
                         this.Status = TaskStatus.NewContactCreated;
-                        this.entityId = this.currentContact.ID.ToString();
+                        this.capturedContactId = this.currentContact.ID.ToString();
 
                         return 1 /* TRUE */;
                     }
@@ -332,7 +332,7 @@ namespace LanteRo
                     }
 
                     this.Status = TaskStatus.FieldDefinitionsBuilt;
-                    this.currentCommand = fieldDefinitions;
+                    this.replyText = fieldDefinitions;
 
                     return 1;
                 }
@@ -363,7 +363,7 @@ namespace LanteRo
 
                     this.Status = TaskStatus.ActivitiesExported;
 
-                    this.currentCommand = exportMessage;
+                    this.replyText = exportMessage;
                     return 1;
                 }
                 if (this.dataSource.GetFirstPart().CompareTo(string.Intern("ReplyToKiosk@")) == 0)
@@ -392,7 +392,7 @@ namespace LanteRo
                             relatedFlag = 0;
                         }
 
-                        var relatedParts = new object[] { string.Intern("RelateKiosk@"), '|', this.currentContact.ID.ToString(), '|', relatedFlag.ToString(), '|', this.extraData };
+                        var relatedParts = new object[] { string.Intern("RelateKiosk@"), '|', this.currentContact.ID.ToString(), '|', relatedFlag.ToString(), '|', this.lookupDateTime };
                         var relatedMessage = string.Concat(relatedParts);
 
                         this.SendMessageToWindow(relatedMessage, true);
@@ -424,7 +424,7 @@ namespace LanteRo
                                     newCaseFlag = 0;
                                 }
 
-                                var newCaseParts = new object[] { string.Intern("NewCaseKiosk@"), '|', this.entityId, '|', newCaseFlag.ToString(), '|', this.extraData };
+                                var newCaseParts = new object[] { string.Intern("NewCaseKiosk@"), '|', this.capturedContactId, '|', newCaseFlag.ToString(), '|', this.lookupDateTime };
                                 var newCaseMessage = string.Concat(newCaseParts);
 
                                 this.SendMessageToWindow(newCaseMessage, false);

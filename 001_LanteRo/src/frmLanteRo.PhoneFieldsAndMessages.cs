@@ -442,7 +442,7 @@ namespace LanteRo
                     if (bConCreated && bConActivityCreated)
                     {
                         cColCreator.GetContactidValue(ref sLastName);
-                        currentCommand = sLastName;
+                        replyText = sLastName;
 
                         return 1;
                     }
@@ -476,7 +476,7 @@ namespace LanteRo
             }
 
             status = TaskStatus.Success;
-            currentCommand = "";
+            replyText = "";
             HandleRequest(sRawData, sSettings);
             ReportStatus();
             System.GC.Collect();
@@ -486,7 +486,7 @@ namespace LanteRo
                 this.logger.WriteEntry("Exiting StartProcessingJALVIVIKMessage");
             }
 
-            return currentCommand;
+            return replyText;
         }
 
         /// <summary>
@@ -585,7 +585,7 @@ namespace LanteRo
 
         public string GetReturnValues()
         {
-            return lastCommand;
+            return statusMessage;
         }
     }
 }

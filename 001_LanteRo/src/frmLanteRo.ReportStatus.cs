@@ -10,7 +10,7 @@ namespace LanteRo
         {
             string operation = "";
             string message = "";
-            lastCommand = "";
+            statusMessage = "";
 
             switch (Status)
             {
@@ -127,7 +127,7 @@ namespace LanteRo
                 message = string.Format(StrI("frmPx2005Revamp.afc0c412c3731f2e.string"), operation);
             }
 
-            lastCommand = message;
+            statusMessage = message;
             if (logger != null) {
                 logger.WriteEntry(StrI("frmPx2005Revamp.afc0c412c3731f2e.string2") + message + StrI("frmPx2005Revamp.afc0c412c3731f2e.string3"));
             }

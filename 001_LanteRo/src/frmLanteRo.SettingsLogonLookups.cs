@@ -303,7 +303,7 @@ namespace LanteRo
             sEASyIP.PopulateContactValues(companyNames);
             sEASyIP.PopulateContactValues(contactFieldNames);
 
-            sReturnText = sEASyIP.GetLookupValue(attachmentTypes);
+            sReturnText = sEASyIP.GetLookupValue(lookupValueFields);
 
             return (sReturnText);
 
@@ -394,7 +394,7 @@ namespace LanteRo
         sEASyIP.PopulateContactValues(companyNames);
         sEASyIP.PopulateContactValues(contactFieldNames);
 
-        sText = sEASyIP.GetLookupValue(attachmentTypes);
+        sText = sEASyIP.GetLookupValue(lookupValueFields);
 
         oContact = null;
         sEASyIP = null;

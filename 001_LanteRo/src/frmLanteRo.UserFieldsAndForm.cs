@@ -24,8 +24,8 @@ namespace LanteRo
 		}
 		public void SetDateTimeForLookup( string sDateTime )
         {
-		    extraData = sDateTime;
-		    entityId = "";
+		    lookupDateTime = sDateTime;
+		    capturedContactId = "";
         }
 		public bool SetUserSelectedFields( string sUserSelectedFields, bool bForceAssign )
 		{
@@ -41,8 +41,8 @@ namespace LanteRo
 		                logger.WriteEntry("Input string count <= 0");
 		            return false ;
 		        }
-		        if( this.databasePath.Length == 0 || bForceAssign )
-		            this.databasePath = sUserSelectedFields ;
+		        if( this.userSelectedFields.Length == 0 || bForceAssign )
+		            this.userSelectedFields = sUserSelectedFields ;
 		        
 		        if( this.fieldNames == null && this.fieldDisplayNames == null )
 		        {

@@ -139,12 +139,12 @@ namespace LanteRo
 
 		#region 定義変数
 
-		private string currentCommand;
-		private string lastCommand;
-		private string databasePath;
+		private string replyText;
+		private string statusMessage;
+		private string userSelectedFields;
 		private bool isLoggedIn;
-		private string extraData;
-		private string entityId;
+		private string lookupDateTime;
+		private string capturedContactId;
 		private FileLogger logger;
 		private ContactList contactList;
 		private string[] checkColumns;
@@ -157,7 +157,7 @@ namespace LanteRo
 		private string[] attachmentNames;
 		private string[] attachmentPaths;
 		private string[] attachmentSizes;
-		private string[] attachmentTypes;
+		private string[] lookupValueFields;
 		private string pendingFilePath;
 		private Contact currentContact;
 		private Act.Framework.Companies.Company currentCompany;
