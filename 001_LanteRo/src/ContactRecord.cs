@@ -70,12 +70,12 @@ public class ContactRecord
                 allSpliStrDataString = m_SplitString[i];
                 if ((allSpliStrDataString != null) && (allSpliStrDataString.Length != 0))//判断数组中的数是否为空
                 {
-                    allSpliStrDataString = allSpliStrDataString.Replace(System.Convert.ToString((char)0x1F), System.Convert.ToString(FileCommand.acLF));
-                    strForCopyToTextBox = strForCopyToTextBox + allSpliStrDataString + System.Convert.ToString(FileCommand.acLF);
+                    allSpliStrDataString = allSpliStrDataString.Replace(System.Convert.ToString((char)0x1F), FileCommand.acLF);
+                    strForCopyToTextBox = strForCopyToTextBox + allSpliStrDataString + FileCommand.acLF;
                 }//处理数组中的空数值。
                 else
                 {
-                    allSpliStrDataString = System.Convert.ToString(FileCommand.acLF);
+                    allSpliStrDataString = FileCommand.acLF;
                     strForCopyToTextBox = strForCopyToTextBox + allSpliStrDataString;
                 }
             }
@@ -105,7 +105,7 @@ public class ContactRecord
         {
             return m_SplitString[68];
         }
-        return System.Convert.ToString(FileCommand.adNull);
+        return FileCommand.adNull;
     }
 
     public string GetFirstPart()
@@ -381,7 +381,7 @@ public class ContactRecord
                 for (int i = 0; i < (m_Non1.Length / 2); i++)
                 {
                     cmpStr = m_Non1.GetValue(i, 1).ToString();
-                    if (cmpStr.IndexOf(result + System.Convert.ToString(FileCommand.ad乘号)) >= 0)
+                    if (cmpStr.IndexOf(result + FileCommand.ad乘号) >= 0)
                     {
                         result = m_Non1.GetValue(i, 0).ToString();
                         bMyFlag = true;

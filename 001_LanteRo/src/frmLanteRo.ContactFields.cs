@@ -30,7 +30,7 @@ namespace LanteRo
                 SetContactBasics(contact);
                 ApplyMappedFields(contact);
                 SetContactNames(contact);
-                switch ((SyncMode)(int)settings.SyncMode)
+                switch ((SyncMode)settings.SyncMode)
                 {
 
                     case SyncMode.Company:

@@ -228,13 +228,13 @@ namespace LanteRo
 							if (fbolPost)
 							{
 								//WM_COMMAND = 273
-								PostMessage(hWnd, 273, 0, hWndListener);
+								PostMessage(hWnd, WmCommand, 0, hWndListener);
 								return true;
 							}
 							else
 							{
 								//WM_COMMAND = 273
-								SendMessage(hWnd, 273, 0, hWndListener);
+								SendMessage(hWnd, WmCommand, 0, hWndListener);
 								return true;
 							}
 						}
