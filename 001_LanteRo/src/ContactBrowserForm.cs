@@ -21,16 +21,16 @@ namespace LanteRo
  
 
         // Component variables and windows forms 
-        private struct FieldCounters
+        private struct TextRanges
         {
-            public int FirstCount;  // begin range
-            public int FourthCount;  // end range
-            public int SecondCount; //begin range for symbol
-            public int ThirdCount; //end range for symbol
+            public int RangeStart;  // begin range
+            public int RangeEnd;  // end range
+            public int SymbolRangeStart; //begin range for symbol
+            public int SymbolRangeEnd; //end range for symbol
         };
 
        [System.Runtime.InteropServices.DllImport("User32.dll")]
-		public static extern bool SetForegourndWindow(IntPtr hWnd);
+		public static extern bool SetForegroundWindow(IntPtr hWnd);
 
         
         private System.Windows.Forms.Label findLabel;
@@ -51,7 +51,7 @@ namespace LanteRo
         private DataGridTableStyle tableStyle;
         private DataTable gridTable = new DataTable("DataGird");
         private DataTable originTable = new DataTable("OriginTable");
-        private FieldCounters counters;
+        private TextRanges ranges;
         public int TotalContacts; /* total no of Contacts in the Contact lookup*/
         public ContactRecord Record;
         private FileLogger logger;
@@ -127,7 +127,7 @@ namespace LanteRo
 
         // Constructor and procedures to initialize Contact Look up and other forms.
         [System.Runtime.InteropServices.DllImport("User32.dll")]
-        private static extern int SendMessage(IntPtr hWnd, int msg, int wParam, ref FieldCounters lParam);
+        private static extern int SendMessage(IntPtr hWnd, int msg, int wParam, ref TextRanges lParam);
 
 
         [System.Runtime.InteropServices.DllImport("User32.dll")]
@@ -140,10 +140,10 @@ namespace LanteRo
             {
                 InitializeComponent();
                 // set Beginning range & end range
-                counters.FirstCount = 0;
-                counters.SecondCount = 0;
-                counters.ThirdCount = 0;
-                counters.FourthCount = 0;
+                ranges.RangeStart = 0;
+                ranges.SymbolRangeStart = 0;
+                ranges.SymbolRangeEnd = 0;
+                ranges.RangeEnd = 0;
                 
                 DialogResultCode = Convert.ToInt32(AppConstants.Cancel); // Cancel Symbol 
                 SelectedContact = null;

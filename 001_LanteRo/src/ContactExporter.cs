@@ -9,7 +9,7 @@ namespace LanteRo
     {
         public const string LookupMarker = "LOOKUP";
         public const string FieldSeparator = "|";//separates the field values in the data sent
-        private ActFramework thePartnerExtension;
+        private ActFramework actFramework;
         private Act.Framework.Contacts.Contact myContactData;
         private Act.Framework.Companies.Company myCompanyData;
         private TaskSettings mycommonconfig;
@@ -42,7 +42,7 @@ namespace LanteRo
         }
         private void SetActFramework(Act.Framework.ActFramework theActFramework)
         {
-            thePartnerExtension = theActFramework; 
+            actFramework = theActFramework; 
 
         }
         public void SetErrorCollection(FileLogger theerrorcollection)
@@ -111,7 +111,7 @@ namespace LanteRo
                 CompanyMatchValues = string.Intern("");
 		//setting the NAME property
 		
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[0],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[0],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		string replyStringValue;
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//NAME 
@@ -120,7 +120,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<COMPANYFLD acton_xref=\"") + replyStringValue + string.Intern("\">");
 		}
 		//setting the ALIAS property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[1],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[1],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//ALIAS 
 		{
@@ -128,7 +128,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<abcd_alias acton_xref=\"") + replyStringValue + string.Intern("\">");
 		}
 		//setting the COMPANYID property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[2],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[2],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//COMPANYID 
 		{
@@ -136,7 +136,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + replyStringValue + string.Intern("<companyid>");
 		}
 		//setting the REVENUE property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[10],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[10],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//REVENUE 
 		{
@@ -145,7 +145,7 @@ namespace LanteRo
 		}
 		
 		//setting the PHONE property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[3],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[3],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//PHONE 
 		{
@@ -153,7 +153,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<phone acton_xref=\"") + replyStringValue + string.Intern("\">");
 		}
 		//setting the FAX property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[4],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[4],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//FAX 
 		{
@@ -161,7 +161,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<fax acton_xref=\"") + replyStringValue + string.Intern("\">");
 		}
 		//setting the ADDRESS_1 property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[5],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[5],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//ADDRESS_1 
 		{
@@ -169,7 +169,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<address_1 acton_xref=\"") + replyStringValue + string.Intern("\">");
 		}
 		//setting the ADDRESS_2 property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[6],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[6],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//ADDRESS_2 
 		{
@@ -177,7 +177,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<address_2 acton_xref=\"") + replyStringValue + string.Intern("\">");
 		}
 		//setting the CITY property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[7],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[7],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//CITY 
 		{
@@ -185,7 +185,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<city acton_xref=\"") + replyStringValue + string.Intern("\">");
 		}
 		//setting the STATE property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[8],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[8],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//STATE 
 		{
@@ -193,7 +193,7 @@ namespace LanteRo
 		    CompanyMatchValues = CompanyMatchValues + string.Intern("<state acton_xref=\"") + replyStringValue + string.Intern("\">");
 		}
 		//setting the COUNTRY property
-		fd = thePartnerExtension.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[9],true);
+		fd = actFramework.Companies.GetCompanyFieldDescriptor(FldDescriptorArray[9],true);
 		replyObjectValue_out = fd.GetValue(tempcompany);
 		if (replyObjectValue_out != null && replyObjectValue_out.ToString().Length != 0)//COUNTRY 
 		{
@@ -300,7 +300,7 @@ namespace LanteRo
                 int itr;
                 for (itr = 0; itr < FldDescriptorArray.Length; itr++)
                 {
-                    fd = thePartnerExtension.Contacts.GetContactFieldDescriptor(FldDescriptorArray[itr],true);
+                    fd = actFramework.Contacts.GetContactFieldDescriptor(FldDescriptorArray[itr],true);
                     replyStringValue = GetContactFldValue(fd);
                     if (replyStringValue != null && replyStringValue.Length != 0)
                     {
@@ -408,7 +408,7 @@ namespace LanteRo
 			{
                 if (mycommonconfig.NeedFileTemplateNames)
 				{
-                    fd = thePartnerExtension.Contacts.GetContactFieldDescriptor(FldDescriptorArray[itr],true);
+                    fd = actFramework.Contacts.GetContactFieldDescriptor(FldDescriptorArray[itr],true);
 					replyStringValue = GetContactFldValue(fd);
 					if (replyStringValue != null && replyStringValue.Length != 0)
 					{
@@ -418,7 +418,7 @@ namespace LanteRo
 			}
 			else
 			{
-                fd = thePartnerExtension.Contacts.GetContactFieldDescriptor(FldDescriptorArray[itr],true);
+                fd = actFramework.Contacts.GetContactFieldDescriptor(FldDescriptorArray[itr],true);
                     
 				replyStringValue = GetContactFldValue(fd);
 				if (replyStringValue != null && replyStringValue.Length != 0)	
@@ -543,7 +543,7 @@ namespace LanteRo
             string s;
             try
             {
-                phd = thePartnerExtension.PhoneManager.GetPhoneNumberFieldDescriptor(Country_Name);
+                phd = actFramework.PhoneManager.GetPhoneNumberFieldDescriptor(Country_Name);
                 if (phd == null)
                 {
                     if (myErrorCollection != null)
@@ -558,7 +558,7 @@ namespace LanteRo
                     s = myContactValuesCollection.GetMappedPart24();
                 if (s == null || s == "")
                 {
-                    string temp_culturename = thePartnerExtension.ActDatabase.Culture.Name.ToString();
+                    string temp_culturename = actFramework.ActDatabase.Culture.Name.ToString();
                     string[] value = temp_culturename.Split(new char[] { '-' });
                     if (value.Length > 1)
                         s = value[1];//start looking after the '-'
@@ -589,7 +589,7 @@ namespace LanteRo
                         s = (cinfo[cnt].EnglishName.Substring(index + 1, cinfo[cnt].EnglishName.Length - index - 2));
                     }
                 }
-                int i_countrycode = thePartnerExtension.PhoneManager.GetCountryCodeFromCountry(s);//gets the proper computed code
+                int i_countrycode = actFramework.PhoneManager.GetCountryCodeFromCountry(s);//gets the proper computed code
                 string format1 = i_countrycode.ToString() + Remove_Ph_tokens(StringPhoneNumber);
                 return format1;
             }
