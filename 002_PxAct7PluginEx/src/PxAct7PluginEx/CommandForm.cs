@@ -124,39 +124,39 @@ namespace PxAct7PluginEx
         {
           return;
         }
-        if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.ShowContactCommand) == 0)
+        if (parts[0].CompareTo(ShowContactCommand) == 0)
         {
           ShowContactToForeFront(parts[1], parts[2], parts[3]);
         }
-        else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.ShowActivityCommand) == 0)
+        else if (parts[0].CompareTo(ShowActivityCommand) == 0)
         {
           ShowActivityToForeFront(parts[1]);
         }
-        else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.EditActivityCommand) == 0)
+        else if (parts[0].CompareTo(EditActivityCommand) == 0)
         {
           ShowNewActivityForEditing();
         }
-        else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.GetCurrentDbPathCommand) == 0)
+        else if (parts[0].CompareTo(GetCurrentDbPathCommand) == 0)
         {
           commandLabel.Text = GetCurrentDatabasePath();
         }
-        else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.OpenNativeActWndCommand) == 0)
+        else if (parts[0].CompareTo(OpenNativeActWndCommand) == 0)
         {
           commandLabel.Text = OpenNativeActWindow().ToString();
         }
-        else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.SetNotesCommand) == 0)
+        else if (parts[0].CompareTo(SetNotesCommand) == 0)
         {
           SetNotes(commandText.Substring(parts[0].Length + 1));
         }
-        else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.ActivateActCommand) == 0)
+        else if (parts[0].CompareTo(ActivateActCommand) == 0)
         {
           ActivateAct();
         }
-        else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.SetAttachmentsCommand) == 0)
+        else if (parts[0].CompareTo(SetAttachmentsCommand) == 0)
         {
           SetAttachment(parts[1]);
         }
-        else if (parts[0].CompareTo(PxAct7PluginEx.CommandForm.IsLoginCommand) == 0)
+        else if (parts[0].CompareTo(IsLoginCommand) == 0)
         {
           loginValue = System.Convert.ToInt16(parts[1]);
           State = PluginState.NotReady;
@@ -186,8 +186,7 @@ namespace PxAct7PluginEx
         {
           return string.Empty;
         }
-        string databasePath = framework.ActDatabase.DatabasePath;
-        return databasePath;
+        return framework.ActDatabase.DatabasePath;
       }
       catch
       {
@@ -200,8 +199,7 @@ namespace PxAct7PluginEx
       try
       {
         string fileName = "dalroVel.MHT";
-        int separatorIndex = -1;
-        separatorIndex = path.LastIndexOf('\\');
+        int separatorIndex = path.LastIndexOf('\\');
         if (separatorIndex > -1)
         {
           fileName = path.Substring(separatorIndex + 1);

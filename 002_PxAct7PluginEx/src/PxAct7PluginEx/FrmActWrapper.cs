@@ -691,7 +691,7 @@ namespace PxAct7PluginEx
 							Act.Framework.Contacts.ContactList lst = iPSCView.GetSelectedContacts();
 							if(lst.Count > 0)
 							{
-								pContact = (Act.Framework.Contacts.Contact)lst[0];
+								pContact = lst[0];
 								if(pContact == null)
 								{
 									pContact = ACTAPP.ApplicationState.CurrentContact;
