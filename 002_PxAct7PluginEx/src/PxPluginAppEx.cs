@@ -71,10 +71,10 @@ public class PxPluginAppEx : IPlugin
 			// One handler is added on every view load and one is removed on every unload. Loads
 			// and unloads must pair, or each deletion is logged once per extra handler.
 			ACTAPP.ApplicationState.CurrentContactList.RemoveComplete +=new DataListChangeEventHandler(CurrentContactList_RemoveComplete);
-			string sTemp = e.View.InterfaceDisplayName();
+			string sViewName = e.View.InterfaceDisplayName();
 			// The flag is set only for these two display names. It is cleared only at logoff, not
 			// when another view loads.
-			if(sTemp =="Contact Detail" || sTemp =="Contact List")
+			if(sViewName =="Contact Detail" || sViewName =="Contact List")
 			{
 				bContDetViewflag = true;
 				PxForm.bContDetViewflag = true ;

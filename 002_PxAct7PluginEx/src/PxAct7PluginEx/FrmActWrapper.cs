@@ -148,11 +148,11 @@ namespace PxAct7PluginEx
 		
 			try
 			{
-				string sTemp = lblData.Text ;
+				string sCommand = lblData.Text ;
 				string[] arrPipeParams;
 				char[] Delimiter = new char[1];
 				Delimiter[0] = PIPE;
-				arrPipeParams = sTemp.Split(Delimiter);
+				arrPipeParams = sCommand.Split(Delimiter);
 				if(arrPipeParams.Length <=0)
 				{
 					return;
@@ -210,7 +210,7 @@ namespace PxAct7PluginEx
 				{
 				
 								
-					SetNotes(sTemp.Substring(arrPipeParams[0].Length + 1));
+					SetNotes(sCommand.Substring(arrPipeParams[0].Length + 1));
 				}
 				else if (arrPipeParams[0].CompareTo(ACTIVATEACT) == 0)
 				{
