@@ -23,7 +23,6 @@ public class PxPluginAppEx : IPlugin
     private string m_csCopyRight = "Copyright ©1998 - 2006 dalroVel Inc. All rights reserved."; // Copyright Message
 
     public PxPluginAppEx()
-        : base()
     {
 
     }
@@ -84,9 +83,7 @@ public class PxPluginAppEx : IPlugin
         // This subscribes on every view load, so RemoveComplete fires once per attachment; the
         // unload handler detaches one handler per view.
         ACTAPP.ApplicationState.CurrentContactList.RemoveComplete += new Act.Shared.Collections.DataListChangeEventHandler(CurrentContactList_RemoveComplete); 
-        string csViewName;
-
-        csViewName = e.View.InterfaceDisplayName();
+        string csViewName = e.View.InterfaceDisplayName();
 
         // The match is on the exact display text of the view, so a differently named view leaves
         // the flag unchanged.
@@ -122,7 +119,7 @@ public class PxPluginAppEx : IPlugin
             WorkKey.Close();
             return retString;
         }
-        catch (Exception objEx)
+        catch (Exception)
         {
             if (ActWorkKey != null)
             {
@@ -155,7 +152,7 @@ public class PxPluginAppEx : IPlugin
                 ActDeletedRecordsForEXE(m_Contact.ID.ToString());
             }
         }
-        catch(Exception objEx)
+        catch(Exception)
         {
         }
     }
@@ -191,7 +188,7 @@ public class PxPluginAppEx : IPlugin
             fs.Close();
             return;
         }
-        catch (Exception objEx)
+        catch (Exception)
         {
             sw.Close();
             fs.Close();
@@ -230,7 +227,7 @@ public class PxPluginAppEx : IPlugin
             fs.Close();
             return;
         }
-        catch (Exception objEx)
+        catch (Exception)
         {
             sw.Close();
             fs.Close();
