@@ -34,7 +34,7 @@ namespace LanteRo
 		string GetCurrentDatabasePath();
 		bool StartImport(string sEmailBody);
 		bool CompareRecords(ref string text, ContactRecord record);
-		bool AppendDifferences(ref string sErrors, ContactRecord act2005B);
+		bool AppendDifferences(ref string sErrors, ContactRecord record);
 		bool AppendChanges(ref string strErrorMsg, ContactRecord rstrExpected);
 		string Check(string sIncoming);
 		void SetDateTimeForLookup(string sDateTime);

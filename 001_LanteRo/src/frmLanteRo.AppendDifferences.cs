@@ -5,13 +5,13 @@ namespace LanteRo
 {
     public partial class frmLanteRo : System.Windows.Forms.Form, IdalroVelAct2005
     {
-        public bool AppendDifferences(ref string sErrors, ContactRecord act2005B)
+        public bool AppendDifferences(ref string sErrors, ContactRecord record)
         {
             try
             {
                 string sPx
                     , sAct;
-                sPx = act2005B.GetPart7();
+                sPx = record.GetPart7();
                 sAct = dataSource.GetPart7();
                 if (IsUsableValue(sAct))
                 {
@@ -30,7 +30,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 945721573));
                     }
                 }
-                sPx = act2005B.GetPart8();
+                sPx = record.GetPart8();
                 sAct = dataSource.GetPart8();
                 if (IsUsableValue(sAct))
                 {
@@ -49,7 +49,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 1675219208));
                     }
                 }
-                sPx = act2005B.GetPart18() + string.Intern(StringResolver.Decode("", 1662187642)) + act2005B.GetPart19();
+                sPx = record.GetPart18() + string.Intern(StringResolver.Decode("", 1662187642)) + record.GetPart19();
                 sAct = dataSource.GetPart18()
                     + string.Intern(StringResolver.Decode("", 198524857))
                     + dataSource.GetPart19();
@@ -72,7 +72,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 1148469718));
                     }
                 }
-                sPx = act2005B.GetPart21();
+                sPx = record.GetPart21();
                 sAct = dataSource.GetPart21();
                 if (IsUsableValue(sAct))
                 {
@@ -91,7 +91,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 738437391));
                     }
                 }
-                sPx = act2005B.GetPart22();
+                sPx = record.GetPart22();
                 sAct = dataSource.GetPart22();
                 if (IsUsableValue(sAct))
                 {
@@ -110,7 +110,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 227360439));
                     }
                 }
-                sPx = act2005B.GetPart23();
+                sPx = record.GetPart23();
                 sAct = dataSource.GetPart23();
                 if (IsUsableValue(sAct))
                 {
@@ -129,7 +129,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 1126841991));
                     }
                 }
-                sPx = act2005B.GetPart28();
+                sPx = record.GetPart28();
                 sAct = dataSource.GetPart28();
                 if (IsUsableValue(sPx))
                 {
@@ -156,7 +156,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 1144539348));
                     }
                 }
-                sPx = act2005B.GetPart27();
+                sPx = record.GetPart27();
                 sAct = dataSource.GetPart27();
                 if (IsUsableValue(sPx))
                 {
@@ -183,7 +183,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 991100160));
                     }
                 }
-                sPx = act2005B.GetPart118();
+                sPx = record.GetPart118();
                 sAct = dataSource.GetPart118();
                 if (IsUsableValue(sAct))
                 {
@@ -202,7 +202,7 @@ namespace LanteRo
                         sErrors += string.Intern(StringResolver.Decode("", 1046787577));
                     }
                 }
-                sPx = act2005B.GetPart120();
+                sPx = record.GetPart120();
                 sAct = dataSource.GetPart120();
                 if (IsUsableValue(sPx))
                 {

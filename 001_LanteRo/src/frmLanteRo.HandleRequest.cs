@@ -15,7 +15,7 @@ namespace LanteRo
 
     public partial class frmLanteRo : System.Windows.Forms.Form, IeGrabberAct2005
     {
-        private int HandleRequest(string @as, string userSettings)
+        private int HandleRequest(string rawData, string userSettings)
         {
             int settingsResult;
             int captureResult;
@@ -43,7 +43,7 @@ namespace LanteRo
                     }
                 }
 
-                if (@as.Length == 0)
+                if (rawData.Length == 0)
                 {
                     if (logger != null)
                     {
@@ -53,7 +53,7 @@ namespace LanteRo
                 }
 
                 this.dataSource.SetState(this.settings);
-                if (this.dataSource.SplitLine(@as, new char[] { '|' }) <= 0)
+                if (this.dataSource.SplitLine(rawData, new char[] { '|' }) <= 0)
                 {
                     if (logger != null)
                     {
