@@ -95,7 +95,7 @@ public class LanteRoRuleTests : LanteRoTest
     }
 
     [Fact]
-    public void PlayerRecord_SplitsAndMapsItsParts()
+    public void ContactRecord_SplitsAndMapsItsParts()
     {
         ContactRecord record = new ContactRecord();
         Assert.Equal(5, record.SplitLine("a|Ann|Lee|x\u001Fy|", '|'));
